@@ -15,7 +15,7 @@ public static class CoopLog
     public static readonly bool Verbose = Array.IndexOf(OS.GetCmdlineUserArgs(), "--coop-verbose") >= 0;
 
     /// <summary>What the play/demo path shows: lifecycle, connections, peers coming and going.</summary>
-    public static void Info(string msg) => GD.Print($"[coop] {Time.GetTimeStringFromSystem()} {msg}");
+    public static void Info(string msg) => GD.Print($"[coop] {Godot.Time.GetTimeStringFromSystem()} {msg}");
 
     /// <summary>Per-packet/handshake detail, only logged with `--coop-verbose`.</summary>
     public static void Detail(string msg)
