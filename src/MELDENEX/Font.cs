@@ -1,7 +1,7 @@
 using System;
 using Godot;
 
-namespace MELDENEX
+namespace ZG
 {
     public class Font : Object
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MELDENEX
+namespace ZG
 {
     public class SkinnedMeshRenderer : Renderer
     {

@@ -237,7 +237,7 @@ namespace ZG {
         {
             int randomCoreFireType = _lastTimeCoreFireType;
             while (randomCoreFireType == _lastTimeCoreFireType) {
-                randomCoreFireType = (int)(UnityEngine.Random.value * _coreFireTypeNum);
+                randomCoreFireType = (int)(Random.value * _coreFireTypeNum);
                 // Random.value can return exactly 1, which would give an index one past the end.
                 if (randomCoreFireType == _coreFireTypeNum ) {
                     randomCoreFireType--;

@@ -118,7 +118,7 @@ namespace ZG
             }
 
             // 删掉菜单
-            UnityEngine.Object.Destroy(GameObject.Find("InfiniteDialog"));                                               
+            Object.Destroy(GameObject.Find("InfiniteDialog"));                                               
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using Godot;
 using GdColor = Godot.Color;
 using GdVector3 = Godot.Vector3;

@@ -76,18 +76,18 @@ namespace ZG
             // that list.
             if (_weaponID == WeaponGeneralLogicData.FIST_C)
             {
-                _hitSound = (UnityEngine.Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                _hitSound = (Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
             else
             {
-                _hitSound = (UnityEngine.Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                _hitSound = (Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
             _hitSound.loop = false;
             // The added sounds must stay in this order. WEAPON_FIRE_SOUND_2 and WEAPON_WAVE_SOUND
             // are fixed indices into _soundList that point at the sounds added here.
             _soundList.Add(_hitSound);
 
-            AudioSource _waveSound = (UnityEngine.Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+            AudioSource _waveSound = (Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             _waveSound.loop = false;
             _soundList.Add(_waveSound);
 
@@ -144,7 +144,7 @@ namespace ZG
             _playerAnimation[DIE_ANI].layer = 10;
             _playerAnimation[DIE_ANI].blendMode = AnimationBlendMode.Blend;
 
-            _flapEyeLeftTime = UnityEngine.Random.value * FLAP_EYE_CYCLE;
+            _flapEyeLeftTime = Random.value * FLAP_EYE_CYCLE;
         }
 
         public override void Core()
@@ -267,8 +267,8 @@ namespace ZG
                 }
                 else
                 {
-                    _flapEyeLeftTime = UnityEngine.Random.value * FLAP_EYE_CYCLE;
-                    if (UnityEngine.Random.value < FLAP2_EYE_POSS)
+                    _flapEyeLeftTime = Random.value * FLAP_EYE_CYCLE;
+                    if (Random.value < FLAP2_EYE_POSS)
                     {
                         _basicPlayer.GetFaceManager().PlayFace(CharacterFaceData.PLAYER_FLAP2_FACE_ID);
                     }
@@ -419,7 +419,7 @@ namespace ZG
                     if (_attackTriggerTimeLeft < 0)
                     {
                         //add random at shoot
-                        float degree = UnityEngine.Random.Range(-SHOOT_RAND_ANGLE,
+                        float degree = Random.Range(-SHOOT_RAND_ANGLE,
                             SHOOT_RAND_ANGLE) * Mathf.Deg2Rad;
                         float zDegree = degree * LevelConstants.Z_Y_RATIO;
 
@@ -588,7 +588,7 @@ namespace ZG
                                             // damage before that ratio.
                                             npc.BeHit(_basicPlayer.IsFaceLeft(), ATTACK * _basicPlayer.NEAR_ATK_RATIO * 2.0f * _basicPlayer.ATTACK_RATIO * ATTACK_NPC_RATIO, RETREAT_DISTANCE, atkDegree, _basicPlayer);
                                             _basicPlayer.ActLeech(ATTACK * _basicPlayer.NEAR_ATK_RATIO * 2.0f * _basicPlayer.ATTACK_RATIO);
-                                            if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
+                                            if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
                                             {
                                                 npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
                                             }
@@ -597,7 +597,7 @@ namespace ZG
                                         {
                                             npc.BeHit(_basicPlayer.IsFaceLeft(), ATTACK * _basicPlayer.NEAR_ATK_RATIO * _basicPlayer.ATTACK_RATIO * ATTACK_NPC_RATIO, RETREAT_DISTANCE, atkDegree, _basicPlayer);
                                             _basicPlayer.ActLeech(ATTACK * _basicPlayer.NEAR_ATK_RATIO * _basicPlayer.ATTACK_RATIO);
-                                            if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
+                                            if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
                                             {
                                                 npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
                                             }
@@ -701,7 +701,7 @@ namespace ZG
 
                             // A hit plays one of the two hit sounds at even odds. A whiff plays
                             // the wave sound with no camera shake.
-                            if (UnityEngine.Random.value < 0.5f)
+                            if (Random.value < 0.5f)
                             {
                                 PlaySoundByID(WEAPON_FIRE_SOUND);
                             }

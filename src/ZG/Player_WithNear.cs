@@ -71,15 +71,15 @@ namespace ZG
                 // Sounds are added in a fixed order after the base ones, and the order sets the
                 // IDs. Index 3 is the hit variant loaded here and index 4 is the wave sound,
                 // matching WEAPON_FIRE_SOUND_2 and WEAPON_WAVE_SOUND.
-                ad = (AudioSource)UnityEngine.Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+                ad = (AudioSource)Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
             }
             else
             {
-                ad = (AudioSource)UnityEngine.Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+                ad = (AudioSource)Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
             }
             ad.loop = false;
             _soundList.Add(ad);
-            AudioSource ad2 = (AudioSource)UnityEngine.Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+            AudioSource ad2 = (AudioSource)Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
             ad2.loop = false;
             _soundList.Add(ad2);
             _onShoot = false;
@@ -121,7 +121,7 @@ namespace ZG
             _playerAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
             _playerAnimation[DIE_ANI].layer = 10;
             _playerAnimation[DIE_ANI].blendMode = AnimationBlendMode.Blend;
-            _flapEyeLeftTime = UnityEngine.Random.value * BasePlayerState.FLAP_EYE_CYCLE;
+            _flapEyeLeftTime = Random.value * BasePlayerState.FLAP_EYE_CYCLE;
         }
 
         public override void Core()
@@ -212,8 +212,8 @@ namespace ZG
                 }
                 else
                 {
-                    _flapEyeLeftTime = UnityEngine.Random.value * BasePlayerState.FLAP_EYE_CYCLE;
-                    if (UnityEngine.Random.value < BasePlayerState.FLAP2_EYE_POSS)
+                    _flapEyeLeftTime = Random.value * BasePlayerState.FLAP_EYE_CYCLE;
+                    if (Random.value < BasePlayerState.FLAP2_EYE_POSS)
                     {
                         _basicPlayer.GetFaceManager().PlayFace(CharacterFaceData.PLAYER_FLAP2_FACE_ID);
                     }
@@ -341,7 +341,7 @@ namespace ZG
                         // arguments excludes the upper bound, and is then converted to radians.
                         // For example, a SHOOT_RAND_ANGLE of 10 gives a value from -10 to 9
                         // degrees.
-                        float shootAngle = UnityEngine.Random.Range(-SHOOT_RAND_ANGLE, SHOOT_RAND_ANGLE) * (Mathf.PI / 180.0F);
+                        float shootAngle = Random.Range(-SHOOT_RAND_ANGLE, SHOOT_RAND_ANGLE) * (Mathf.PI / 180.0F);
                         float shootAngleY = shootAngle * LevelConstants.Z_Y_RATIO;
                         if (_basicPlayer.IsFaceLeft())
                         {
@@ -485,7 +485,7 @@ namespace ZG
                                                 // 10 with all ratios at 1 deals 20 on a critical and
                                                 // leeches from 40.
                                                 _basicPlayer.ActLeech((2 * ATTACK) * _basicPlayer.NEAR_ATK_RATIO * 2.0F * _basicPlayer.ATTACK_RATIO);
-                                                if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
+                                                if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
                                                 {
                                                     npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
                                                 }
@@ -494,7 +494,7 @@ namespace ZG
                                             {
                                                 npc.BeHit(_basicPlayer.IsFaceLeft(), ATTACK * _basicPlayer.NEAR_ATK_RATIO * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, direction, _basicPlayer);
                                                 _basicPlayer.ActLeech((2 * ATTACK) * _basicPlayer.NEAR_ATK_RATIO * _basicPlayer.ATTACK_RATIO);
-                                                if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
+                                                if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
                                                 {
                                                     npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
                                                 }
@@ -584,7 +584,7 @@ namespace ZG
                         // whoosh plays.
                         if (targetType != 0)
                         {
-                            if (UnityEngine.Random.value < 0.5F)
+                            if (Random.value < 0.5F)
                             {
                                 PlaySoundByID(BasePlayerState.WEAPON_FIRE_SOUND);
                             }

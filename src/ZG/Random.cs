@@ -17,7 +17,7 @@ namespace ZG
         {
             get
             {
-                var a = value * Mathf.Pi * 2f;
+                var a = value * Mathf.PI * 2f;
                 // The square root spreads points evenly over the area; without it they would
                 // cluster near the centre.
                 var r = Mathf.Sqrt(value);

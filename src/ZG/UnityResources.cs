@@ -166,7 +166,7 @@ internal static class UnityResources
         var gos = new List<GameObject>();
         foreach (JsonElement o in objs.EnumerateArray())
         {
-            var go = new GameObject(o.GetProperty("name").GetString()) { tag = o.GetProperty("tag").GetString()! };
+            var go = new GameObject(o.GetProperty("name").GetString(), addToScene: false) { tag = o.GetProperty("tag").GetString()! };
             go.SetActiveRaw(o.GetProperty("active").GetBoolean());
             go.LayerRaw = o.GetProperty("layer").GetInt32();
             go.transform.SetLocalRaw(V3(o.GetProperty("pos")), Q(o.GetProperty("rot")), V3(o.GetProperty("scale")));
@@ -616,7 +616,7 @@ internal static class UnityResources
     /// <summary>
     /// Anything other than exactly four floats yields identity; four floats are normalized.
     /// </summary>
-    private static Quaternion Q(JsonElement a) { float[] f = Floats(a); return f.Length == 4 ? new Quaternion(f[0], f[1], f[2], f[3]).Normalized() : Quaternion.identity; }
+    private static Quaternion Q(JsonElement a) { float[] f = Floats(a); return f.Length == 4 ? new Quaternion(f[0], f[1], f[2], f[3]).normalized : Quaternion.identity; }
     /// <summary>
     /// At least three floats are required; alpha defaults to 1.
     /// </summary>

@@ -37,6 +37,7 @@ public sealed class Host
         ProjectSettings.ProjectName = Get(settings, "application", "config/name", "Unnamed Project");
         OS.UserArgs = userArgs;
         Directory.CreateDirectory(ProjectSettings.UserDataDir);
+        AudioServer.LoadLayout(Get(settings, "audio", "buses/default_bus_layout", "res://default_bus_layout.tres"));
 
         if (!_gameInitialized)
         {

@@ -31,3 +31,29 @@ public sealed class Array<T> : IList<T>, IReadOnlyList<T>
     public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 }
+
+/// <summary>An untyped array of variants.</summary>
+public sealed class Array : IEnumerable<Variant>
+{
+    private readonly List<Variant> _items = new();
+
+    public Variant this[int index]
+    {
+        get => _items[index];
+        set => _items[index] = value;
+    }
+
+    public int Count => _items.Count;
+
+    public void Add(Variant item) => _items.Add(item);
+
+    public Error Resize(int newSize)
+    {
+        while (_items.Count > newSize) _items.RemoveAt(_items.Count - 1);
+        while (_items.Count < newSize) _items.Add(default);
+        return Error.Ok;
+    }
+
+    public IEnumerator<Variant> GetEnumerator() => _items.GetEnumerator();
+    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+}

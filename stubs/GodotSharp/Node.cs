@@ -40,6 +40,13 @@ public partial class Node : GodotObject
     public const long NotificationPredelete = 1;
     public const long NotificationWMCloseRequest = 1006;
 
+    public enum AutoTranslateModeEnum : long
+    {
+        Inherit = 0,
+        Always = 1,
+        Disabled = 2,
+    }
+
     public enum InternalMode : long
     {
         Disabled = 0,
@@ -69,6 +76,8 @@ public partial class Node : GodotObject
 
     public Node? Owner { get; set; }
 
+    public AutoTranslateModeEnum AutoTranslateMode { get; set; }
+
     public virtual void _EnterTree()
     {
     }
@@ -94,6 +103,11 @@ public partial class Node : GodotObject
     }
 
     public virtual void _UnhandledInput(InputEvent @event)
+    {
+    }
+
+    /// <summary>The engine's own per-frame work for this node, before the scripts' _Process.</summary>
+    internal virtual void EngineProcess(double delta)
     {
     }
 
@@ -308,6 +322,8 @@ public partial class SceneTree : MainLoop
         foreach (var e in events) Root.PushInput(e);
         foreach (var n in Root.SelfAndDescendants().ToArray())
             if (n.IsInsideTree()) Guard(() => n._PhysicsProcess(delta));
+        foreach (var n in Root.SelfAndDescendants().ToArray())
+            if (n.IsInsideTree()) n.EngineProcess(delta);
         foreach (var n in Root.SelfAndDescendants().ToArray())
             if (n.IsInsideTree()) Guard(() => n._Process(delta));
         MessageQueue.Flush();

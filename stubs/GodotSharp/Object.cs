@@ -185,7 +185,7 @@ public sealed class NodePath
     public override string ToString() => _path;
 }
 
-public readonly struct Callable
+public readonly struct Callable : IEquatable<Callable>
 {
     private readonly Delegate? _delegate;
     private readonly GodotObject? _target;
@@ -204,6 +204,10 @@ public readonly struct Callable
         _target = null;
         _method = null;
     }
+
+    public bool Equals(Callable other) => Equals(_delegate, other._delegate) && _target == other._target && _method == other._method;
+    public override bool Equals(object? obj) => obj is Callable c && Equals(c);
+    public override int GetHashCode() => HashCode.Combine(_delegate, _target, _method);
 
     public static Callable From(Action action) => new(action);
     public static Callable From<T0>(Action<T0> action) => new(action);

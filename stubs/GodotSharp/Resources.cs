@@ -51,6 +51,13 @@ public static class OS
     public static string[] GetCmdlineUserArgs() => UserArgs;
 
     public static string GetName() => "Linux";
+
+    /// <summary>There is no desktop to hand the URI to.</summary>
+    public static Error ShellOpen(string uri)
+    {
+        GD.PushError($"Failed to open URI: {uri}");
+        return Error.Unavailable;
+    }
 }
 
 public static class Time
@@ -168,6 +175,15 @@ public partial class Texture2D : Texture
     public virtual Image GetImage() => Image.CreateEmpty(1, 1, false, Image.Format.Rgba8);
 }
 
+public partial class ImageTexture : Texture2D
+{
+    private Image? _image;
+
+    public static ImageTexture CreateFromImage(Image image) => new() { _image = image };
+
+    public override Image GetImage() => _image ?? base.GetImage();
+}
+
 public partial class ViewportTexture : Texture2D
 {
     private readonly Viewport? _viewport;
@@ -196,6 +212,27 @@ public partial class Image : Resource
     private int _width;
     private int _height;
     private byte[] _data = Array.Empty<byte>();
+
+    /// <summary>The image file's size is read from its header (PNG); no pixels are decoded.</summary>
+    public static Image? LoadFromFile(string path)
+    {
+        var file = ProjectSettings.GlobalizePath(path);
+        if (!File.Exists(file))
+        {
+            GD.PushError($"Error opening file '{path}'.");
+            return null;
+        }
+        var head = new byte[24];
+        using (var fs = File.OpenRead(file)) fs.ReadExactly(head, 0, Math.Min(24, (int)fs.Length));
+        if (head[0] != 137 || head[1] != 80)
+        {
+            GD.PushError($"Error loading image: '{path}'.");
+            return null;
+        }
+        int w = (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19];
+        int h = (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23];
+        return CreateEmpty(w, h, false, Format.Rgba8);
+    }
 
     public int GetWidth() => _width;
     public int GetHeight() => _height;

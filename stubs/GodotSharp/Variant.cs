@@ -47,6 +47,8 @@ public partial struct Variant : IDisposable
     public static implicit operator Variant(Callable from) => new(Type.Callable, from);
     public static implicit operator Variant(string[] from) => new(Type.PackedStringArray, from);
     public static implicit operator Variant(int[] from) => new(Type.PackedInt32Array, from);
+    public static implicit operator Variant(Vector2[] from) => new(Type.PackedVector2Array, from);
+    public static implicit operator Variant(Vector3[] from) => new(Type.PackedVector3Array, from);
 
     public static explicit operator bool(Variant from) => from.AsBool();
     public static explicit operator int(Variant from) => from.AsInt32();

@@ -19,6 +19,19 @@ public static class Engine
     public static Host Boot(string scene, params string[] userArgs) =>
         Host.Start(ProjectDir, scene, userArgs) ?? throw new InvalidOperationException("boot failed");
 
+    /// <summary>A tree with the Unity runtime in it, as the game's entry nodes make it.</summary>
+    public static Host BootUnity()
+    {
+        var host = Boot("res://src/SceneShot.cs", "--shots=100000");
+        ZG.UnityRuntime.Ensure(host.Tree);
+        return host;
+    }
+
+    public static void Frames(this Host host, int n)
+    {
+        for (int i = 0; i < n; i++) host.Frame();
+    }
+
     public static string UserFile(string name) => Path.Combine(DataHome, "godot", "app_userdata", "Game", name);
 
     private static string FindProjectDir()

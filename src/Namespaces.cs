@@ -1,0 +1,5 @@
+// Namespaces that files import and take nothing from: the game's own types in namespace ZG stand for
+// the Unity ones.
+namespace UnityEngine
+{
+}

@@ -1,0 +1,15 @@
+namespace ZG;
+
+/// <summary>A peer of the network session; 0 is the server, and this instance's own id when there is no connection.</summary>
+public struct NetworkPlayer
+{
+    internal readonly int id;
+
+    internal NetworkPlayer(int id) => this.id = id;
+
+    public static bool operator ==(NetworkPlayer a, NetworkPlayer b) => a.id == b.id;
+    public static bool operator !=(NetworkPlayer a, NetworkPlayer b) => a.id != b.id;
+    public override bool Equals(object? obj) => obj is NetworkPlayer p && p.id == id;
+    public override int GetHashCode() => id;
+    public override string ToString() => id.ToString();
+}

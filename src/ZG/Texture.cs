@@ -1,0 +1,6 @@
+namespace ZG;
+
+/// <summary>Base of the texture assets.</summary>
+public class Texture : Object
+{
+}
