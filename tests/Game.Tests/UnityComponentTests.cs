@@ -1,0 +1,174 @@
+using System.Linq;
+using Godot;
+using Xunit;
+using ZG;
+using Animation = ZG.Animation;
+using AudioStreamPlayer = Godot.AudioStreamPlayer;
+using Camera = ZG.Camera;
+using Color = ZG.Color;
+using GameObject = ZG.GameObject;
+using Input = ZG.Input;
+using Material = ZG.Material;
+using Object = ZG.Object;
+using Shader = ZG.Shader;
+using Vector2 = ZG.Vector2;
+using Vector3 = ZG.Vector3;
+
+namespace Game.Tests;
+
+[Collection("engine")]
+public class UnityComponentTests
+{
+    private static GameObject HaltEffect() => (GameObject)Object.Instantiate(Resources.Load("Effect/Particle/HaltEffect"));
+
+    private static void Click(bool pressed, float x, float y) =>
+        Godot.Input.ParseInputEvent(new InputEventMouseButton { ButtonIndex = MouseButton.Left, Pressed = pressed, Position = new Godot.Vector2(x, y) });
+
+    [Fact]
+    public void PointerEventsBecomeTouchesInUnityScreenSpace()
+    {
+        var host = Engine.BootUnity();
+        Click(true, 100, 100);
+        host.Frame();
+        Assert.Equal(1, Input.touchCount);
+        Assert.Equal(TouchPhase.Began, Input.GetTouch(0).phase);
+        Assert.Equal(new Vector2(100, 540), Input.GetTouch(0).position);
+        Godot.Input.ParseInputEvent(new InputEventMouseMotion { Position = new Godot.Vector2(110, 100) });
+        host.Frame();
+        Assert.Equal((TouchPhase.Moved, 10f), (Input.GetTouch(0).phase, Input.GetTouch(0).deltaPosition.x));
+        host.Frame();
+        Assert.Equal(TouchPhase.Stationary, Input.GetTouch(0).phase);
+        Click(false, 110, 100);
+        host.Frame();
+        Assert.Equal(TouchPhase.Ended, Input.GetTouch(0).phase);
+        host.Frame();
+        Assert.Equal(0, Input.touchCount);
+
+        Input.SetVirtualTouch(7, new Vector2(5, 6));
+        host.Frame();
+        Assert.Equal((7, TouchPhase.Began, new Vector2(5, 6)), (Input.GetTouch(0).fingerId, Input.GetTouch(0).phase, Input.GetTouch(0).position));
+        Input.SetVirtualTouch(7, null);
+        host.Frame();
+        Assert.Equal(TouchPhase.Ended, Input.GetTouch(0).phase);
+    }
+
+    [Fact]
+    public void AClipPlaysMovesItsTransformsAndEndsOnce()
+    {
+        var host = Engine.BootUnity();
+        var go = HaltEffect();
+        var anim = (Animation)go.GetComponent(typeof(Animation));
+        var ring = go.transform.Find("P001");
+        anim.Play("HaltEffectAni");
+        Assert.True(anim.IsPlaying("HaltEffectAni"));
+        host.Frames(15);   // half of the 0.5 s clip
+        Assert.Equal(0.5f, anim["HaltEffectAni"].normalizedTime, 3);
+        Assert.Equal(0.5f, ring.localScale.x, 2);
+        anim["HaltEffectAni"].speed = 2f;
+        host.Frames(8);
+        Assert.False(anim.isPlaying);
+        Assert.Equal(1f, ring.localScale.x, 3);
+        Assert.Equal(90f, go.transform.Find("P002").localEulerAngles.z, 1);
+
+        ring.localScale = Vector3.zero;
+        anim["HaltEffectAni"].speed = 1f;
+        anim.CrossFade("HaltEffectAni", 0.5f);
+        host.Frames(15);   // fading in: short of the 0.5 that Play gives at this time
+        Assert.InRange(ring.localScale.x, 0.05f, 0.49f);
+        anim.Stop();
+        Assert.False(anim.IsPlaying("HaltEffectAni"));
+        Assert.Null(anim["NoSuchClip"]);
+    }
+
+    [Fact]
+    public void AnAudioSourcePlaysPausesAndStopsOnItsPrefabsBus()
+    {
+        var host = Engine.BootUnity();
+        var go = (GameObject)Object.Instantiate(Resources.Load("Audio/Sound/Player/Characters/HaltEffect"));
+        var source = (AudioSource)go.GetComponent(typeof(AudioSource));
+        source.Play();   // the sound file is absent: nothing plays
+        Assert.False(source.isPlaying);
+
+        source.clip = new AudioClip { gd = new AudioStreamWav { Data = new byte[22050], MixRate = 44100 } };   // 0.5 s
+        source.Play();
+        var player = go.transform.node.GetChildren().OfType<AudioStreamPlayer>().Single();
+        Assert.Equal("SFX", (string)player.Bus);
+        host.Frames(6);
+        Assert.True(source.isPlaying);
+        Assert.Equal(0.1f, source.time, 3);
+        source.Pause();
+        host.Frames(6);
+        Assert.False(source.isPlaying);
+        Assert.Equal(0.1f, source.time, 3);
+        source.Play();
+        Assert.True(source.isPlaying);
+        source.Stop();
+        Assert.Equal(0f, source.time);
+        source.loop = true;
+        source.Play();
+        host.Frames(40);
+        Assert.True(source.isPlaying);
+        source.volume = 0.5f;
+        Assert.Equal(-6.02f, player.VolumeDb, 2);
+    }
+
+    [Fact]
+    public void CameraPointsRoundTripBetweenWorldAndScreen()
+    {
+        var host = Engine.BootUnity();
+        Application.LoadLevel("GameLevelScene");
+        host.Frame();
+        var cam = Camera.main;
+        Assert.True(new Vector3(480, 320, 10) == cam.WorldToScreenPoint(Vector3.zero));
+        Assert.True(new Vector3(1.5f, 0, 0) == cam.ScreenToWorldPoint(new Vector3(576, 320, 10)));
+        cam.orthographic = false;
+        var p = new Vector3(2, -1, 5);
+        var s = cam.WorldToScreenPoint(p);
+        Assert.Equal(15f, s.z, 3);
+        Assert.True(p == cam.ScreenToWorldPoint(s));
+    }
+
+    [Fact]
+    public void TextMeshesMeshesAndMaterialsHandOutWhatTheyShould()
+    {
+        Engine.BootUnity();
+        var go = new GameObject("Label");
+        var text = go.AddComponent<TextMesh>();
+        text.text = "Hello";
+        text.color = new Color(1, 0, 0, 1);
+        var label = go.transform.node.GetChildren().OfType<Label3D>().Single();
+        Assert.Equal(("Hello", 1f, 0f), (label.Text, label.Modulate.R, label.Modulate.G));
+
+        var effect = HaltEffect();
+        var filter = (MeshFilter)effect.transform.Find("P001/Ring").GetComponent(typeof(MeshFilter));
+        var shared = filter.sharedMesh;
+        var verts = filter.mesh.vertices;
+        verts[0] = new Vector3(9, 9, 9);
+        Assert.NotEqual(verts[0], filter.mesh.vertices[0]);
+        filter.mesh.vertices = verts;
+        Assert.Equal(verts[0], filter.mesh.vertices[0]);
+        Assert.NotEqual(verts[0], shared.vertices[0]);
+
+        var ring = effect.transform.Find("P001/Ring").GetComponent<Renderer>();
+        var ice = effect.transform.Find("P002/Ice").GetComponent<Renderer>();
+        ring.material.SetColor("_TintColor", new Color(0, 1, 0, 1));
+        Assert.Equal(new Color(0, 1, 0, 1), ring.material.GetColor("_TintColor"));
+        Assert.Equal(Color.white, ice.material.GetColor("_TintColor"));
+        Assert.Same(Shader.Find("Particles/Additive"), ice.material.shader);
+        Assert.Equal(3000, ice.material.renderQueue);
+    }
+
+    [Fact]
+    public void UnityScriptHelpersParseAndCompareAsUnityDoes()
+    {
+        Assert.Equal(-12, UnityBuiltins.parseInt(" -12px"));
+        Assert.Equal(0, UnityBuiltins.parseInt("x1"));
+        Assert.Equal(2.5f, UnityBuiltins.parseFloat(" 2.5 "));
+        Assert.Equal(0f, UnityBuiltins.parseFloat("abc"));
+        var go = new GameObject("Gone", addToScene: false);
+        Object.Destroy(go);
+        Assert.True(RuntimeServices.EqualityOperator(go, null));
+        Assert.True(RuntimeServices.EqualityOperator(3, 3));
+        Assert.False(RuntimeServices.EqualityOperator(new object(), null));
+    }
+}
