@@ -3,3 +3,9 @@
 namespace UnityEngine
 {
 }
+namespace MUFrameWork
+{
+}
+namespace Light.GUIFramework.SimpleUI
+{
+}
