@@ -52,6 +52,10 @@ public static class OS
 
     public static string GetName() => "Linux";
 
+    /// <summary>On Linux the machine id, or an empty string when the machine has none.</summary>
+    public static string GetUniqueId() =>
+        File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : string.Empty;
+
     /// <summary>There is no desktop to hand the URI to.</summary>
     public static Error ShellOpen(string uri)
     {
