@@ -1,11 +1,13 @@
 // Namespaces that files import and take nothing from: the game's own types in namespace ZG stand for
-// the Unity ones.
+// the Unity ones, and the GUI frameworks' for the menus.
 namespace UnityEngine
 {
 }
-namespace MUFrameWork
+
+namespace Light.GUIFramework.SimpleUI
 {
 }
-namespace Light.GUIFramework.SimpleUI
+
+namespace MUFrameWork
 {
 }

@@ -1,6 +1,8 @@
 using System.Linq;
 using Godot;
 using ZG;
+using Color = Godot.Color;
+using Vector2 = Godot.Vector2;
 
 public partial class PrefabSheet : Node
 {

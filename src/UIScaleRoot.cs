@@ -1,5 +1,6 @@
 using Godot;
 using ZG;
+using Vector2 = Godot.Vector2;
 
 /// <summary>
 /// Scales its control subtree uniformly so that the reference screen height

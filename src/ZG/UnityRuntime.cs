@@ -88,6 +88,8 @@ public partial class UnityRuntime : Node
             if (!root.dontDestroyOnLoad) Object.Destroy(root);
         LoadedLevelName = name;
         Time.timeSinceLevelLoad = 0f;
+        // The Godot side of the level: its engine scene, when the file is there.
+        GetTree().ChangeSceneToFile(SceneGeneralLogic.GetScenePathForName(name));
         foreach (var go in UnityResources.LoadSceneTemplates(name)) AddRoot(go);
     }
 

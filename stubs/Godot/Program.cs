@@ -12,6 +12,7 @@ public static class Program
         string projectDir = Directory.GetCurrentDirectory();
         string? scene = null;
         int quitAfter = 0;
+        bool headless = false;
         int split = Array.IndexOf(args, "--");
         var userArgs = split >= 0 ? args[(split + 1)..] : Array.Empty<string>();
         var engineArgs = split >= 0 ? args[..split] : args;
@@ -23,6 +24,7 @@ public static class Program
                     projectDir = Path.GetFullPath(engineArgs[++i]);
                     break;
                 case "--headless":
+                    headless = true;
                     break;
                 case "--quit-after":
                     quitAfter = int.Parse(engineArgs[++i]);
@@ -37,6 +39,7 @@ public static class Program
                     break;
             }
         }
+        Godot.DisplayServer.Name = headless ? "headless" : "X11";
         var host = Host.Start(projectDir, scene, userArgs);
         if (host is null) return 1;
         return host.Run(quitAfter);

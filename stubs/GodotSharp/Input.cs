@@ -4,7 +4,27 @@ namespace Godot;
 
 public static class Input
 {
+    /// <summary>The joypads the host reports; tests connect them, there are none otherwise.</summary>
+    internal static readonly System.Collections.Generic.List<int> Joypads = new();
+
+    private static readonly System.Collections.Generic.Dictionary<int, (Vector2 strength, float duration)> Vibrations = new();
+
     public static void ParseInputEvent(InputEvent @event) => SceneTree.QueueInput(@event);
+
+    public static Godot.Collections.Array<int> GetConnectedJoypads() => new(Joypads);
+
+    public static void StartJoyVibration(int device, float weakMagnitude, float strongMagnitude, float duration = 0f)
+    {
+        if (Joypads.Contains(device)) Vibrations[device] = (new Vector2(weakMagnitude, strongMagnitude), duration);
+    }
+
+    public static Vector2 GetJoyVibrationStrength(int device) => Vibrations.TryGetValue(device, out var v) ? v.strength : Vector2.Zero;
+
+    public static float GetJoyVibrationDuration(int device) => Vibrations.TryGetValue(device, out var v) ? v.duration : 0f;
+
+    /// <summary>Moves the pointer: a motion event at the new position, as the window system sends.</summary>
+    public static void WarpMouse(Vector2 position) =>
+        ParseInputEvent(new InputEventMouseMotion { Position = position, GlobalPosition = position });
 }
 
 public enum MouseButton : long
@@ -55,4 +75,12 @@ public partial class InputEventMouseButton : InputEventMouse
 public partial class InputEventMouseMotion : InputEventMouse
 {
     public Vector2 Relative { get; set; }
+}
+
+public partial class InputEventAction : InputEvent
+{
+    public StringName Action { get; set; } = new();
+    public bool Pressed { get; set; }
+    public float Strength { get; set; } = 1f;
+    public override bool IsPressed() => Pressed;
 }

@@ -308,6 +308,21 @@ public partial class SceneTree : MainLoop
         Root.PropagateReady();
     }
 
+    /// <summary>The current scene is replaced at the end of the frame; a file that does not load changes nothing.</summary>
+    public Error ChangeSceneToFile(string path)
+    {
+        var scene = ResourceLoader.Load(path, "PackedScene") as PackedScene;
+        if (scene is null) return Error.CantOpen;
+        MessageQueue.Push(Root, () =>
+        {
+            CurrentScene?.Free();
+            var node = scene.Instantiate();
+            Root.AddChild(node);
+            CurrentScene = node;
+        });
+        return Error.Ok;
+    }
+
     public void Quit(int exitCode = 0)
     {
         QuitRequested = true;
@@ -377,12 +392,13 @@ public partial class Viewport : Node
 
     public ViewportTexture GetTexture() => new(this);
 
-    /// <summary>Input reaches _Input in reverse tree order, then _UnhandledInput the same way.</summary>
+    /// <summary>Input reaches _Input in reverse tree order, then the control under the pointer, then _UnhandledInput.</summary>
     public void PushInput(InputEvent @event, bool inLocalCoords = false)
     {
         var nodes = SelfAndDescendants().Reverse().ToArray();
         foreach (var n in nodes)
             if (n.IsInsideTree()) SceneTree.Guard(() => n._Input(@event));
+        if (GuiInput(@event)) return;
         foreach (var n in nodes)
             if (n.IsInsideTree()) SceneTree.Guard(() => n._UnhandledInput(@event));
     }

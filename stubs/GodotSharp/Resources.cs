@@ -321,3 +321,34 @@ public partial class Image : Resource
         return c ^ 0xFFFFFFFF;
     }
 }
+
+public static class DisplayServer
+{
+    public enum WindowMode : long
+    {
+        Windowed = 0,
+        Minimized = 1,
+        Maximized = 2,
+        Fullscreen = 3,
+        ExclusiveFullscreen = 4,
+    }
+
+    public enum VSyncMode : long
+    {
+        Disabled = 0,
+        Enabled = 1,
+        Adaptive = 2,
+        Mailbox = 3,
+    }
+
+    /// <summary>"headless" when the host runs with --headless; it has no other display to offer.</summary>
+    internal static string Name = "headless";
+    private static WindowMode _mode = WindowMode.Windowed;
+    private static VSyncMode _vsync = VSyncMode.Enabled;
+
+    public static string GetName() => Name;
+    public static WindowMode WindowGetMode(int windowId = 0) => _mode;
+    public static void WindowSetMode(WindowMode mode, int windowId = 0) => _mode = mode;
+    public static VSyncMode WindowGetVsyncMode(int windowId = 0) => _vsync;
+    public static void WindowSetVsyncMode(VSyncMode vsyncMode, int windowId = 0) => _vsync = vsyncMode;
+}
