@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Godot;
 using ZG;
+using Mathf = Godot.Mathf;
 
 /// <summary>
 /// Persisted user options, stored in the app's user data folder

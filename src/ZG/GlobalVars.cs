@@ -222,7 +222,7 @@ public class GlobalVars {
     {
         if (USE_UNITY_UDID)
         {
-            return Godot.OS.GetUniqueId(); // SystemInfo.deviceUniqueIdentifier, inlined while UnityStuffsForCSharp.cs is out of the build
+            return SystemInfo.deviceUniqueIdentifier;
         }
         else {
             return EncryptedPlayerPrefs.Md5(GetMacAddress());
@@ -267,7 +267,7 @@ public class GlobalVars {
 
     public static int GetDeviceType()
     {
-        return (int)iPhoneGeneration.Unknown; // iPhone.generation, inlined while UnityStuffsForCSharp.cs is out of the build
+        return (int)iPhone.generation;
     }
 
     public static short GetGameVersionShort()

@@ -252,7 +252,7 @@ namespace ZG
             if (PlayerGeneralLogic.GetHardCoinNum() >= costHardCoin)
             {
                 PlayerGeneralLogic.DecreaseHardCoinNum(costHardCoin);
-                DCEvent evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.REVIVE_CONSUME_TYPE, 0, 0, costHardCoin);
+                var evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.REVIVE_CONSUME_TYPE, 0, 0, costHardCoin);
                 DataCollectManager.AddEvent(evt);
                 return true;
             }
@@ -282,7 +282,7 @@ namespace ZG
 
                 PlayerGeneralLogic.DecreaseSoftCoinNum(PossiveGeneralLogicData.PRICE_SOFT[possiveID]);
                 intArray[possiveID] = PossiveGeneralLogicData.NOTEQUIP;
-                DCEvent evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_BUY_CONSUME_TYPE, possiveID, PossiveGeneralLogicData.PRICE_SOFT[possiveID], 0);
+                var evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_BUY_CONSUME_TYPE, possiveID, PossiveGeneralLogicData.PRICE_SOFT[possiveID], 0);
                 DataCollectManager.AddEvent(evt);
             }
             else
@@ -301,7 +301,7 @@ namespace ZG
 
                 PlayerGeneralLogic.DecreaseHardCoinNum(PossiveGeneralLogicData.PRICE_HARD[possiveID]);
                 intArray[possiveID] = PossiveGeneralLogicData.NOTEQUIP;
-                DCEvent evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_BUY_CONSUME_TYPE, possiveID, 0, PossiveGeneralLogicData.PRICE_HARD[possiveID]);
+                var evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_BUY_CONSUME_TYPE, possiveID, 0, PossiveGeneralLogicData.PRICE_HARD[possiveID]);
                 DataCollectManager.AddEvent(evt);
             }
 
@@ -337,7 +337,7 @@ namespace ZG
                 // The logged price is read after the increment, so it matches the index that was
                 // just charged.
                 intArray[possiveID]++;
-                DCEvent evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_UPGRADE_CONSUME_TYPE, possiveID,
+                var evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_UPGRADE_CONSUME_TYPE, possiveID,
                     PossiveGeneralLogicData.UPGRADE_PRICE_SOFT[possiveID][intArray[possiveID]], 0);
                 DataCollectManager.AddEvent(evt);
             }
@@ -357,7 +357,7 @@ namespace ZG
                 PlayerGeneralLogic.DecreaseHardCoinNum(
                     PossiveGeneralLogicData.UPGRADE_PRICE_HARD[possiveID][intArray[possiveID] + 1]);
                 intArray[possiveID]++;
-                DCEvent evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_UPGRADE_CONSUME_TYPE, possiveID, 0,
+                var evt = DCEvent.GenerateConsumeEvent(ConsumeGeneralLogicData.POSSIVE_UPGRADE_CONSUME_TYPE, possiveID, 0,
                     PossiveGeneralLogicData.UPGRADE_PRICE_HARD[possiveID][intArray[possiveID]]);
                 DataCollectManager.AddEvent(evt);
             }

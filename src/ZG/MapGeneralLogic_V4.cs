@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+
+namespace ZG
+{
+    /// <summary>
+    /// The map's levels and their progress, an int per level id in LanraRaGameData (index 0
+    /// unused). The real level list is not known; these are plain values: six levels, of which
+    /// the last three are the challenge levels.
+    /// </summary>
+    [Serializable]
+    public class MapGeneralLogic_V4
+    {
+        [NonSerialized]
+        private static int LEVEL_NUM = 6;
+
+        [NonSerialized]
+        private static int[] CHALLENGE_LEVEL_ID = new int[] { 4, 5, 6 };
+
+        public static void Init()
+        {
+            if (!LanraRaGameData.GetInstance().HasKey("LevelProgress"))
+            {
+                PlayerPrefsX.SetIntArray("LevelProgress", new int[LEVEL_NUM + 1]);
+            }
+            LanraRaGameData.GetInstance().Serialize();
+        }
+
+        public static LevelMetaData_V4[] GetChallengeLevelList()
+        {
+            return CHALLENGE_LEVEL_ID.Select(id => new LevelMetaData_V4(id)).ToArray();
+        }
+    }
+}
