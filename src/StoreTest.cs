@@ -1,6 +1,9 @@
 using Godot;
+using System.Collections.Generic;
 using System.Linq;
 using ZG;
+using Input = Godot.Input;
+using Vector2 = Godot.Vector2;
 
 /*
  * Screen capture + action replay for the store, driven by command-line user arguments.
@@ -132,7 +135,7 @@ public partial class StoreTest : Node
                 Pressed = (bool)pressed,
                 Position = pos,
                 GlobalPosition = pos,
-                ButtonMask = (bool)pressed ? MouseButtonMask.Left : MouseButtonMask.None
+                ButtonMask = (bool)pressed ? MouseButtonMask.Left : (MouseButtonMask)0
             };
         }
         _queued.Add((frame, ev));

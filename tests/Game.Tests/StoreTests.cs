@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Godot;
+using GodotHost;
+using Xunit;
+using ZG;
+using Input = Godot.Input;
+using Vector2 = Godot.Vector2;
+
+namespace Game.Tests;
+
+[Collection("engine")]
+public class StoreTests
+{
+    /// <summary>Everything printed, errors included, while it is open.</summary>
+    private sealed class Output : IDisposable
+    {
+        private readonly TextWriter _out = Console.Out, _err = Console.Error;
+        private readonly StringWriter _text = new();
+        public Output() { Console.SetOut(_text); Console.SetError(_text); }
+        public override string ToString() => _text.ToString();
+        public void Dispose() { Console.SetOut(_out); Console.SetError(_err); }
+    }
+
+    /// <summary>A copy of the project whose store and map engine scenes exist, with only their root scripts.</summary>
+    private static readonly Lazy<string> WithScenes = new(() =>
+    {
+        var dir = Path.Combine(Engine.DataHome, "with-scenes");
+        Directory.CreateDirectory(Path.Combine(dir, "Assets/Scenes/Store"));
+        Directory.CreateDirectory(Path.Combine(dir, "Assets/Scenes/Menus"));
+        foreach (var f in new[] { "project.godot", "default_bus_layout.tres" })
+            File.Copy(Path.Combine(Engine.ProjectDir, f), Path.Combine(dir, f), true);
+        foreach (var d in new[] { "src", "Unity" })
+            if (!Directory.Exists(Path.Combine(dir, d))) Directory.CreateSymbolicLink(Path.Combine(dir, d), Path.Combine(Engine.ProjectDir, d));
+        void Scene(string path, string script) => File.WriteAllText(Path.Combine(dir, path),
+            $"[gd_scene load_steps=2 format=3]\n\n[ext_resource type=\"Script\" path=\"res://src/{script}.cs\" id=\"1\"]\n\n[node name=\"Root\" type=\"Node\"]\nscript = ExtResource(\"1\")\n");
+        Scene("Assets/Scenes/Store/Store.tscn", "StoreScreen");
+        Scene("Assets/Scenes/Menus/MapMenuV4.tscn", "MonoTheMapV4");
+        return dir;
+    });
+
+    /// <summary>Boots the harness and runs it until it quits, or 200 frames; returns what it printed.</summary>
+    private static string Replay(out Host host, string project, params string[] args)
+    {
+        using var output = new Output();
+        host = Host.Start(project, "res://src/StoreTest.cs", args);
+        host.Run(200);
+        return output.ToString();
+    }
+
+    private static string Replay(params string[] args) => Replay(out _, Engine.ProjectDir, args);
+
+    /// <summary>A button at the centre of the screen that notes the events it gets, by frame.</summary>
+    private sealed class Probe : BaseButton
+    {
+        public readonly List<string> Seen = new();
+        private static int Frame => (int)Godot.Engine.GetFramesDrawn() + 1;
+        public override void _GuiInput(InputEvent e)
+        {
+            if (e is InputEventMouseButton b) Seen.Add($"{Frame}:{b.ButtonIndex}:{b.Pressed}");
+        }
+        public override void _Input(InputEvent e)
+        {
+            if (e is InputEventAction a) Seen.Add($"{Frame}:{a.Action}:{a.Pressed}");
+        }
+    }
+
+    [Fact]
+    public void TheExampleReplayRunsEveryStepOnItsFrameThoughTheStoreSceneIsMissing()
+    {
+        var outDir = Path.Combine(Engine.DataHome, "store");
+        int music = GameOptions.MusicVolume;
+        var text = Replay(out var host, Engine.ProjectDir, $"--out={outDir}", "--explevel=5", "--hard=300", "--soft=2000",
+            "--steps=2:log:start;3:setopt:MusicVolume=40;4:buses;5:ach:3,2;6:players;8:shot:one;9:loadvia:AchieveMenu;12:scene;14:quit");
+        GameOptions.Set(GameOptions.MusicVolumeKey, music);
+        Assert.Equal(14, host.Frames);
+        Assert.Contains("Resource file not found: res://Assets/Scenes/Store/Store.tscn", text);
+        Assert.DoesNotContain("StoreTest: level", text);   // _Ready stopped at the missing store
+        Assert.Contains("StoreTest: start | focus= hard=300 soft=2000 slot1=1 slot2=4 slot3=0 3rd=False", text);
+        Assert.Contains("StoreTest: option MusicVolume = 40", text);
+        Assert.Contains("StoreTest: bus Music -18.0 dB mute=False", text);
+        Assert.Contains($"StoreTest: achievement 3 = {AchivementGeneralLogic.GetAchivementCompleted(3)} new=", text);
+        Assert.Contains("StoreTest: shot one (hard 300, soft 2000)", text);
+        Assert.True(File.Exists(Path.Combine(outDir, "one.png")));
+        Assert.Contains("Resource file not found: res://Assets/Scenes/Menus/LoadingMenu.tscn", text);
+        Assert.Contains("StoreTest: scene StoreTest (res://src/StoreTest.cs)", text);
+        Assert.Equal(5, PlayerGeneralLogic.GetEXPLevel());
+    }
+
+    [Fact]
+    public void TheStoreSceneGetsTheSwitchesAndTheStartLinePrints()
+    {
+        int slotPrice = WeaponGeneralLogicData.WEAPON_SLOT_PRICE;
+        try
+        {
+            var text = Replay(out _, WithScenes.Value, "--explevel=1", "--hard=3", "--soft=4", "--bank=1", "--free=1", "--unlockpassives=1",
+                "--steps=2:players;3:quit");
+            Assert.Contains("StoreTest: level 1 hard 3 soft 4", text);
+            Assert.False(StoreScreen.OpenBankOnEnter);   // the store took the request
+            Assert.DoesNotContain(PossiveGeneralLogicData.LOCKED, PossiveGeneralLogic.GetPossiveStateList()[1..]);
+            PossiveGeneralLogic.UnSetBuyedPossive(6);
+            Assert.True(PossiveGeneralLogic.TryToBuyPossive(6, GlobalVars.HARD_COIN));
+            Assert.Equal(3, PlayerGeneralLogic.GetHardCoinNum());
+        }
+        finally
+        {
+            PossiveGeneralLogicData.LoadFromFile();
+            WeaponGeneralLogicData.WEAPON_SLOT_PRICE = slotPrice;
+        }
+    }
+
+    [Fact]
+    public void PlayersAreCountedByBusAndStream()
+    {
+        var host = Engine.Boot("res://src/StoreTest.cs", "--steps=1:players;2:quit");
+        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStreamWav { ResourcePath = "res://a/bgm.wav" } });
+        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStreamWav { ResourcePath = "res://b/bgm.wav" } });
+        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "SFX" });
+        using var output = new Output();
+        host.Run(10);
+        Assert.Contains("StoreTest: player Music:bgm.wav x2\nStoreTest: player SFX:- x1", output.ToString().Replace("\r", ""));
+    }
+
+    [Fact]
+    public void PointerStepsReachTheControlUnderThemAndActionsArePressedThenReleased()
+    {
+        var host = Engine.Boot("res://src/StoreTest.cs",
+            "--steps=2:clicknode:Probe;8:click:0,0;14:wheel:0,0,down;16:drag:0,0,10,10;32:key:jump;36:hold:fire,3;42:quit");
+        // 100x100 around the centre of the 960x640 screen, where design (0, 0) lands.
+        var probe = new Probe { Name = "Probe", Position = new Vector2(430, 270), Size = new Vector2(100, 100) };
+        var pressed = 0;
+        probe.Pressed += () => pressed++;
+        host.Tree.CurrentScene.AddChild(probe);
+        using (new Output()) host.Run(100);
+        Assert.Equal(42, host.Frames);
+        Assert.Equal(3, pressed);   // clicknode, click and drag each released over it
+        // A step's own-frame motion is never sent; the press is parsed a frame later and reaches the
+        // tree on the next one.
+        Assert.Equal(new[]
+        {
+            "4:Left:True", "6:Left:False", "10:Left:True", "12:Left:False", "16:WheelDown:True",
+            "18:Left:True", "31:Left:False", "33:jump:True", "35:jump:False", "37:fire:True", "40:fire:False",
+        }, probe.Seen);
+    }
+
+    [Fact]
+    public void TheMapStartLoadsTheMapSceneWhoseDragPansItAndCoasts()
+    {
+        var text = Replay("--start=map", "--steps=3:scene;4:mapsel;5:quit");
+        Assert.Contains("Resource file not found: res://Assets/Scenes/Menus/MapMenuV4.tscn", text);
+        Assert.Contains("StoreTest: scene Dummy ()", text);
+        Assert.Contains("StoreTest: map selection \n", text.Replace("\r", ""));
+
+        text = Replay(out var host, WithScenes.Value, "--start=map", "--steps=3:scene;4:mapsel;5:drag:0,0,-240,0;150:quit");
+        Assert.Contains("StoreTest: scene MapMenuV4 (res://Assets/Scenes/Menus/MapMenuV4.tscn)", text);
+        Assert.Contains("StoreTest: map selection none", text);
+        var map = (MonoTheMapV4)host.Tree.CurrentScene;
+        Assert.False(map.Scroller.IsActivating());
+        // 200 px dragged after the 20 px threshold, then 15 ticks of the last frame's 20 px.
+        Assert.Equal(new Vector2(-500, 0), map.Scroller.GetPosition());
+    }
+
+    [Fact]
+    public void TheMapKeepsWithinItsBoundsAndSelectsTheFurthestOpenLevel()
+    {
+        Engine.BootUnity();
+        PlayerPrefsX.SetIntArray("LevelProgress", new[] { 0, 2, 1, 1, 0, 0, 0 });
+        var host = Engine.Boot("res://src/MonoTheMapV4.cs");
+        PlayerPrefsX.SetIntArray("LevelProgress", new int[7]);
+        var map = (MonoTheMapV4)host.Tree.CurrentScene;
+        Assert.Equal("level 3", map.DebugSelectedLevel());
+
+        void Send(InputEvent e) { Input.ParseInputEvent(e); host.Frame(); }
+        Send(new InputEventMouseButton { ButtonIndex = MouseButton.Left, Pressed = true, Position = new Vector2(0, 320) });
+        for (int x = 100; x <= 900; x += 100)
+            Send(new InputEventMouseMotion { Position = new Vector2(x, 320), ButtonMask = MouseButtonMask.Left });
+        Assert.Equal(800, map.Scroller.GetPosition().X);
+        Send(new InputEventMouseButton { ButtonIndex = MouseButton.Left, Pressed = false, Position = new Vector2(900, 320) });
+        Assert.True(map.Scroller.IsActivating());
+        host.Frames(120);
+        // 15 ticks of 100 px would pass the bound: the 2880 px map over a 960 px screen moves 950 px each way.
+        Assert.Equal(new Vector2(950, 0), map.Scroller.GetPosition());
+    }
+
+    [Fact]
+    public void CurrencyMovesToTheRequestedTotalsAndTheRequestsAreSet()
+    {
+        StoreScreen.OpenBankOnEnter = false;
+        Replay("--hard=50", "--soft=20", "--unlocktype=2", "--unlockobj=7", "--bank=1");
+        Assert.Equal((50, 20), (PlayerGeneralLogic.GetHardCoinNum(), PlayerGeneralLogic.GetSoftCoinNum()));
+        Assert.Equal(2, LanraRaGameData.GetInstance().GetInt("Unlock_Type_ID"));
+        Assert.Equal(7, LanraRaGameData.GetInstance().GetInt("Unlock_Object_ID"));
+        Assert.True(StoreScreen.OpenBankOnEnter);   // no store scene took it
+        Replay("--hard=10", "--soft=-1");
+        Assert.Equal((10, 20), (PlayerGeneralLogic.GetHardCoinNum(), PlayerGeneralLogic.GetSoftCoinNum()));
+        StoreScreen.OpenBankOnEnter = false;
+    }
+
+    [Fact]
+    public void StepsRunOnTheirExactFrameInOrderAndABadEntryEndsTheList()
+    {
+        var text = Replay(out var host, Engine.ProjectDir, "--steps=0:log:zero;2:log:a:b;2:log:c;5;3:quit").Replace("\r", "");
+        Assert.Equal(200, host.Frames);   // the quit after the bad entry was never read
+        Assert.Contains("System.IndexOutOfRangeException", text);
+        Assert.DoesNotContain("zero", text);
+        Assert.Matches("StoreTest: a:b \\|[^\n]*\nStoreTest: c \\|", text);
+    }
+}
