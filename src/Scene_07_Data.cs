@@ -1,5 +1,5 @@
 using System;
-using UnityEngine;
+using ZG;
 
 /// <summary>
 /// 场景7数据

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-namespace MELDENEX
+namespace ZG
 {
     /// <summary>
     /// 场景管理器
