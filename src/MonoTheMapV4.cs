@@ -19,7 +19,6 @@ public partial class MonoTheMapV4 : Node
 
     internal MoveScrollerBase_V4 Scroller { get; private set; }
 
-    private int _selectedLevel;
     private bool _touching;
     private float _screenHeight;
 
@@ -34,7 +33,7 @@ public partial class MonoTheMapV4 : Node
             1, (int)screen.X, (int)screen.Y);
         // MapGeneralLogic_V4 keeps a progress per level, 0 while the level is closed; index 0 is
         // unused, so 0 means no level.
-        _selectedLevel = Math.Max(0, Array.FindLastIndex(PlayerPrefsX.GetIntArray("LevelProgress"), p => p > 0));
+        MapGeneralLogic_V4.SelectedLevelID = Math.Max(0, Array.FindLastIndex(PlayerPrefsX.GetIntArray("LevelProgress"), p => p > 0));
     }
 
     public override void _Input(InputEvent @event)
@@ -59,7 +58,7 @@ public partial class MonoTheMapV4 : Node
 
     public string DebugSelectedLevel()
     {
-        return _selectedLevel == 0 ? "none" : $"level {_selectedLevel}";
+        return MapGeneralLogic_V4.SelectedLevelID == 0 ? "none" : $"level {MapGeneralLogic_V4.SelectedLevelID}";
     }
 
     private void Touch(Vector2 at, MapTouchPhase phase)

@@ -6,8 +6,8 @@ namespace ZG;
 // pause button, the joystick and the pause menu, and acts as the `INativePauseMenu` for the level.
 public partial class GameLevelBoot : Node, INativePauseMenu
 {
-    private static readonly Vector2 PauseIconFromCornerPhone = new Vector2(34f, 35f);
-    private static readonly Vector2 PauseIconFromCornerIPad = new Vector2(32f, 31f);
+    private static readonly Godot.Vector2 PauseIconFromCornerPhone = new Godot.Vector2(34f, 35f);
+    private static readonly Godot.Vector2 PauseIconFromCornerIPad = new Godot.Vector2(32f, 31f);
 
     // UI nodes wired up in SetupNativeUI.
     private TextureButton _pauseButton;
@@ -93,7 +93,7 @@ public partial class GameLevelBoot : Node, INativePauseMenu
             var fromCorner = isIPad ? PauseIconFromCornerIPad : PauseIconFromCornerPhone;
             // Falls back to a 64x64 button when the control has not been sized yet, so the first
             // layout still centres it.
-            var half = _pauseButton.Size.X > 0f ? _pauseButton.Size / 2f : new Vector2(32f, 32f);
+            var half = _pauseButton.Size.X > 0f ? _pauseButton.Size / 2f : new Godot.Vector2(32f, 32f);
             // Right-anchored: the button's centre sits fromCorner.X left of the right edge; e.g.
             // phone with a 64-wide button gives offsets -98 and -30.
             _pauseButton.OffsetLeft = -fromCorner.X - half.X;
@@ -108,8 +108,8 @@ public partial class GameLevelBoot : Node, INativePauseMenu
             var scale = isIPad ? InLevelUIData.IPAD_UI_SCALE : 1f;
             // Pivot at the bottom-left corner so scaling keeps the joystick pinned to its
             // bottom-left position.
-            _joystick.PivotOffset = new Vector2(0f, _joystick.Size.Y);
-            _joystick.Scale = new Vector2(scale, scale);
+            _joystick.PivotOffset = new Godot.Vector2(0f, _joystick.Size.Y);
+            _joystick.Scale = new Godot.Vector2(scale, scale);
         }
     }
 

@@ -1,21 +1,240 @@
+using System;
+using System.Collections.Generic;
+
 namespace ZG
 {
     /// <summary>
-    /// The running level. Its answers come from plain state that the level sets.
+    /// The running level: it starts, runs, pauses and ends; it holds the cameras, the players, the
+    /// NPCs and the static objects, the scorer, the combo, the music and the scenery, and runs them
+    /// each frame. The level played is the one the map selected.
     /// </summary>
+    [Serializable]
     public class LevelManager
     {
+        [NonSerialized] public static int LEVEL_END_WIN = 1;
+        [NonSerialized] public static int LEVEL_END_LOSE = 2;
+        /// <summary>Seconds of the start phase, when the players move but nothing attacks.</summary>
+        [NonSerialized] public static float START_TIME = 1.0f;
+        /// <summary>Seconds between the local player's fall and the lost end, while it can still be revived.</summary>
+        [NonSerialized] public static float PLAYER_DIE_END_TIME = 2.0f;
+
+        private const int STATE_START = 0;
+        private const int STATE_RUN = 1;
+        private const int STATE_PAUSE = 2;
+        private const int STATE_END = 3;
+
         internal bool _isPvPLevel;
         internal NetworkGameManager _localNetworkGameManager = new NetworkGameManager();
+        private readonly bool _friendlyFire;
+        private readonly LevelDesign _levelDesign;
+        private readonly BasicCamera _mainCamera;
+        private readonly SceneManager _sceneManager;
+        private readonly BasicPlayer _player;
+        private BasicPlayer _remotePlayer;
+        private readonly LevelScorer _levelScorer = new LevelScorer();
+        private readonly Combo _combo;
+        private readonly AudioManager _audioManager;
+        private readonly List<BaseNPC> _npcList = new List<BaseNPC>();
+        private readonly List<BaseStaticObject> _staticObjectList = new List<BaseStaticObject>();
+        private int _state = STATE_START;
+        private float _startTimeLeft = START_TIME;
+        private float _playerDieTimeLeft = -1;
+        private int _endStatus;
+        private int _nextNPCRuntimeID;
+        private int _nextStaticObjectRuntimeID;
 
-        public bool IsPvPLevel()
+        public LevelManager()
         {
-            return _isPvPLevel;
+            MonoBasicLevel.levelManager = this;
+            _levelDesign = new LevelDesign(MapGeneralLogic_V4.SelectedLevelID);
+            _mainCamera = new BasicCamera((GameObject)Object.Instantiate(Resources.Load(InLevelUIData.MAIN_CAMERA_RESOURCE_PATH)));
+            _sceneManager = new SceneManager(_levelDesign.GetSceneSuiteID(), _mainCamera);
+            var slots = new int[] { WeaponGeneralLogic.GetWeaponEquipAtSlot(1), WeaponGeneralLogic.GetWeaponEquipAtSlot(2), WeaponGeneralLogic.GetWeaponEquipAtSlot(3) };
+            _player = new BasicPlayer(true, _isPvPLevel, new TouchController(), slots, PlayerData.BORN_POSITION, LevelConstants.PLAYER_RUNTIME_ID_PREFIX);
+            _combo = new Combo((GameObject)Object.Instantiate(Resources.Load(InLevelUIData.IN_LEVEL_KILL_RESOURCE_PATH)));
+            _audioManager = new AudioManager(_levelDesign.GetBGMID());
+            _levelDesign.Start(this);
+            _combo.Reset();
+            _audioManager.StartBGM();
         }
 
-        public NetworkGameManager GetLocalNetworkGameManager()
+        public virtual bool IsStart() => _state == STATE_START;
+        public virtual bool IsRun() => _state == STATE_RUN;
+        public virtual bool IsPause() => _state == STATE_PAUSE;
+        public virtual bool IsEnd() => _state == STATE_END;
+        public virtual int GetEndStatus() => _endStatus;
+        public virtual bool IsPvPLevel() => _isPvPLevel;
+        public virtual bool GetFrindlyFire() => _friendlyFire;
+        public virtual int GetLevelType() => _levelDesign.GetLevelType();
+        public virtual LevelDesign GetLevelDesign() => _levelDesign;
+        public virtual BasicCamera GetMainCamera() => _mainCamera;
+        public virtual BasicPlayer GetPlayer() => _player;
+        public virtual BasicPlayer GetRemotePlayer() => _remotePlayer;
+        public virtual LevelScorer GetLevelScorer() => _levelScorer;
+        public virtual Combo GetCombo() => _combo;
+        public virtual NetworkGameManager GetLocalNetworkGameManager() => _localNetworkGameManager;
+        public virtual List<BaseNPC> GetNPCList() => _npcList;
+        public virtual List<BaseContainer> GetContainerList() => Live<BaseContainer>();
+        public virtual List<BaseBarrier> GetBarrierList() => Live<BaseBarrier>();
+        public virtual List<DefendTarget> GetDefendTargetList() => Live<DefendTarget>();
+
+        /// <summary>What NPCs attack: the players that are up.</summary>
+        public virtual List<INPCAttackable> GetAttackableList()
         {
-            return _localNetworkGameManager;
+            var list = new List<INPCAttackable> { _player };
+            if (_remotePlayer != null) list.Add(_remotePlayer);
+            return list;
+        }
+
+        private List<T> Live<T>() where T : BaseStaticObject
+        {
+            var list = new List<T>();
+            foreach (BaseStaticObject o in _staticObjectList)
+            {
+                if (o is T t && !o.IsDead()) list.Add(t);
+            }
+            return list;
+        }
+
+        public virtual BaseNPC SpawnNPC(int typeID, Vector3 bornPos)
+        {
+            bool local = !_isPvPLevel || Network.isServer;
+            var npc = new BaseNPC(typeID, LevelConstants.NPC_RUNTIME_ID_PREFIX + _nextNPCRuntimeID++, bornPos, local);
+            _npcList.Add(npc);
+            return npc;
+        }
+
+        public virtual int NewStaticObjectRuntimeID()
+        {
+            return LevelConstants.STATIC_OBJ_RUNTIME_ID_PREFIX + _nextStaticObjectRuntimeID++;
+        }
+
+        public virtual void AddStaticObject(BaseStaticObject staticObject)
+        {
+            _staticObjectList.Add(staticObject);
+        }
+
+        /// <summary>
+        /// A kill: the scorer counts it for the attacker's side, a player's kill (all of them melee)
+        /// feeds the melee kill achievement, and the design's die triggers fire.
+        /// </summary>
+        public virtual void OnNPCDying(BaseNPC npc, BasicPlayer attacker)
+        {
+            _levelScorer.AddKill(attacker != null && attacker.IsLocal());
+            if (attacker != null)
+            {
+                AchivementGeneralLogic.CheckWeaponKillAchievement(attacker, npc, AchivementGeneralLogicData.MELEE_KILL_A);
+            }
+            _levelDesign.OnNPCDying(npc);
+        }
+
+        public virtual void OnStaticObjectDie(BaseStaticObject staticObject)
+        {
+            _levelDesign.OnStaticObjectDie(staticObject);
+        }
+
+        /// <summary>The local player fell: the level is lost unless it is revived in time; a challenge ends with its score.</summary>
+        public virtual void OnPlayerDied(BasicPlayer player)
+        {
+            if (player == _player)
+            {
+                _playerDieTimeLeft = PLAYER_DIE_END_TIME;
+            }
+        }
+
+        public virtual void Pause()
+        {
+            if (_state == STATE_RUN)
+            {
+                _state = STATE_PAUSE;
+            }
+        }
+
+        public virtual void Resume()
+        {
+            if (_state == STATE_PAUSE)
+            {
+                _state = STATE_RUN;
+            }
+        }
+
+        public virtual void EndLevel(int status)
+        {
+            if (_state == STATE_END)
+            {
+                return;
+            }
+            _state = STATE_END;
+            _endStatus = status;
+            AchivementGeneralLogic.Save();
+        }
+
+        /// <summary>Leaves the level for the map.</summary>
+        public virtual void QuitLevel()
+        {
+            EndLevel(LEVEL_END_LOSE);
+            Application.LoadLevel(CoopSession.MapScene());
+        }
+
+        public virtual void Core()
+        {
+            _audioManager.Core();
+            if (_state == STATE_END || _state == STATE_PAUSE)
+            {
+                return;
+            }
+            if (_state == STATE_START && (_startTimeLeft -= Time.deltaTime) <= 0)
+            {
+                _state = STATE_RUN;
+            }
+            _player.Core();
+            _remotePlayer?.Core();
+            if (_state == STATE_RUN)
+            {
+                foreach (BaseNPC npc in _npcList.ToArray())
+                {
+                    npc.Core();
+                }
+            }
+            _npcList.RemoveAll(n => n.IsDead());
+            foreach (BaseStaticObject o in _staticObjectList.ToArray())
+            {
+                o.Core();
+            }
+            _staticObjectList.RemoveAll(o => o.IsDead());
+            _levelDesign.CheckTriggers(_npcList.FindAll(n => !n.IsDying()).Count);
+            _combo.Core();
+            Vector3 camera = _mainCamera.GetPosition();
+            _mainCamera.SetPosition(new Vector3(_player.GetPosition().x, camera.y, camera.z));
+            _mainCamera.Core();
+            _sceneManager.Core();
+            CheckEnd();
+        }
+
+        private void CheckEnd()
+        {
+            if (_playerDieTimeLeft >= 0 && _player.IsDied())
+            {
+                _playerDieTimeLeft -= Time.deltaTime;
+                if (_playerDieTimeLeft < 0)
+                {
+                    EndLevel(GetLevelType() == LevelDesign.CHALLENGE_LEVEL_TYPE ? LEVEL_END_WIN : LEVEL_END_LOSE);
+                }
+            }
+            else if (_levelDesign.IsCleared())
+            {
+                EndLevel(LEVEL_END_WIN);
+            }
+        }
+
+        public virtual void Destroy()
+        {
+            _audioManager.StopBGM();
+            _sceneManager.Destroy();
+            if (MonoBasicLevel.levelManager == this)
+            {
+                MonoBasicLevel.levelManager = null;
+            }
         }
     }
 }

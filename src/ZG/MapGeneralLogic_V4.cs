@@ -15,13 +15,20 @@ namespace ZG
         private static int LEVEL_NUM = 6;
 
         [NonSerialized]
-        private static int[] CHALLENGE_LEVEL_ID = new int[] { 4, 5, 6 };
+        internal static int[] CHALLENGE_LEVEL_ID = new int[] { 4, 5, 6 };
+
+        /// <summary>The level the map selected, which the next level plays; 0 is none.</summary>
+        [NonSerialized]
+        public static int SelectedLevelID = 1;
 
         public static void Init()
         {
             if (!LanraRaGameData.GetInstance().HasKey("LevelProgress"))
             {
-                PlayerPrefsX.SetIntArray("LevelProgress", new int[LEVEL_NUM + 1]);
+                // A new player finds the first level open.
+                int[] progress = new int[LEVEL_NUM + 1];
+                progress[1] = 1;
+                PlayerPrefsX.SetIntArray("LevelProgress", progress);
             }
             LanraRaGameData.GetInstance().Serialize();
         }

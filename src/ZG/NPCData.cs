@@ -4,7 +4,8 @@ namespace ZG
 {
     /// <summary>
     /// NPC tables. The real values are unknown: the type ids are plain distinct values, one for each
-    /// NPC_XX_Data class, so every branch of the faces' SelectByType is reachable.
+    /// NPC_XX_Data class, so every branch of the faces' SelectByType is reachable; the stats grow with
+    /// the type, in the order of TYPE_LIST.
     /// </summary>
     [Serializable]
     public class NPCData
@@ -17,5 +18,31 @@ namespace ZG
         [NonSerialized] public static int NPC_50_TYPE = 50;
         [NonSerialized] public static int NPC_60_TYPE = 60;
         [NonSerialized] public static int NPC_70_TYPE = 70;
+
+        [NonSerialized] public static int[] TYPE_LIST = new int[] { 1, 10, 20, 30, 40, 50, 60, 70 };
+        [NonSerialized] public static string RESOURCE_PATH = "NPC/NPC";
+        [NonSerialized] public static float[] HP = new float[] { 30, 40, 50, 60, 80, 100, 130, 160 };
+        [NonSerialized] public static float[] SPEED = new float[] { 90, 100, 110, 100, 120, 110, 130, 120 };
+        [NonSerialized] public static float[] ATTACK = new float[] { 4, 5, 6, 7, 8, 9, 10, 12 };
+        [NonSerialized] public static float ATTACK_CD = 1.0f;
+        /// <summary>How near an NPC comes to the edge of its target before it attacks.</summary>
+        [NonSerialized] public static int ATTACK_RANGE = 10;
+        [NonSerialized] public static int COLLISION_RADIUS = 30;
+        /// <summary>Seconds a dying NPC shows its die face before it is gone.</summary>
+        [NonSerialized] public static float DIE_TIME = 1.0f;
+        /// <summary>Seconds between an NPC's blinks.</summary>
+        [NonSerialized] public static float FLAP_CYCLE = 3.0f;
+        /// <summary>The money ratio of each hard level, read by StaticObjectData.</summary>
+        [NonSerialized] public static float[] HARD_LEVEL_MONEY_RATIO_LIST = new float[] { 1.0f, 1.5f, 2.0f };
+
+        public static int TypeIndex(int typeID)
+        {
+            int i = Array.IndexOf(TYPE_LIST, typeID);
+            if (i < 0)
+            {
+                throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
+            }
+            return i;
+        }
     }
 }

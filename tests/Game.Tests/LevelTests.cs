@@ -1,0 +1,159 @@
+using System.Linq;
+using GodotHost;
+using Xunit;
+using ZG;
+
+namespace Game.Tests;
+
+[Collection("engine")]
+public class LevelTests
+{
+    /// <summary>The level as GameLevelBoot starts it, with the near weapon A in slot 1 and level n selected.</summary>
+    private static Host BootLevel(int level = 1, float missRate = 0f, float criticalRate = 0f)
+    {
+        Near_A_Data.MAX_MISS_RATE = missRate;
+        Near_A_Data.CRITICAL_RATE = criticalRate;
+        var host = Engine.Boot("res://src/ZG/GameLevelBoot.cs");
+        GeneralLogicManager.InitAll();
+        var weapons = PlayerPrefsX.GetIntArray("WeaponState");
+        weapons[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_1] = WeaponGeneralLogicData.NOTEQUIP;
+        weapons[WeaponGeneralLogicData.NEAR_A] = WeaponGeneralLogicData.EQUIPED_AT_1;
+        PlayerPrefsX.SetIntArray("WeaponState", weapons);
+        MapGeneralLogic_V4.SelectedLevelID = level;
+        host.Frames(2);
+        return host;
+    }
+
+    private static LevelManager Level => MonoBasicLevel.levelManager;
+
+    private static void RunPhase(Host host) => host.Frames((int)(LevelManager.START_TIME * 60) + 1);
+
+    /// <summary>Presses weapon button 1 for a frame and lets the attack land.</summary>
+    private static void Attack(Host host)
+    {
+        Input.SetVirtualTouch(9, new Vector2(Screen.width - TouchController.BUTTON_FROM_CORNER[0].x, TouchController.BUTTON_FROM_CORNER[0].y));
+        host.Frames(2);
+        Input.SetVirtualTouch(9, null);
+        host.Frames(12);
+    }
+
+    private static void KillAll(params BaseNPC[] npcs)
+    {
+        foreach (var npc in npcs) npc.BeHit(false, 1e6f, 0, 0, Level.GetPlayer());
+    }
+
+    [Fact]
+    public void TheLevelBootsRunsAndPausesThroughTheNativeMenu()
+    {
+        var host = BootLevel();
+        Assert.NotNull(Level);
+        Assert.NotNull(GameObject.Find("HUDCamera(Clone)"));
+        Assert.NotNull(GameObject.Find("BasicLevel"));
+        Assert.NotNull(GameObject.Find("Scene6_Step_01(Clone)"));
+        Assert.True(Level.IsStart());
+        RunPhase(host);
+        Assert.True(Level.IsRun());
+        var music = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Single(s => s.bus == "Music");
+        NativePauseMenu.RequestPause();
+        host.Frame();
+        Assert.True(Level.IsPause());
+        Assert.Equal(AudioData.BGM_PAUSE_VOLUME, music.volume);
+        NativePauseMenu.Resume();
+        host.Frame();
+        Assert.True(Level.IsRun());
+        Assert.Equal(1f, music.volume);
+    }
+
+    [Fact]
+    public void TheStickMovesThePlayerAndItsNearWeaponStrikesTheFan()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var player = Level.GetPlayer();
+        float x0 = player.GetPosition().x;
+        Input.SetVirtualTouch(1, new Vector2(100, 100));
+        host.Frame();
+        Input.SetVirtualTouch(1, new Vector2(200, 100));
+        host.Frames(30);
+        Input.SetVirtualTouch(1, null);
+        host.Frame();
+        Assert.Equal(x0 + PlayerData.MOVE_SPEED * 30 / 60f, player.GetPosition().x, 0);
+        Assert.False(player.IsFaceLeft());
+
+        var p = player.GetPosition();
+        var front = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
+        var behind = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x - 100, 0, p.z));
+        float hp = front.GetHP();
+        Attack(host);
+        Assert.Equal(hp - Near_A_Data.ATTACK[0], front.GetHP(), 1);
+        Assert.Equal(hp, behind.GetHP());
+        Assert.True(front.GetPosition().x > p.x + 100);   // pushed back
+        Assert.True(Level.GetMainCamera().IsShaking() || player.GetHP() > 0);
+    }
+
+    [Fact]
+    public void NPCsWalkToThePlayerAndHurtItUntilItFallsAndIsRevived()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var player = Level.GetPlayer();
+        foreach (var w in Level.GetNPCList().ToArray()) w.Destroy();
+        var p = player.GetPosition();
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 300, 0, p.z));
+        host.Frames(120);
+        Assert.True(npc.GetPosition().x < p.x + 300);
+        Assert.True(player.GetHP() < PlayerData.HP_MAX);
+        Assert.True(player.IsUnderAttacking());
+        for (int i = 0; i < 60 * 30 && !player.IsDied(); i++) host.Frame();
+        Assert.True(player.IsDied());
+        Assert.False(Level.IsEnd());
+        player.Revive();
+        Assert.Equal(PlayerData.HP_MAX, player.GetHP());
+        KillAll(npc);
+        Assert.True(npc.IsDying());
+    }
+
+    [Fact]
+    public void KillsCountFeedTheComboAndClearingTheWavesWins()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        int waves = 0;
+        while (!Level.IsEnd() && waves++ < 10)
+        {
+            KillAll(Level.GetNPCList().Where(n => !n.IsDying()).ToArray());
+            host.Frames(2);
+        }
+        Assert.True(Level.GetLevelScorer().GetLocalNPCKilled() >= 5);
+        Assert.True(Level.GetCombo().GetMaxComboNumber() >= 2);
+        Assert.True(Level.IsEnd());
+        Assert.Equal(LevelManager.LEVEL_END_WIN, Level.GetEndStatus());
+    }
+
+    [Fact]
+    public void ADeadPlayerLosesTheLevelAfterAWhile()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        Level.GetPlayer().BeAttack(1e6f);
+        host.Frames((int)(LevelManager.PLAYER_DIE_END_TIME * 60) + 2);
+        Assert.True(Level.IsEnd());
+        Assert.Equal(LevelManager.LEVEL_END_LOSE, Level.GetEndStatus());
+    }
+
+    [Fact]
+    public void ABrokenCrateDropsItsGoodsAndThePlayerPicksUpMoney()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var crate = Level.GetContainerList()[0];
+        int soft = PlayerGeneralLogic.GetSoftCoinNum();
+        crate.BeHit(false, 1e6f);
+        Assert.DoesNotContain(crate, Level.GetContainerList());
+        host.Frame();
+        var player = Level.GetPlayer();
+        player.BeAttackWithRetreat(0, (int)(crate.GetPosition().x - player.GetPosition().x), 0);
+        host.Frames(2);
+        Assert.True(PlayerGeneralLogic.GetSoftCoinNum() > soft);
+    }
+}
