@@ -156,4 +156,75 @@ public class LevelTests
         host.Frames(2);
         Assert.True(PlayerGeneralLogic.GetSoftCoinNum() > soft);
     }
+
+    /// <summary>Opens the weapon state's searches to the tests.</summary>
+    private class Probe : PlayerWithNull
+    {
+        public Probe(BasicPlayer player, Transform transform) : base(null, transform, player, 0, 0) { }
+        public System.Collections.Generic.List<BaseNPC> Fan() => AllNPCOnFan(70 * Mathf.Deg2Rad, 60, 200);
+        public BaseContainer Line(float degree) => NearestContainerOnShootLine(degree);
+        public bool Miss(float offset, float rate) => IsMissing(offset, rate);
+    }
+
+    [Fact]
+    public void TheFanTakesNearNPCsAllAroundAndFarOnesOnlyInFrontAndTheLineTheNearestInFront()
+    {
+        var host = BootLevel();
+        foreach (var w in Level.GetNPCList().ToArray()) w.Destroy();
+        host.Frame();
+        var player = Level.GetPlayer();
+        var probe = new Probe(player, GameObject.Find("Player(Clone)").transform);
+        var p = player.GetPosition();
+        var front = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 150, 0, p.z + 40));
+        var side = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 20, 0, p.z + 150));
+        var close = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x - 40, 0, p.z));
+        var far = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 250, 0, p.z));
+        Assert.Equal(new[] { front, close }, probe.Fan());
+        Assert.True(probe.Miss(-40, 0f));   // behind the player: always missed
+        Assert.False(probe.Miss(150, 0f));
+        Assert.True(probe.Miss(150, 1f));
+
+        var crates = Level.GetContainerList().OrderBy(c => c.GetPosition().x).ToList();
+        var c0 = crates[0].GetPosition();
+        float toward = Mathf.Atan2(c0.z - p.z, c0.x - p.x);
+        Assert.Same(crates[0], probe.Line(toward));
+        Assert.Null(probe.Line(toward + Mathf.PI));
+    }
+
+    [Fact]
+    public void ACriticalHitDoublesTheBlowAndTheFistStrikesWithItsRatio()
+    {
+        var host = BootLevel(criticalRate: 1f);
+        RunPhase(host);
+        var p = Level.GetPlayer().GetPosition();
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
+        float hp = npc.GetHP();
+        Attack(host);
+        Assert.Equal(hp - 2 * Near_A_Data.ATTACK[0], npc.GetHP(), 1);
+
+        // The fist on button 2, whose slot is empty: only the fist strikes.
+        Fist_C_Data.MAX_MISS_RATE = 0f;
+        var fist = new PlayerWithFist_C(GameObject.Find("Player(Clone)").animation, GameObject.Find("Player(Clone)").transform, Level.GetPlayer(), null, 1, 0);
+        hp = npc.GetHP();
+        for (int i = 0; i < 20; i++) { Input.SetVirtualTouch(9, new Vector2(Screen.width - 230, 70)); fist.Core(); host.Frame(); }
+        Input.SetVirtualTouch(9, null);
+        Assert.True(npc.GetHP() < hp);
+        Assert.Equal(0f, (hp - npc.GetHP()) % (Fist_C_Data.ATTACK[0] * Fist_C_Data.ATTACK_NPC_RATIO), 1);
+    }
+
+    [Fact]
+    public void TheComboCountsKillsWithinItsTimeAndThenStartsOver()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var npcs = Level.GetNPCList().ToArray();
+        KillAll(npcs[0]);
+        host.Frame();
+        KillAll(npcs[1]);
+        host.Frames(60);
+        Assert.Equal(2, Level.GetCombo().GetComboNumber());
+        host.Frames(60 * 3);
+        Assert.Equal(0, Level.GetCombo().GetComboNumber());
+        Assert.Equal(2, Level.GetCombo().GetMaxComboNumber());
+    }
 }
