@@ -1,6 +1,6 @@
 // Namespaces that files import and take nothing from: the game's own types in namespace ZG stand for
 // the Unity ones, and the GUI frameworks' for the menus.
-namespace UnityEngine
+namespace UnityEngine.SceneManagement
 {
 }
 

@@ -35,6 +35,7 @@ namespace ZG
         private float _flapLeftTime;
         private float _slowRatio = 1.0f;
         private float _slowTimeLeft;
+        private BaseElite _elite;
 
         public BaseNPC(int typeID, int runtimeID, Vector3 bornPos, bool isLocal)
         {
@@ -61,6 +62,18 @@ namespace ZG
                 NPC_60_Data.NPC_NORMAL_FACE_UV_LIST, NPC_70_Data.NPC_NORMAL_FACE_UV_LIST,
             };
             return lists[NPCData.TypeIndex(typeID)];
+        }
+
+        /// <summary>Makes the NPC an elite: the elite starts at once and acts each frame while the NPC lives.</summary>
+        public virtual void SetElite(BaseElite elite)
+        {
+            _elite = elite;
+            elite.Start();
+        }
+
+        public virtual BaseElite GetElite()
+        {
+            return _elite;
         }
 
         public virtual int GetTypeID()
@@ -161,6 +174,7 @@ namespace ZG
                 }
                 return;
             }
+            _elite?.Core();
             _flapLeftTime -= Time.deltaTime;
             if (_flapLeftTime <= 0)
             {
@@ -235,6 +249,7 @@ namespace ZG
         public virtual void Destroy()
         {
             _isDead = true;
+            _elite?.Destroy();
             _target?.RemoveAttackNPC(this);
             Object.Destroy(_view);
         }

@@ -40,6 +40,15 @@ namespace ZG
         private bool _hitThisFrame;
         private bool _justOnHit;
         private float _underAttackTimeLeft;
+        private readonly HaltParticle _haltParticle;
+        private float _haltTimeLeft;
+        private int _reviveTime;
+        // The infinite mode's buffs: HP and ammo wait to be taken, attack and ammo ratios add up, lives are kept.
+        private float _hpBuff;
+        private float _ammoBuff;
+        private float _ammoRatioBuff;
+        private float _atkBuff;
+        private int _lifeBuff;
 
         public BasicPlayer(bool isLocal, bool isPvP, IController controller, int[] slotWeaponIDs, Vector3 bornPos, int runtimeID)
         {
@@ -60,6 +69,8 @@ namespace ZG
                 new BaseCharacterFace(CharacterFaceData.PLAYER_HIT_FACE_ID, CharacterFaceData.NPC_HIT_FACE_PRIORITY, NPC_01_Data.NPC_HIT_FACE_TIME, NPC_01_Data.NPC_HIT_FACE_UV_LIST, 0, NPC_01_Data.NPC_HIT_FACE_SEQUENCE_TIME, NPC_01_Data.NPC_HIT_FACE_SEQUENCE_ID),
                 new BaseCharacterFace(CharacterFaceData.PLAYER_DIE_FACE_ID, CharacterFaceData.NPC_DIE_FACE_PRIORITY, 0f, NPC_01_Data.NPC_DIE_FACE_UV_LIST, 0, null, null),
             }, 0, face);
+            _haltParticle = new HaltParticle(_transform);
+            _haltParticle.Stop();
             _weaponStates = new BasePlayerState[slotWeaponIDs.Length];
             for (int i = 0; i < slotWeaponIDs.Length; i++)
             {
@@ -167,6 +178,18 @@ namespace ZG
                 _underAttackTimeLeft -= Time.deltaTime;
             }
             (_controller as TouchController)?.Core();
+            _haltParticle.Core();
+            if (_haltTimeLeft > 0 && !MonoBasicLevel.levelManager.IsPause())
+            {
+                // Halted: the player neither moves nor fights until the freeze is over.
+                _haltTimeLeft -= Time.deltaTime;
+                if (_haltTimeLeft <= 0)
+                {
+                    _haltParticle.Stop();
+                }
+                _faceManager.Core();
+                return;
+            }
             if (!_isDied && !MonoBasicLevel.levelManager.IsPause())
             {
                 for (int slot = 0; slot < _weaponStates.Length; slot++)
@@ -203,12 +226,72 @@ namespace ZG
             _transform.position = new Vector3(Mathf.Max(0, p.x), z * LevelConstants.Z_Y_RATIO, z);
         }
 
-        public virtual void SetInfiniteBuff(float ammoBuff, float atkBuff)
+        public virtual bool IsHalted()
         {
+            return _haltTimeLeft > 0;
+        }
+
+        /// <summary>A halt elite froze the player for HALT_FREEZE_TIME, with its effect.</summary>
+        public virtual void SetHalt()
+        {
+            if (_isDied)
+            {
+                return;
+            }
+            _haltTimeLeft = NPCData.HALT_FREEZE_TIME;
+            _haltParticle.Act();
+        }
+
+        /// <summary>An infinite buff of InfiniteBuffMeta's types, of the given ratio (a count for lives).</summary>
+        public virtual void AddInfiniteBuff(int buffType, float ratio)
+        {
+            if (buffType == InfiniteBuffMeta.HP_BUFF_TYPE) _hpBuff += ratio;
+            else if (buffType == InfiniteBuffMeta.AMMO_BUFF_TYPE) { _ammoBuff += ratio; _ammoRatioBuff += ratio; }
+            else if (buffType == InfiniteBuffMeta.ATK_BUFF_TYPE) _atkBuff += ratio;
+            else if (buffType == InfiniteBuffMeta.LIFE_BUFF_TYPE) _lifeBuff += (int)ratio;
+            else throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
+        }
+
+        /// <summary>
+        /// The buffs take effect: waiting HP and ammo are given, and the weapons' attack and ammo
+        /// ratios are set from their base; after a revive only the ratios are set again.
+        /// </summary>
+        public virtual void BuffTakeEffects(bool afterRevive)
+        {
+            if (!afterRevive)
+            {
+                Heal(_hpBuff);
+                foreach (BasePlayerState state in _weaponStates) state.IncreaseAmmoByRatio(_ammoBuff);
+                _hpBuff = _ammoBuff = 0;
+            }
             foreach (BasePlayerState state in _weaponStates)
             {
-                state.SetInfiniteBuff(ammoBuff, atkBuff);
+                state.SetInfiniteBuff(_ammoRatioBuff, _atkBuff);
             }
+        }
+
+        public virtual int GetLifeBuff()
+        {
+            return _lifeBuff;
+        }
+
+        /// <summary>How many times the player was revived in this level.</summary>
+        public virtual int GetReviveTime()
+        {
+            return _reviveTime;
+        }
+
+        /// <summary>Revives the player with its effect and sound; a life from the infinite buffs pays for a free one.</summary>
+        public virtual void PlayRevive(bool isFree)
+        {
+            if (isFree)
+            {
+                _lifeBuff--;
+            }
+            _reviveTime++;
+            Revive();
+            BuffTakeEffects(true);
+            PlaySound(AudioData.REVIVE_EFFECT_SOUND_RESOURCE_PATH);
         }
 
         public virtual void BeAttack(float attackValue)

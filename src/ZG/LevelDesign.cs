@@ -8,8 +8,10 @@ namespace ZG
     /// 6 + (n - 1) % 6 with its waves of NPCs (wave w of level n has 2 + w NPCs of growing type), three
     /// crates and a barrier, and on even levels a defend target to destroy. A normal level is won when
     /// its last wave is cleared (and its defend target destroyed); a challenge level repeats its waves
-    /// until the player falls, counting a point a kill. Die and left-count triggers drive it: each
-    /// wave's leader drops money when it dies, and the next wave comes when none is left.
+    /// until the player falls, counting a point a kill, and leaves an infinite supply after each round
+    /// of waves. From level 2 on each wave's leader is an elite (halt, hard skin, power up in turn).
+    /// Die and left-count triggers drive it: each wave's leader drops money when it dies, and the
+    /// next wave comes when none is left.
     /// </summary>
     [Serializable]
     public class LevelDesign
@@ -30,6 +32,7 @@ namespace ZG
         private LevelManager _level;
         private int _nextWave;
         private int _challengeScore;
+        private int _supplyRound;
         private bool _wavesCleared;
         private bool _hasDefendTarget;
 
@@ -105,6 +108,7 @@ namespace ZG
                     return;
                 }
                 _nextWave = 0;
+                SpawnInfiniteSupply();
             }
             int w = _nextWave++;
             Vector3 p = _level.GetPlayer().GetPosition();
@@ -116,9 +120,24 @@ namespace ZG
                 if (i == 0)
                 {
                     _npcDieTriggers.Add(new NpcDieTrigger(npc.GetRuntimeID(), () => DropMoney(npc)));
+                    if (_levelID >= 2)
+                    {
+                        npc.SetElite(w % 3 == 0 ? new HaltElite(npc) : w % 3 == 1 ? new HardSkinElite(npc) : new PowerUpElite(npc));
+                    }
                 }
             }
             _npcLeftCountTriggers.Add(new NpcLeftCountTrigger(0, SpawnNextWave));
+        }
+
+        /// <summary>A supply box ahead of the player; every other round it offers a life and the store instead of HP and ammo.</summary>
+        private void SpawnInfiniteSupply()
+        {
+            _supplyRound++;
+            var buffs = _supplyRound % 2 == 1
+                ? new List<InfiniteBuffMeta> { new(InfiniteBuffMeta.HP_BUFF_TYPE, 0.25f), new(InfiniteBuffMeta.AMMO_BUFF_TYPE, 0.5f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.25f) }
+                : new List<InfiniteBuffMeta> { new(InfiniteBuffMeta.LIFE_BUFF_TYPE, 1f), new(InfiniteBuffMeta.STORE_BUFF_TYPE, 0f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.25f) };
+            Vector3 p = _level.GetPlayer().GetPosition();
+            _level.AddStaticObject(new Infinite_01(BaseStaticObject.NewView(StaticObjectData.INFINITE_01_TYPE), (int)p.x + 200, (int)p.z, buffs, _level.NewStaticObjectRuntimeID()));
         }
 
         private void DropMoney(BaseNPC leader)

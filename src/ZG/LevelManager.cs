@@ -22,6 +22,12 @@ namespace ZG
         private const int STATE_RUN = 1;
         private const int STATE_PAUSE = 2;
         private const int STATE_END = 3;
+        /// <summary>A dialog (charge or infinite buffs) holds the level until it is answered.</summary>
+        private const int STATE_DIALOG = 4;
+        /// <summary>The rewards: EXP and soft coin for each of the local player's kills, EXP for each of the best combo.</summary>
+        [NonSerialized] public static int EXP_PER_KILL = 10;
+        [NonSerialized] public static int SOFT_COIN_PER_KILL = 2;
+        [NonSerialized] public static int EXP_PER_COMBO = 5;
 
         internal bool _isPvPLevel;
         internal NetworkGameManager _localNetworkGameManager = new NetworkGameManager();
@@ -34,6 +40,10 @@ namespace ZG
         private readonly LevelScorer _levelScorer = new LevelScorer();
         private readonly Combo _combo;
         private readonly AudioManager _audioManager;
+        private readonly UIAudioManager _uiAudioManager = new UIAudioManager();
+        private readonly InLevelUIManager _inLevelUIManager;
+        private readonly List<BasePreAnimatedParticle> _particleList = new List<BasePreAnimatedParticle>();
+        private int _nextParticleRuntimeID;
         private readonly List<BaseNPC> _npcList = new List<BaseNPC>();
         private readonly List<BaseStaticObject> _staticObjectList = new List<BaseStaticObject>();
         private int _state = STATE_START;
@@ -53,6 +63,7 @@ namespace ZG
             _player = new BasicPlayer(true, _isPvPLevel, new TouchController(), slots, PlayerData.BORN_POSITION, LevelConstants.PLAYER_RUNTIME_ID_PREFIX);
             _combo = new Combo((GameObject)Object.Instantiate(Resources.Load(InLevelUIData.IN_LEVEL_KILL_RESOURCE_PATH)));
             _audioManager = new AudioManager(_levelDesign.GetBGMID());
+            _inLevelUIManager = new InLevelUIManager();
             _levelDesign.Start(this);
             _combo.Reset();
             _audioManager.StartBGM();
@@ -73,6 +84,10 @@ namespace ZG
         public virtual LevelScorer GetLevelScorer() => _levelScorer;
         public virtual Combo GetCombo() => _combo;
         public virtual NetworkGameManager GetLocalNetworkGameManager() => _localNetworkGameManager;
+        public virtual InLevelUIManager GetInLevelUIManager() => _inLevelUIManager;
+        public virtual UIAudioManager GetUIAudioManager() => _uiAudioManager;
+        public virtual List<BasePreAnimatedParticle> GetParticleList() => _particleList;
+        public virtual bool IsDialog() => _state == STATE_DIALOG;
         public virtual List<BaseNPC> GetNPCList() => _npcList;
         public virtual List<BaseContainer> GetContainerList() => Live<BaseContainer>();
         public virtual List<BaseBarrier> GetBarrierList() => Live<BaseBarrier>();
@@ -128,18 +143,60 @@ namespace ZG
             _levelDesign.OnNPCDying(npc);
         }
 
+        /// <summary>A broken crate leaves its explosion effect; the design's triggers fire.</summary>
         public virtual void OnStaticObjectDie(BaseStaticObject staticObject)
         {
+            if (staticObject is BaseContainer)
+            {
+                int type = ParticleData.CONTAINER_EXPLODE_TYPE;
+                Transform view = ((GameObject)Object.Instantiate(Resources.Load(ParticleData.PARTICLE_RESOURCE_PATH[type]))).transform;
+                view.position = staticObject.GetPosition();
+                _particleList.Add(new ContainerExplodeEffectParticle(view, type, _nextParticleRuntimeID++));
+            }
             _levelDesign.OnStaticObjectDie(staticObject);
         }
 
-        /// <summary>The local player fell: the level is lost unless it is revived in time; a challenge ends with its score.</summary>
+        /// <summary>
+        /// The local player fell: a stored life revives it at once; otherwise the charge dialog offers
+        /// a revive, and the level is lost (a challenge ends with its score) unless it is revived in time.
+        /// </summary>
         public virtual void OnPlayerDied(BasicPlayer player)
         {
-            if (player == _player)
+            if (player != _player)
             {
-                _playerDieTimeLeft = PLAYER_DIE_END_TIME;
+                return;
             }
+            if (player.GetLifeBuff() > 0)
+            {
+                player.PlayRevive(true);
+                return;
+            }
+            _playerDieTimeLeft = PLAYER_DIE_END_TIME;
+            _state = STATE_DIALOG;
+            _inLevelUIManager.ShowCharge(PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(player.GetReviveTime()));
+        }
+
+        /// <summary>The infinite supply opens its buff dialog, which holds the level.</summary>
+        public virtual void LevelToInfinite(List<InfiniteBuffMeta> buffList)
+        {
+            _state = STATE_DIALOG;
+            _inLevelUIManager.ShowInfinite(buffList);
+        }
+
+        /// <summary>A dialog was answered: the level runs again.</summary>
+        public virtual void LevelToResume()
+        {
+            if (_state == STATE_DIALOG)
+            {
+                _state = STATE_RUN;
+            }
+        }
+
+        /// <summary>The infinite buff that sends the player to the store: the level ends there.</summary>
+        public virtual void LevelToStoreBreak()
+        {
+            EndLevel(LEVEL_END_WIN);
+            Application.LoadLevel("StoreMenu");
         }
 
         public virtual void Pause()
@@ -166,6 +223,16 @@ namespace ZG
             }
             _state = STATE_END;
             _endStatus = status;
+            int kills = _levelScorer.GetLocalNPCKilled();
+            int addEXP = kills * EXP_PER_KILL, comboEXP = _combo.GetMaxComboNumber() * EXP_PER_COMBO, addSoftCoin = kills * SOFT_COIN_PER_KILL;
+            _inLevelUIManager.ShowEnd(status, addEXP, addSoftCoin, comboEXP);
+            PlayerGeneralLogic.IncreaseEXP(addEXP + comboEXP);
+            PlayerGeneralLogic.IncreaseSoftCoinNum(addSoftCoin);
+            if (status == LEVEL_END_WIN)
+            {
+                MapGeneralLogic_V4.OpenLevel(_levelDesign.GetLevelID() + 1);
+            }
+            PlayerGeneralLogic.Save();
             AchivementGeneralLogic.Save();
         }
 
@@ -179,7 +246,8 @@ namespace ZG
         public virtual void Core()
         {
             _audioManager.Core();
-            if (_state == STATE_END || _state == STATE_PAUSE)
+            _inLevelUIManager.Core();
+            if (_state == STATE_END || _state == STATE_PAUSE || _state == STATE_DIALOG)
             {
                 return;
             }
@@ -202,6 +270,14 @@ namespace ZG
                 o.Core();
             }
             _staticObjectList.RemoveAll(o => o.IsDead());
+            foreach (BasePreAnimatedParticle particle in _particleList.ToArray())
+            {
+                particle.Core();
+                if (particle.IsActive() && particle.IsOver())
+                {
+                    particle.SetInActive();
+                }
+            }
             _levelDesign.CheckTriggers(_npcList.FindAll(n => !n.IsDying()).Count);
             _combo.Core();
             Vector3 camera = _mainCamera.GetPosition();

@@ -33,6 +33,17 @@ namespace ZG
             LanraRaGameData.GetInstance().Serialize();
         }
 
+        /// <summary>A level won opens the next one, if there is one.</summary>
+        public static void OpenLevel(int levelID)
+        {
+            int[] progress = PlayerPrefsX.GetIntArray("LevelProgress");
+            if (levelID < progress.Length && progress[levelID] == 0)
+            {
+                progress[levelID] = 1;
+                PlayerPrefsX.SetIntArray("LevelProgress", progress);
+            }
+        }
+
         public static LevelMetaData_V4[] GetChallengeLevelList()
         {
             return CHALLENGE_LEVEL_ID.Select(id => new LevelMetaData_V4(id)).ToArray();

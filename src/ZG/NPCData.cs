@@ -35,6 +35,22 @@ namespace ZG
         /// <summary>The money ratio of each hard level, read by StaticObjectData.</summary>
         [NonSerialized] public static float[] HARD_LEVEL_MONEY_RATIO_LIST = new float[] { 1.0f, 1.5f, 2.0f };
 
+        // The elites: type ids, the halt elite's cooldown, range and freeze, the hard skin's and the
+        // power up's ratios, and the icon over an elite's head.
+        [NonSerialized] public static int HALT_ELITE = 1;
+        [NonSerialized] public static int HARD_SKIN_ELITE = 2;
+        [NonSerialized] public static int POWER_UP_ELITE = 3;
+        [NonSerialized] public static float HALT_CD = 5.0f;
+        [NonSerialized] public static float HALT_RANGE = 250;
+        [NonSerialized] public static float HALT_FREEZE_TIME = 1.5f;
+        [NonSerialized] public static float HARD_SKIN_DECREASE_RATIO = 0.5f;
+        [NonSerialized] public static float HARD_SKIN_RETREAT_RATIO = 0.2f;
+        [NonSerialized] public static float POWER_UP_INCREASE_RATIO = 0.5f;
+        [NonSerialized] public static string ELITE_ICON_RESOURCE_PATH = "Effect/Elite/EliteIcon";
+        [NonSerialized] public static float ELITE_ICON_HEIGHT = 120;
+        [NonSerialized] public static Color ELITE_ICON_FLASH_COLOR = new Color(1f, 0.2f, 0.2f, 1f);
+        [NonSerialized] public static int ELITE_ICON_FLASH_TIMES = 3;
+
         public static int TypeIndex(int typeID)
         {
             int i = Array.IndexOf(TYPE_LIST, typeID);

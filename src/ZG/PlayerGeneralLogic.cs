@@ -45,6 +45,19 @@ namespace ZG
             return LanraRaGameData.GetInstance().GetInt("EXP_For_Next_Level");
         }
 
+        /// <summary>Adds EXP, moving up a level each time the level's EXP is full; at the top level EXP stops.</summary>
+        public static void IncreaseEXP(int exp)
+        {
+            int level = GetEXPLevel(), current = GetEXPForNextLevel() + exp;
+            while (level < PlayerGeneralLogicData.EXP_LEVEL_MAX && current >= PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level])
+            {
+                current -= PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level];
+                level++;
+            }
+            LanraRaGameData.GetInstance().SetInt("EXP_Level", level);
+            LanraRaGameData.GetInstance().SetInt("EXP_For_Next_Level", level == PlayerGeneralLogicData.EXP_LEVEL_MAX ? 0 : current);
+        }
+
         public static int GetHardCoinNum()
         {
             return LanraRaGameData.GetInstance().GetInt("Hard_Coin_Num");

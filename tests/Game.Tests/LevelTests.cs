@@ -9,7 +9,7 @@ namespace Game.Tests;
 public class LevelTests
 {
     /// <summary>The level as GameLevelBoot starts it, with the near weapon A in slot 1 and level n selected.</summary>
-    private static Host BootLevel(int level = 1, float missRate = 0f, float criticalRate = 0f)
+    internal static Host BootLevel(int level = 1, float missRate = 0f, float criticalRate = 0f)
     {
         Near_A_Data.MAX_MISS_RATE = missRate;
         Near_A_Data.CRITICAL_RATE = criticalRate;
@@ -24,9 +24,9 @@ public class LevelTests
         return host;
     }
 
-    private static LevelManager Level => MonoBasicLevel.levelManager;
+    internal static LevelManager Level => MonoBasicLevel.levelManager;
 
-    private static void RunPhase(Host host) => host.Frames((int)(LevelManager.START_TIME * 60) + 1);
+    internal static void RunPhase(Host host) => host.Frames((int)(LevelManager.START_TIME * 60) + 1);
 
     /// <summary>Presses weapon button 1 for a frame and lets the attack land.</summary>
     private static void Attack(Host host)
@@ -37,7 +37,7 @@ public class LevelTests
         host.Frames(12);
     }
 
-    private static void KillAll(params BaseNPC[] npcs)
+    internal static void KillAll(params BaseNPC[] npcs)
     {
         foreach (var npc in npcs) npc.BeHit(false, 1e6f, 0, 0, Level.GetPlayer());
     }
@@ -131,11 +131,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void ADeadPlayerLosesTheLevelAfterAWhile()
+    public void ADeadPlayerWhoDeclinesTheReviveLosesTheLevelAfterAWhile()
     {
         var host = BootLevel();
         RunPhase(host);
         Level.GetPlayer().BeAttack(1e6f);
+        host.Frames(5);
+        Assert.True(Level.IsDialog() && Level.GetInLevelUIManager().IsChargeShow());
+        InLevelUITests.Tap(host, 480 + 130, 320 - 100);   // cancel
+        Assert.True(Level.IsRun());
         host.Frames((int)(LevelManager.PLAYER_DIE_END_TIME * 60) + 2);
         Assert.True(Level.IsEnd());
         Assert.Equal(LevelManager.LEVEL_END_LOSE, Level.GetEndStatus());

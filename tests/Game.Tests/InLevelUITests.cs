@@ -1,0 +1,165 @@
+using System.Linq;
+using GodotHost;
+using Xunit;
+using ZG;
+using static Game.Tests.LevelTests;
+
+namespace Game.Tests;
+
+[Collection("engine")]
+public class InLevelUITests
+{
+    /// <summary>A tap at a HUD point (the HUD is the 960x640 screen here).</summary>
+    internal static void Tap(Host host, float x, float y)
+    {
+        Input.SetVirtualTouch(8, new Vector2(x, y));
+        host.Frame();
+        Input.SetVirtualTouch(8, null);
+        host.Frame();
+    }
+
+    [Fact]
+    public void AHaltEliteFreezesThePlayerInRangeOnItsCooldownAndTheOthersChangeTheirNPCOnce()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var player = Level.GetPlayer();
+        var p = player.GetPosition();
+        var halt = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 100, 0, p.z));
+        halt.SetElite(new HaltElite(halt));
+        host.Frames((int)(NPCData.HALT_CD * 60) + 2);
+        Assert.True(player.IsHalted());
+        Assert.True(halt.GetElite().IsIconFlashing());
+        var effect = GameObject.Find("HaltEffect(Clone)").transform;
+        Assert.Equal(0.8f, effect.localScale.x, 3);
+        host.Frames((int)(NPCData.HALT_FREEZE_TIME * 60) + 2);
+        Assert.False(player.IsHalted());
+        Assert.Equal(0f, effect.localScale.x);
+
+        var skin = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 600, 0, p.z));
+        skin.SetElite(new HardSkinElite(skin));
+        var power = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 600, 0, p.z));
+        power.SetElite(new PowerUpElite(power));
+        host.Frames(10);
+        Assert.Equal((0.5f, 0.2f, 1.5f), (skin.NAGTIVE_EFFECT_RATIO, skin.HARD_SKIN_RETREAT_RATIO, power.ATTACK_RATIO));
+    }
+
+    [Fact]
+    public void ACratesExplosionPlaysItsFlashAndGoesInactive()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        Level.GetContainerList()[0].BeHit(false, 1e6f);
+        var particle = Level.GetParticleList().Single();
+        host.Frames(30);
+        Assert.True(particle.IsActive());
+        host.Frames(60);
+        Assert.False(particle.IsActive());
+    }
+
+    [Fact]
+    public void TheInfiniteSupplyOpensTheBuffDialogWhoseButtonAppliesItsBuffAndResumes()
+    {
+        var host = BootLevel(level: 4);
+        RunPhase(host);
+        var buffs = new System.Collections.Generic.List<InfiniteBuffMeta> { new(InfiniteBuffMeta.HP_BUFF_TYPE, 0.25f), new(InfiniteBuffMeta.LIFE_BUFF_TYPE, 2f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.5f) };
+        Level.LevelToInfinite(buffs);
+        host.Frame();
+        Assert.True(Level.IsDialog());
+        var dialog = GameObject.Find("InfiniteDialog").transform;
+        Assert.Equal("HP +25%", ((TextMesh)dialog.Find("Button1/ButtonText").GetComponent(typeof(TextMesh))).text);
+        Assert.Equal("Life +2", ((TextMesh)dialog.Find("Button2/ButtonText").GetComponent(typeof(TextMesh))).text);
+        Tap(host, 480 + 200, 320);   // attack +50%
+        Assert.True(Level.IsRun());
+        Assert.Null(GameObject.Find("InfiniteDialog"));
+        var p = Level.GetPlayer().GetPosition();
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
+        float hp = npc.GetHP();
+        Input.SetVirtualTouch(9, new Vector2(Screen.width - 90, 90));
+        host.Frames(2);
+        Input.SetVirtualTouch(9, null);
+        host.Frames(12);
+        Assert.Equal(hp - (int)(Near_A_Data.ATTACK[0] * 1.5f), npc.GetHP(), 1);
+        Assert.Throws<System.Exception>(() => Level.GetPlayer().AddInfiniteBuff(9, 1f));
+    }
+
+    [Fact]
+    public void TheEndDialogShowsTheRowsAnimatesTheEXPBarAndRecordsTheChallengeScore()
+    {
+        var host = BootLevel(level: 4);
+        RunPhase(host);
+        LevelGeneralLogic_V4.SetInfiniteChallengeLevelHighScore(0);
+        KillAll(Level.GetNPCList().ToArray());
+        Level.EndLevel(LevelManager.LEVEL_END_WIN);
+        var view = GameObject.Find("LevelEndDialog(Clone)").transform;
+        string Text(string n) => ((TextMesh)view.Find(n).GetComponent(typeof(TextMesh))).text;
+        Assert.Equal("Challenge over", Text("TitleText"));
+        Assert.Equal("Score: 2", Text("ScoreText"));
+        Assert.Equal("New record", Text("RecordText"));
+        Assert.Equal(2, LevelGeneralLogic_V4.GetInfiniteChallengeLevelHighScore());
+        Assert.Equal(0f, view.Find("LoseFigure").localScale.x);
+        string exp0 = Text("EXPText");
+        host.Frames(10);
+        Assert.NotEqual(exp0, Text("EXPText"));
+        Tap(host, 480, 320 - 230);   // continue
+        Assert.True(Application.isLoadingLevel);
+    }
+
+    [Fact]
+    public void TheEXPBarRisesAtMostOneLevel()
+    {
+        var host = BootLevel();
+        var dialog = Level.GetInLevelUIManager().GetEndDialog();
+        int level = PlayerGeneralLogic.GetEXPLevel();
+        dialog.SetInfo(LevelManager.LEVEL_END_LOSE, 1000000, 0, 0);
+        for (int i = 0; i < 200; i++) dialog.Core();
+        var view = GameObject.Find("LevelEndDialog(Clone)").transform;
+        Assert.Equal("LV." + (level + 1), ((TextMesh)view.Find("LVText").GetComponent(typeof(TextMesh))).text);
+        int full = PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level + 1];
+        Assert.Equal(full + "/" + full + "xp", ((TextMesh)view.Find("EXPText").GetComponent(typeof(TextMesh))).text);
+    }
+
+    [Fact]
+    public void TheChargeDialogsBuyAsksTheBankUnpaidAndRevivesWhenTheReviveIsPaid()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var player = Level.GetPlayer();
+        PlayerGeneralLogic.DecreaseHardCoinNum(PlayerGeneralLogic.GetHardCoinNum());
+        player.BeAttack(1e6f);
+        host.Frame();
+        Tap(host, 480 - 130, 320 - 100);   // buy: the bank answers unpaid and 2 hard coin are missing
+        Assert.Equal(0, PlayerGeneralLogic.GetHardCoinNum());
+        Assert.True(player.IsDied() && Level.IsRun());
+
+        var revived = BootLevel();
+        RunPhase(revived);
+        PlayerGeneralLogic.IncreaseHardCoinNum(PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(0) - PlayerGeneralLogic.GetHardCoinNum());
+        Level.GetPlayer().BeAttack(1e6f);
+        revived.Frame();
+        Tap(revived, 480 - 130, 320 - 100);
+        Assert.False(Level.GetPlayer().IsDied());
+        Assert.Equal(1, Level.GetPlayer().GetReviveTime());
+    }
+
+    [Fact]
+    public void AFlashRisesHoldsAndFallsForEachTime()
+    {
+        var host = Engine.BootUnity();
+        var effect = (GameObject)Object.Instantiate(Resources.Load("Effect/Elite/EliteIcon"));
+        var renderer = effect.GetComponent<Renderer>();
+        var flasher = new Flasher(renderer, new Color(1, 0, 0, 1), 0.5f, 0.5f, 0.5f, Flasher.MAINCOLOR);
+        flasher.ActFlash(2);
+        Time.deltaTime = 0.25f;
+        flasher.Core();
+        Assert.Equal(new Color(1, 0.5f, 0.5f, 1), renderer.material.GetColor("_Color"));
+        flasher.Core(); flasher.Core();
+        Assert.Equal(new Color(1, 0, 0, 1), renderer.material.GetColor("_Color"));
+        for (int i = 0; i < 3; i++) flasher.Core();
+        Assert.True(flasher.IsActing());   // the second time
+        for (int i = 0; i < 6; i++) flasher.Core();
+        Assert.False(flasher.IsActing());
+        Assert.Equal(Color.white, renderer.material.GetColor("_Color"));
+        Time.deltaTime = 1f / 60f;
+    }
+}
