@@ -165,6 +165,12 @@ public class UnityComponentTests
         Assert.Equal(0, UnityBuiltins.parseInt("x1"));
         Assert.Equal(2.5f, UnityBuiltins.parseFloat(" 2.5 "));
         Assert.Equal(0f, UnityBuiltins.parseFloat("abc"));
+        mt19937.sgenrand(4357);
+        var first = Enumerable.Range(0, 700).Select(_ => mt19937.genrand()).ToArray();   // past one twist of the 624 states
+        mt19937.sgenrand(4357);
+        Assert.Equal(first, Enumerable.Range(0, 700).Select(_ => mt19937.genrand()));
+        Assert.All(first, v => Assert.InRange(v, 0.0, 0.9999999999));
+        Assert.True(first.Distinct().Count() > 690);
         var go = new GameObject("Gone", addToScene: false);
         Object.Destroy(go);
         Assert.True(RuntimeServices.EqualityOperator(go, null));
