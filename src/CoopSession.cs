@@ -1,11 +1,19 @@
+using ZG;
+
 /// <summary>
-/// The coop session as the menus see it. For now it only names the map scene to go back to, the
-/// Unity name that SceneGeneralLogic routes.
+/// The coop session as the menus and the level see it. A session is on while this side hosts a room
+/// or has joined one (Network's current side), and a level played then is the two-player level; the
+/// map to go back to is then the room, the Unity name that SceneGeneralLogic routes.
 /// </summary>
 public static class CoopSession
 {
+    public static bool Active => Network.isServer || Network.isClient;
+
+    /// <summary>This side hosts the session: it is the server.</summary>
+    public static bool IsHost => Network.isServer;
+
     public static string MapScene()
     {
-        return "MapMenuV4";
+        return Active ? "MultiPlayerRoom" : "MapMenuV4";
     }
 }

@@ -1,33 +1,88 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace ZG;
 
 /// <summary>
-/// The network layer: the registry of network views by id, RPCs, the ids that the next clones take,
-/// and the prefab each object was loaded from. Without a connection this instance is the only peer:
-/// RPCs reach the local views that their mode includes, and none go out.
+/// The network layer: the connection (a server on a loopback port or a client of one), its events,
+/// the registry of network views by id, RPCs, the ids that the next clones take, and the prefab each
+/// object was loaded from. The connection and the registry belong to the current NetworkEndpoint, one
+/// side of a session; a process normally has one. Without a connection this instance is the only
+/// peer: RPCs reach the local views that their mode includes, and none go out.
 /// </summary>
 public static class Network
 {
-    private static readonly Dictionary<int, NetworkView> Views = new();
     private static readonly Dictionary<GameObject, string> PrefabPaths = new();
+
+    /// <summary>The side that the static members act on.</summary>
+    internal static NetworkEndpoint Current = new();
+
+    /// <summary>The endpoints with a socket open, polled once a frame.</summary>
+    internal static readonly List<NetworkEndpoint> Live = new();
 
     /// <summary>View ids and owner groups for the network views of the next clones, in order.</summary>
     internal static readonly Queue<(int id, int group)> PendingCloneIds = new();
 
-    public static NetworkPlayer player => new(0);
-    public static bool isServer => false;
+    /// <summary>
+    /// The connection's messages, as Unity sends them to scripts: "OnServerInitialized",
+    /// "OnConnectedToServer", "OnFailedToConnect" (a NetworkConnectionError), "OnPlayerConnected" and
+    /// "OnPlayerDisconnected" (the NetworkPlayer), "OnDisconnectedFromServer" (a NetworkDisconnection).
+    /// </summary>
+    public static event Action<string, object> Event;
+
+    public static NetworkPlayer player => new(Current.playerId);
+    public static NetworkPeerType peerType => Current.peerType;
+    public static bool isServer => Current.peerType == NetworkPeerType.Server;
+    public static bool isClient => Current.peerType == NetworkPeerType.Client;
+    /// <summary>The peers linked to this side: the clients on the server, the server on a client.</summary>
+    public static NetworkPlayer[] connections => Current.Connections;
+
+    /// <summary>Serves on a loopback address and port for up to the given number of clients.</summary>
+    public static NetworkConnectionError InitializeServer(int connections, int listenPort, string address) =>
+        Current.InitializeServer(connections, listenPort, address);
+
+    /// <summary>Starts joining the server at a loopback address; the result comes as an event.</summary>
+    public static NetworkConnectionError Connect(string address, int port) => Current.Connect(address, port);
+
+    /// <summary>
+    /// Closes the connection; a side that was connected gets "OnDisconnectedFromServer". The sockets
+    /// close gracefully and hand what was sent to the peer without waiting, so the timeout (Unity's
+    /// bound on that wait, in milliseconds) is not needed.
+    /// </summary>
+    public static void Disconnect(int timeout = 200) => Current.Disconnect();
+
+    /// <summary>Once a frame, from UnityRuntime: each open endpoint, made current, takes in what arrived.</summary>
+    public static void Poll()
+    {
+        var keep = Current;
+        foreach (var e in Live.ToArray())
+        {
+            Current = e;
+            e.Poll();
+        }
+        Current = keep;
+    }
+
+    internal static void Raise(string msg, object detail) => Event?.Invoke(msg, detail);
 
     internal static void RegisterView(NetworkView view, NetworkViewID old)
     {
-        if (old.id != 0 && Views.TryGetValue(old.id, out var v) && v == view) Views.Remove(old.id);
-        if (view.viewID.id != 0) Views[view.viewID.id] = view;
+        // A clone's view takes its id in CloneComponent, before it is attached, with the owner that
+        // PendingCloneIds queued kept in group: the id is given that owner.
+        if (view.gameObject == null && view.viewID.id != 0 && view.viewID.ownerId != view.group)
+        {
+            view.viewID = new NetworkViewID(view.viewID.id, view.group);
+            return;
+        }
+        var views = Current.Views;
+        if (old.id != 0 && views.TryGetValue(old.id, out var v) && v == view) views.Remove(old.id);
+        if (view.viewID.id != 0) views[view.viewID.id] = view;
     }
 
     internal static void UnregisterView(NetworkView view)
     {
-        if (Views.TryGetValue(view.viewID.id, out var v) && v == view) Views.Remove(view.viewID.id);
+        if (Current.Views.TryGetValue(view.viewID.id, out var v) && v == view) Current.Views.Remove(view.viewID.id);
     }
 
     internal static void RememberPrefabPath(GameObject? root, string path)
@@ -35,16 +90,12 @@ public static class Network
         if (root != null) PrefabPaths[root] = path;
     }
 
-    /// <summary>Server, All and AllBuffered include this instance, which is the server while alone.</summary>
-    internal static void SendRpc(NetworkView view, string name, RPCMode mode, object[] args)
-    {
-        if (mode != RPCMode.Others && mode != RPCMode.OthersBuffered) Invoke(view, name, args, player);
-    }
+    /// <summary>Server, All and AllBuffered include this instance while it is the server or alone.</summary>
+    internal static void SendRpc(NetworkView view, string name, RPCMode mode, object[] args) =>
+        Current.SendRpc(view, name, (int)mode, 0, args);
 
-    internal static void SendRpc(NetworkView view, string name, NetworkPlayer target, object[] args)
-    {
-        if (target == player) Invoke(view, name, args, player);
-    }
+    internal static void SendRpc(NetworkView view, string name, NetworkPlayer target, object[] args) =>
+        Current.SendRpc(view, name, -1, target.id, args);
 
     /// <summary>Calls the method on every script of the view's object that has it, as Unity's RPC does.</summary>
     internal static void Invoke(NetworkView view, string name, object[] args, NetworkPlayer sender)

@@ -123,6 +123,7 @@ public partial class UnityRuntime : Node
         Time.timeSinceLevelLoad += Time.deltaTime;
         Time.frameCount++;
         ZG.Input.BeginFrame(ViewportSize.Y);
+        Network.Poll();
 
         var objects = _sceneObjects.ToArray();
         foreach (var go in objects)

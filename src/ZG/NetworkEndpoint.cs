@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+
+namespace ZG;
+
+/// <summary>
+/// One side of a network session: a server listening on a loopback port with its clients, or a
+/// client linked to a server, or alone. It holds its player id and its registry of network views;
+/// Network's static members act on the current one. Nothing runs on threads of its own: the poll,
+/// once a frame on the main thread, accepts, reads and dispatches what has arrived, then sends the
+/// states of its synchronized views. Several endpoints can live in one process, each a side.
+/// </summary>
+internal sealed class NetworkEndpoint
+{
+    private const byte Welcome = 1, Rpc = 2, State = 3;
+    /// <summary>How long a client waits for the server to take it in.</summary>
+    private const int ConnectTimeoutMs = 5000;
+
+    internal readonly Dictionary<int, NetworkView> Views = new();
+    internal NetworkPeerType peerType;
+    internal int playerId;
+    private readonly List<NetworkLink> _links = new();
+    private readonly List<byte[]> _buffered = new();
+    private readonly Dictionary<int, (Vector3, Quaternion)> _sent = new();
+    private TcpListener _listener;
+    private int _maxClients, _nextPlayer;
+    private Socket _connecting;
+    private Task _connect;
+    private long _deadline;
+    private string _target = string.Empty;
+
+    internal NetworkPlayer[] Connections =>
+        peerType == NetworkPeerType.Connecting ? Array.Empty<NetworkPlayer>() : _links.Select(l => new NetworkPlayer(l.player)).ToArray();
+
+    internal NetworkConnectionError InitializeServer(int connections, int port, string address)
+    {
+        if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
+        if (!IPAddress.TryParse(address, out var ip) || !IPAddress.IsLoopback(ip)) return NetworkConnectionError.IncorrectParameters;
+        try
+        {
+            _listener = new TcpListener(ip, port);
+            _listener.Start();
+        }
+        catch (SocketException e)
+        {
+            CoopLog.Detail($"cannot listen on {address}:{port}: {e.SocketErrorCode}");
+            _listener = null;
+            return NetworkConnectionError.CreateSocketOrThreadFailure;
+        }
+        (peerType, playerId, _maxClients, _nextPlayer) = (NetworkPeerType.Server, 0, connections, 1);
+        Network.Live.Add(this);
+        CoopLog.Info($"server up on {address}:{port} for {connections} player(s)");
+        Network.Raise("OnServerInitialized", null);
+        return NetworkConnectionError.NoError;
+    }
+
+    internal NetworkConnectionError Connect(string address, int port)
+    {
+        if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
+        if (!IPAddress.TryParse(address, out var ip) || !IPAddress.IsLoopback(ip)) return NetworkConnectionError.IncorrectParameters;
+        _target = $"{address}:{port}";
+        _connecting = new Socket(ip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+        _connect = _connecting.ConnectAsync(ip, port);
+        _deadline = Environment.TickCount64 + ConnectTimeoutMs;
+        peerType = NetworkPeerType.Connecting;
+        Network.Live.Add(this);
+        CoopLog.Detail($"connecting to {_target}");
+        return NetworkConnectionError.NoError;
+    }
+
+    /// <summary>A join given up before its answer fails, so that it still gets one.</summary>
+    internal void Disconnect()
+    {
+        var was = peerType;
+        Close();
+        if (was == NetworkPeerType.Connecting) Network.Raise("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
+        if (was is not (NetworkPeerType.Server or NetworkPeerType.Client)) return;
+        CoopLog.Info("disconnected");
+        Network.Raise("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
+    }
+
+    private void Close()
+    {
+        _listener?.Stop();
+        _listener = null;
+        foreach (var link in _links) link.Close();
+        _links.Clear();
+        _connecting?.Dispose();
+        (_connecting, _connect) = (null, null);
+        _buffered.Clear();
+        (peerType, playerId) = (NetworkPeerType.Disconnected, 0);
+        Network.Live.Remove(this);
+    }
+
+    private void Fail()
+    {
+        Close();
+        CoopLog.Info($"failed to connect to {_target}");
+        Network.Raise("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
+    }
+
+    /// <summary>Once a frame, with this endpoint current.</summary>
+    internal void Poll()
+    {
+        if (peerType == NetworkPeerType.Connecting)
+        {
+            if (Environment.TickCount64 > _deadline || _connect is { IsCompleted: true, IsCompletedSuccessfully: false })
+            {
+                Fail();
+                return;
+            }
+            if (_connect is { IsCompletedSuccessfully: true })
+            {
+                _links.Add(new NetworkLink(_connecting, 0));
+                (_connecting, _connect) = (null, null);
+                CoopLog.Detail($"linked to {_target}, waiting for the welcome");
+            }
+        }
+        while (_listener != null && _listener.Pending()) Accept(_listener.AcceptSocket());
+        var messages = new List<byte[]>();
+        foreach (var link in _links.ToArray())
+        {
+            messages.Clear();
+            bool open = link.Receive(messages);
+            foreach (var m in messages) Dispatch(link, m);
+            if (!open) Lost(link);
+        }
+        if (peerType is NetworkPeerType.Server or NetworkPeerType.Client) SendStates();
+    }
+
+    private void Accept(Socket socket)
+    {
+        if (_links.Count >= _maxClients)
+        {
+            CoopLog.Detail("a player was turned away: the room is full");
+            socket.Close();
+            return;
+        }
+        var link = new NetworkLink(socket, _nextPlayer++);
+        _links.Add(link);
+        link.Send(Message(Welcome, w => w.Write(link.player)));
+        foreach (var m in _buffered) link.Send(m);
+        _sent.Clear();
+        CoopLog.Detail($"welcome sent to player {link.player} with {_buffered.Count} buffered RPC(s)");
+        CoopLog.Info($"player {link.player} connected");
+        Network.Raise("OnPlayerConnected", new NetworkPlayer(link.player));
+    }
+
+    private void Lost(NetworkLink link)
+    {
+        if (peerType == NetworkPeerType.Connecting)
+        {
+            Fail();
+        }
+        else if (peerType == NetworkPeerType.Client)
+        {
+            Close();
+            CoopLog.Info("the server is gone");
+            Network.Raise("OnDisconnectedFromServer", link.lost ? NetworkDisconnection.LostConnection : NetworkDisconnection.Disconnected);
+        }
+        else if (_links.Remove(link))
+        {
+            link.Close();
+            CoopLog.Info($"player {link.player} disconnected");
+            Network.Raise("OnPlayerDisconnected", new NetworkPlayer(link.player));
+        }
+    }
+
+    private void Dispatch(NetworkLink from, byte[] message)
+    {
+        var r = new BinaryReader(new MemoryStream(message));
+        switch (r.ReadByte())
+        {
+            case Welcome when peerType == NetworkPeerType.Connecting:
+                (playerId, peerType) = (r.ReadInt32(), NetworkPeerType.Client);
+                _sent.Clear();
+                CoopLog.Info($"connected to {_target} as player {playerId}");
+                Network.Raise("OnConnectedToServer", null);
+                break;
+            case Rpc:
+                int view = r.ReadInt32(), sender = r.ReadInt32(), mode = r.ReadInt32(), target = r.ReadInt32();
+                string name = r.ReadString();
+                var args = new object[r.ReadInt32()];
+                for (int i = 0; i < args.Length; i++) args[i] = ReadArg(r);
+                CoopLog.Detail($"RPC {name} on view {view} from player {sender}");
+                // A client runs what the server sends it. The server runs what includes it: every
+                // mode does, as a client never sends its own share, and a target only when it is 0;
+                // it passes the rest on to the other clients that the mode or the target names.
+                if (peerType == NetworkPeerType.Client || mode >= 0 || target == 0) Invoke(view, name, args, sender);
+                if (peerType != NetworkPeerType.Server) break;
+                foreach (var link in _links)
+                    if (link != from && (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
+                if (mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
+                break;
+            case State:
+                int id = r.ReadInt32();
+                var pos = new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
+                var rot = new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
+                if (Views.TryGetValue(id, out var v) && !v.isMine && v.observed is Transform t) (t.position, t.rotation) = (pos, rot);
+                if (peerType == NetworkPeerType.Server)
+                    foreach (var link in _links) if (link != from) link.Send(message);
+                break;
+        }
+    }
+
+    private void Invoke(int view, string name, object[] args, int sender)
+    {
+        if (Views.TryGetValue(view, out var v)) Network.Invoke(v, name, args, new NetworkPlayer(sender));
+        else CoopLog.Detail($"no view {view} here for RPC {name}");
+    }
+
+    /// <summary>
+    /// Runs the RPC here when the mode or the target includes this side, and sends it to the peers
+    /// that it is for: a client sends all but its own share to the server, which passes them on.
+    /// A mode of -1 means the target player.
+    /// </summary>
+    internal void SendRpc(NetworkView view, string name, int mode, int target, object[] args)
+    {
+        bool connected = peerType is NetworkPeerType.Server or NetworkPeerType.Client;
+        bool here = mode < 0 ? target == playerId
+            : mode is (int)RPCMode.All or (int)RPCMode.AllBuffered || (mode == (int)RPCMode.Server && peerType != NetworkPeerType.Client);
+        if (connected && !(mode < 0 && target == playerId))
+        {
+            var message = Message(Rpc, w =>
+            {
+                w.Write(view.viewID.id);
+                w.Write(playerId);
+                w.Write(mode);
+                w.Write(target);
+                w.Write(name);
+                w.Write(args.Length);
+                foreach (var a in args) WriteArg(w, a);
+            });
+            foreach (var link in _links)
+                if (peerType == NetworkPeerType.Client || (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
+            if (peerType == NetworkPeerType.Server && mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
+            CoopLog.Detail($"RPC {name} on view {view.viewID.id} sent");
+        }
+        if (here) Network.Invoke(view, name, args, new NetworkPlayer(playerId));
+    }
+
+    /// <summary>This side's views with state synchronization on send their observed transform when it moved.</summary>
+    private void SendStates()
+    {
+        foreach (var (id, view) in Views)
+        {
+            if (view.gameObject == null || view.stateSynchronization == NetworkStateSynchronization.Off || !view.isMine
+                || view.observed is not Transform t) continue;
+            var state = (t.position, t.rotation);
+            if (_sent.TryGetValue(id, out var last) && last.Equals(state)) continue;
+            _sent[id] = state;
+            var message = Message(State, w =>
+            {
+                w.Write(id);
+                foreach (var f in new[] { state.position.x, state.position.y, state.position.z, state.rotation.x, state.rotation.y, state.rotation.z, state.rotation.w })
+                    w.Write(f);
+            });
+            foreach (var link in _links) link.Send(message);
+        }
+    }
+
+    private static byte[] Message(byte kind, Action<BinaryWriter> body)
+    {
+        var s = new MemoryStream();
+        var w = new BinaryWriter(s);
+        w.Write(kind);
+        body(w);
+        w.Flush();
+        return s.ToArray();
+    }
+
+    /// <summary>The argument types an RPC carries, each behind a tag byte.</summary>
+    private static void WriteArg(BinaryWriter w, object a)
+    {
+        switch (a)
+        {
+            case null: w.Write((byte)0); break;
+            case int i: w.Write((byte)1); w.Write(i); break;
+            case float f: w.Write((byte)2); w.Write(f); break;
+            case bool b: w.Write((byte)3); w.Write(b); break;
+            case string s: w.Write((byte)4); w.Write(s); break;
+            case Vector3 v: w.Write((byte)5); w.Write(v.x); w.Write(v.y); w.Write(v.z); break;
+            case Quaternion q: w.Write((byte)6); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); break;
+            case NetworkViewID id: w.Write((byte)7); w.Write(id.id); w.Write(id.ownerId); break;
+            case NetworkPlayer p: w.Write((byte)8); w.Write(p.id); break;
+            default: throw new ArgumentException($"an RPC cannot carry a {a.GetType().Name}");
+        }
+    }
+
+    private static object ReadArg(BinaryReader r) => r.ReadByte() switch
+    {
+        1 => r.ReadInt32(),
+        2 => r.ReadSingle(),
+        3 => r.ReadBoolean(),
+        4 => r.ReadString(),
+        5 => new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
+        6 => new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
+        7 => new NetworkViewID(r.ReadInt32(), r.ReadInt32()),
+        8 => new NetworkPlayer(r.ReadInt32()),
+        _ => null,
+    };
+}

@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using GodotHost;
+using Xunit;
+using ZG;
+
+namespace Game.Tests;
+
+/// <summary>A script that records the RPCs that reach it.</summary>
+public class RpcProbe : MonoBehaviour
+{
+    public readonly List<string> got = new();
+    private void Ping(string what, NetworkMessageInfo info) => got.Add($"{what}/{info.sender}");
+}
+
+/// <summary>
+/// Two or three sides on loopback in this process: each a NetworkEndpoint, made current while it
+/// acts; the frame loop polls them all. Ports start at one the OS gives free.
+/// </summary>
+[Collection("engine")]
+public class CoopTests : IDisposable
+{
+    private readonly NetworkEndpoint _keep = Network.Current, _a = new(), _b = new(), _c = new();
+    private readonly int _port = FreePort();
+    private readonly Host _host;
+
+    public CoopTests()
+    {
+        _host = Engine.Boot("res://src/SceneShot.cs", "--shots=100000", "--coop-verbose", $"--coop-port={_port}");
+        UnityRuntime.Ensure(_host.Tree);
+    }
+
+    public void Dispose()
+    {
+        foreach (var e in new[] { _a, _b, _c })
+        {
+            On(e);
+            Network.Disconnect();
+        }
+        Network.Current = _keep;
+    }
+
+    private static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    private static void On(NetworkEndpoint side) => Network.Current = side;
+
+    /// <summary>Steps frames until the condition holds, for two seconds at most.</summary>
+    private bool Until(Func<bool> done)
+    {
+        for (int i = 0; i < 400 && !done(); i++)
+        {
+            _host.Frame();
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    /// <summary>Lets what was sent arrive, relayed or not.</summary>
+    private void Settle()
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            _host.Frame();
+            Thread.Sleep(5);
+        }
+    }
+
+    /// <summary>A hosts a room, B lists it and joins it.</summary>
+    private (LocalRoomService host, LocalRoomService guest, CoopRoom room, List<bool> joined) Join()
+    {
+        On(_a);
+        var host = new LocalRoomService();
+        bool created = false;
+        host.CreateRoom("come in", ok => created = ok);
+        Assert.True(created);
+        On(_b);
+        var guest = new LocalRoomService();
+        List<CoopRoom> rooms = null;
+        guest.RefreshRooms(l => rooms = l);
+        var room = Assert.Single(rooms);
+        var joined = new List<bool>();
+        guest.JoinRoom(room, joined.Add);
+        Assert.True(Until(() => joined.Count > 0));
+        return (host, guest, room, joined);
+    }
+
+    private static RpcProbe View(NetworkEndpoint side, int id)
+    {
+        On(side);
+        var go = new GameObject("Probe");
+        go.AddComponent<NetworkView>().viewID = new NetworkViewID(id);
+        return go.AddComponent<RpcProbe>();
+    }
+
+    [Fact]
+    public void ARoomIsListedWithItsHostAndCommentJoinedOnceAndBothSidesLogIt()
+    {
+        var stdout = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            var (host, guest, room, joined) = Join();
+            Assert.Equal((host.CurrentRoom.HostName, "come in", _port), (room.HostName, room.Comment, room.Port));
+            Assert.Equal((true, 1, "MultiPlayerRoom"), (Network.isClient, Network.player.id, CoopSession.MapScene()));
+            Assert.Same(room, guest.CurrentRoom);
+            On(_a);
+            Assert.True(Until(() => Network.connections.Length == 1));
+            Assert.True(CoopSession.IsHost);
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        var lines = log.ToString().Split('\n');
+        const string stamp = @"^\[coop\] \d\d:\d\d:\d\d ";
+        Assert.Contains(lines, l => Regex.IsMatch(l, stamp + "player 1 connected"));
+        Assert.Contains(lines, l => Regex.IsMatch(l, stamp + $"connected to 127.0.0.1:{_port} as player 1"));
+        Assert.Equal(CoopLog.Verbose, lines.Any(l => Regex.IsMatch(l, stamp + "welcome sent to player 1")));
+    }
+
+    [Fact]
+    public void AJoinReportsExactlyOnce()
+    {
+        var (_, guest, room, joined) = Join();
+        Network.Raise("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
+        Network.Raise("OnConnectedToServer", null);
+        Assert.Equal(new[] { true }, joined);
+        Assert.Same(room, guest.CurrentRoom);
+        On(_c);
+        var quitter = new LocalRoomService();
+        var late = new List<bool>();
+        quitter.JoinRoom(room, late.Add);
+        quitter.LeaveRoom();   // before the answer: the join fails, once
+        Settle();
+        Assert.Equal((false, null), (late.Single(), quitter.CurrentRoom));
+    }
+
+    [Fact]
+    public void LeavingDisconnectsAndJoiningAGoneRoomReportsFalseAndLeaves()
+    {
+        var (host, guest, room, _) = Join();
+        guest.LeaveRoom();
+        Assert.Equal((NetworkPeerType.Disconnected, null, "MapMenuV4"), (Network.peerType, guest.CurrentRoom, CoopSession.MapScene()));
+        On(_a);
+        Assert.True(Until(() => Network.connections.Length == 0));
+        Network.Disconnect();   // the host goes away without unlisting its room
+        On(_b);
+        var joined = new List<bool>();
+        guest.JoinRoom(room, joined.Add);
+        Assert.True(Until(() => joined.Count > 0));
+        Assert.Equal((false, null, NetworkPeerType.Disconnected), (joined.Single(), guest.CurrentRoom, Network.peerType));
+        guest.RefreshRooms(l => Assert.Empty(l));
+    }
+
+    [Fact]
+    public void AnRpcRunsOnTheOtherSidesViewWithTheSameId()
+    {
+        Join();
+        var (a, b, other) = (View(_a, 5), View(_b, 5), View(_b, 6));
+        On(_a);
+        a.networkView.RPC("Ping", RPCMode.Others, "hi");
+        Assert.True(Until(() => b.got.Count > 0));
+        Assert.Equal(("hi/0", 0, 0), (string.Join(",", b.got), a.got.Count, other.got.Count));
+    }
+
+    [Fact]
+    public void RpcsGoWhereTheirModeOrTargetSays()
+    {
+        On(_a);
+        Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(2, _port, "127.0.0.1"));
+        foreach (var e in new[] { _b, _c })
+        {
+            On(e);
+            Network.Connect("127.0.0.1", _port);
+            Assert.True(Until(() => Network.isClient));
+        }
+        var sides = new[] { _a, _b, _c };
+        var probes = sides.Select(s => View(s, 7)).ToArray();
+        void Check(int from, Action<NetworkView> send, string expected)
+        {
+            foreach (var p in probes) p.got.Clear();
+            On(sides[from]);
+            send(probes[from].networkView);
+            Settle();
+            Assert.Equal(expected, string.Join(" ", probes.Select(p => string.Join(",", p.got))));
+        }
+        Check(1, v => v.RPC("Ping", RPCMode.Server, "s"), "s/1  ");
+        Check(1, v => v.RPC("Ping", RPCMode.Others, "o"), "o/1  o/1");
+        Check(1, v => v.RPC("Ping", RPCMode.All, "a"), "a/1 a/1 a/1");
+        Check(0, v => v.RPC("Ping", RPCMode.Server, "s"), "s/0  ");
+        Check(0, v => v.RPC("Ping", RPCMode.Others, "o"), " o/0 o/0");
+        Check(0, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/0");
+        Check(1, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/1");
+        Check(2, v => v.RPC("Ping", new NetworkPlayer(0), "t"), "t/2  ");
+    }
+
+    [Fact]
+    public void ASynchronizedViewMovesTheOtherSidesCopyAndClonesTakeTheirOwner()
+    {
+        Join();
+        On(_a);
+        var mover = new GameObject("Mover");
+        var view = mover.AddComponent<NetworkView>();
+        view.observed = mover.transform;
+        view.viewID = new NetworkViewID(9);
+        On(_b);
+        Network.PendingCloneIds.Enqueue((9, 0));
+        Network.PendingCloneIds.Enqueue((10, 1));
+        var copy = ZG.Object.Instantiate(mover);
+        var mine = ZG.Object.Instantiate(mover);
+        Assert.Equal((9, false, 10, true), (copy.networkView.viewID.id, copy.networkView.isMine, mine.networkView.viewID.id, mine.networkView.isMine));
+        On(_a);
+        mover.transform.position = new Vector3(1, 2, 3);
+        mover.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Assert.True(Until(() => copy.transform.position == new Vector3(1, 2, 3)));
+        Assert.Equal(mover.transform.rotation, copy.transform.rotation);
+        copy.transform.position = Vector3.zero;   // not the client's to send
+        Settle();
+        Assert.Equal(new Vector3(1, 2, 3), mover.transform.position);
+    }
+
+    [Fact]
+    public void SteamCannotBeReachedSoRoomsAreLocalAndSteamRequestsFail()
+    {
+        Assert.False(SteamService.Available);
+        Assert.IsType<LocalRoomService>(CoopRoomService.Current);
+        var steam = new SteamRoomService();
+        var results = new List<bool>();
+        steam.CreateRoom("x", results.Add);
+        steam.JoinRoom(new CoopRoom(), results.Add);
+        steam.RefreshRooms(l => Assert.Empty(l));
+        Assert.Equal(new[] { false, false }, results);
+        Assert.Null(steam.CurrentRoom);
+    }
+}
