@@ -9,6 +9,9 @@ public static class CoopSession
 {
     public static bool Active => Network.isServer || Network.isClient;
 
+    /// <summary>Whether the players' blows hit each other in the session's levels.</summary>
+    public static bool FriendlyFire { get; set; }
+
     /// <summary>This side hosts the session: it is the server.</summary>
     public static bool IsHost => Network.isServer;
 

@@ -140,6 +140,13 @@ namespace ZG
             {
                 return;
             }
+            if (!_isLocal && attacker != null)
+            {
+                // A host NPC: the blow goes to the host, which tells back how it ends.
+                MonoBasicLevel.levelManager.GetMainLevelView().RPC("NPCHit", RPCMode.Server, _runtimeID, isFromLeft, damage, retreatDistance, retreatRadian);
+                _faceManager.PlayFace(CharacterFaceData.NPC_HIT_FACE_ID);
+                return;
+            }
             _hp.DecreaseValueSafe(damage * NAGTIVE_EFFECT_RATIO);
             float push = retreatDistance * HARD_SKIN_RETREAT_RATIO;
             Vector3 p = GetPosition();
@@ -238,6 +245,12 @@ namespace ZG
         {
             Vector3 p = GetPosition();
             return Vector2.Distance(new Vector2(p.x, p.z), new Vector2(to.x, to.z));
+        }
+
+        /// <summary>Where the host says its NPC is.</summary>
+        public virtual void SetRemoteState(float x, float z)
+        {
+            SetPosition(new Vector3(x, 0, z));
         }
 
         /// <summary>On the ground: y follows from the depth z.</summary>

@@ -169,6 +169,16 @@ namespace ZG
             return _justOnHit;
         }
 
+        /// <summary>Where the other side says its player is, the way it faces and its HP.</summary>
+        public virtual void SetRemoteState(float x, float z, bool faceLeft, float hp)
+        {
+            _isFaceLeft = faceLeft;
+            _transform.localScale = new Vector3(faceLeft ? -1 : 1, 1, 1);
+            SetPosition(new Vector3(x, 0, z));
+            _hp.SetValue(Mathf.Min(hp, _hp.GetMaxValue()));
+            _isDied = _hp.IsEmpty();
+        }
+
         public virtual void Core()
         {
             _justOnHit = _hitThisFrame;
@@ -238,6 +248,11 @@ namespace ZG
             {
                 return;
             }
+            if (!_isLocal)
+            {
+                MonoBasicLevel.levelManager.SendToOthers("Halt");
+                return;
+            }
             _haltTimeLeft = NPCData.HALT_FREEZE_TIME;
             _haltParticle.Act();
         }
@@ -298,6 +313,12 @@ namespace ZG
         {
             if (_isDied)
             {
+                return;
+            }
+            if (!_isLocal)
+            {
+                // The other side's player: its own side takes the damage.
+                MonoBasicLevel.levelManager.SendToOthers("PlayerHit", attackValue);
                 return;
             }
             _hp.DecreaseValueSafe(attackValue);

@@ -95,7 +95,11 @@ namespace ZG
                 _hasDefendTarget = true;
                 _staticObjectDieTriggers.Add(new StaticObjectDieTrigger(target.GetRuntimeID(), () => _hasDefendTarget = false));
             }
-            SpawnNextWave();
+            // In a two-player level the host brings the waves; the client sees them as mirrors.
+            if (!level.IsPvPLevel() || Network.isServer)
+            {
+                SpawnNextWave();
+            }
         }
 
         private void SpawnNextWave()

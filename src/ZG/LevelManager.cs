@@ -56,11 +56,19 @@ namespace ZG
         public LevelManager()
         {
             MonoBasicLevel.levelManager = this;
+            _isPvPLevel = CoopSession.Active;
+            _friendlyFire = _isPvPLevel && CoopSession.FriendlyFire;
             _levelDesign = new LevelDesign(MapGeneralLogic_V4.SelectedLevelID);
             _mainCamera = new BasicCamera((GameObject)Object.Instantiate(Resources.Load(InLevelUIData.MAIN_CAMERA_RESOURCE_PATH)));
             _sceneManager = new SceneManager(_levelDesign.GetSceneSuiteID(), _mainCamera);
             var slots = new int[] { WeaponGeneralLogic.GetWeaponEquipAtSlot(1), WeaponGeneralLogic.GetWeaponEquipAtSlot(2), WeaponGeneralLogic.GetWeaponEquipAtSlot(3) };
-            _player = new BasicPlayer(true, _isPvPLevel, new TouchController(), slots, PlayerData.BORN_POSITION, LevelConstants.PLAYER_RUNTIME_ID_PREFIX);
+            _player = new BasicPlayer(true, _isPvPLevel, new TouchController(), slots, PlayerData.BORN_POSITION + BornOffset(Network.player.id), LevelConstants.PLAYER_RUNTIME_ID_PREFIX + Network.player.id);
+            if (_isPvPLevel)
+            {
+                // The other side's player, moved by what it sends; the host is player 0, its client 1.
+                int other = Network.isServer ? 1 : 0;
+                _remotePlayer = new BasicPlayer(false, true, new NetworkController(), slots, PlayerData.BORN_POSITION + BornOffset(other), LevelConstants.PLAYER_RUNTIME_ID_PREFIX + other);
+            }
             _combo = new Combo((GameObject)Object.Instantiate(Resources.Load(InLevelUIData.IN_LEVEL_KILL_RESOURCE_PATH)));
             _audioManager = new AudioManager(_levelDesign.GetBGMID());
             _inLevelUIManager = new InLevelUIManager();
@@ -111,12 +119,45 @@ namespace ZG
             return list;
         }
 
+        /// <summary>In a two-player level the host's players stand apart in depth.</summary>
+        private static Vector3 BornOffset(int playerID)
+        {
+            return new Vector3(0, 0, 150 * playerID);
+        }
+
+        /// <summary>The host's NPCs; the client sees them as mirrors.</summary>
         public virtual BaseNPC SpawnNPC(int typeID, Vector3 bornPos)
         {
-            bool local = !_isPvPLevel || Network.isServer;
-            var npc = new BaseNPC(typeID, LevelConstants.NPC_RUNTIME_ID_PREFIX + _nextNPCRuntimeID++, bornPos, local);
+            var npc = new BaseNPC(typeID, LevelConstants.NPC_RUNTIME_ID_PREFIX + _nextNPCRuntimeID++, bornPos, true);
             _npcList.Add(npc);
+            SendToOthers("SpawnNPC", npc.GetRuntimeID(), typeID, bornPos.x, bornPos.z);
             return npc;
+        }
+
+        /// <summary>The client's copy of a host NPC: it does not think, and hits on it go to the host.</summary>
+        public virtual void AddNPCMirror(int runtimeID, int typeID, Vector3 bornPos)
+        {
+            _npcList.Add(new BaseNPC(typeID, runtimeID, bornPos, false));
+        }
+
+        public virtual BaseNPC FindNPC(int runtimeID)
+        {
+            return _npcList.Find(n => n.GetRuntimeID() == runtimeID);
+        }
+
+        /// <summary>The level's network view, on the BasicLevel object in a coop session.</summary>
+        public virtual NetworkView GetMainLevelView()
+        {
+            return GameObject.Find("BasicLevel")?.networkView;
+        }
+
+        /// <summary>An RPC to the other side's level; nothing is sent outside a coop session.</summary>
+        public virtual void SendToOthers(string name, params object[] args)
+        {
+            if (_isPvPLevel)
+            {
+                GetMainLevelView()?.RPC(name, RPCMode.Others, args);
+            }
         }
 
         public virtual int NewStaticObjectRuntimeID()
@@ -135,6 +176,10 @@ namespace ZG
         /// </summary>
         public virtual void OnNPCDying(BaseNPC npc, BasicPlayer attacker)
         {
+            if (npc.GetIsLocal())
+            {
+                SendToOthers("NPCDie", npc.GetRuntimeID());
+            }
             _levelScorer.AddKill(attacker != null && attacker.IsLocal());
             if (attacker != null)
             {
@@ -223,6 +268,10 @@ namespace ZG
             }
             _state = STATE_END;
             _endStatus = status;
+            if (Network.isServer)
+            {
+                SendToOthers("LevelEnd", status);
+            }
             int kills = _levelScorer.GetLocalNPCKilled();
             int addEXP = kills * EXP_PER_KILL, comboEXP = _combo.GetMaxComboNumber() * EXP_PER_COMBO, addSoftCoin = kills * SOFT_COIN_PER_KILL;
             _inLevelUIManager.ShowEnd(status, addEXP, addSoftCoin, comboEXP);
@@ -257,6 +306,18 @@ namespace ZG
             }
             _player.Core();
             _remotePlayer?.Core();
+            if (_isPvPLevel)
+            {
+                Vector3 p = _player.GetPosition();
+                SendToOthers("PlayerState", p.x, p.z, _player.IsFaceLeft(), _player.GetHP());
+                foreach (BaseNPC npc in _npcList)
+                {
+                    if (npc.GetIsLocal() && !npc.IsDying())
+                    {
+                        SendToOthers("NPCState", npc.GetRuntimeID(), npc.GetPosition().x, npc.GetPosition().z);
+                    }
+                }
+            }
             if (_state == STATE_RUN)
             {
                 foreach (BaseNPC npc in _npcList.ToArray())
@@ -297,7 +358,7 @@ namespace ZG
                     EndLevel(GetLevelType() == LevelDesign.CHALLENGE_LEVEL_TYPE ? LEVEL_END_WIN : LEVEL_END_LOSE);
                 }
             }
-            else if (_levelDesign.IsCleared())
+            else if (_levelDesign.IsCleared() && (!_isPvPLevel || Network.isServer))
             {
                 EndLevel(LEVEL_END_WIN);
             }

@@ -19,6 +19,20 @@ public class RpcProbe : MonoBehaviour
     private void Ping(string what, NetworkMessageInfo info) => got.Add($"{what}/{info.sender}");
 }
 
+/// <summary>The other side's level as a test stands in for it: it records what reaches it.</summary>
+public class LevelProbe : MonoBehaviour
+{
+    public readonly List<string> got = new();
+    private void PlayerState(float x, float z, bool faceLeft, float hp) => got.Add($"PlayerState {x} {z}");
+    private void SpawnNPC(int id, int type, float x, float z) => got.Add($"SpawnNPC {id}");
+    private void NPCState(int id, float x, float z) => got.Add("NPCState");
+    private void NPCDie(int id) => got.Add($"NPCDie {id}");
+    private void NPCHit(int id, bool fromLeft, float damage, int retreat, float radian) => got.Add($"NPCHit {id} {damage}");
+    private void Halt() => got.Add("Halt");
+    private void PlayerHit(float damage) => got.Add($"PlayerHit {damage}");
+    private void LevelEnd(int status) => got.Add($"LevelEnd {status}");
+}
+
 /// <summary>
 /// Two or three sides on loopback in this process: each a NetworkEndpoint, made current while it
 /// acts; the frame loop polls them all. Ports start at one the OS gives free.
@@ -245,5 +259,75 @@ public class CoopTests : IDisposable
         steam.RefreshRooms(l => Assert.Empty(l));
         Assert.Equal(new[] { false, false }, results);
         Assert.Null(steam.CurrentRoom);
+    }
+
+    /// <summary>This process's level plays one side; a LevelProbe on the other side's endpoint stands in for the other level.</summary>
+    private (Host level, LevelProbe other) CoopLevel(bool asHost)
+    {
+        Join();
+        var probe = View(asHost ? _b : _a, MonoBasicLevel.LEVEL_VIEW_ID).gameObject.AddComponent<LevelProbe>();
+        On(asHost ? _a : _b);
+        return (LevelTests.BootLevel(), probe);
+    }
+
+    private static void Step(Host level, int frames)
+    {
+        for (int i = 0; i < frames; i++) { level.Frame(); Thread.Sleep(2); }
+    }
+
+    [Fact]
+    public void TheHostRunsTheNPCsHaltsBothPlayersAndCountsTheClientsKill()
+    {
+        var (level, client) = CoopLevel(asHost: true);
+        var lm = MonoBasicLevel.levelManager;
+        Assert.True(lm.IsPvPLevel());
+        Step(level, 70);
+        Assert.Contains(client.got, g => g.StartsWith("SpawnNPC") );
+        Assert.Contains(client.got, g => g.StartsWith("PlayerState 200 "));
+        On(_b);
+        client.networkView.RPC("PlayerState", RPCMode.Others, 400f, 350f, true, 50f);
+        On(_a);
+        Step(level, 10);
+        Assert.Equal((400f, 50f, true), (lm.GetRemotePlayer().GetPosition().x, lm.GetRemotePlayer().GetHP(), lm.GetRemotePlayer().IsFaceLeft()));
+
+        var p = lm.GetPlayer().GetPosition();
+        var halt = lm.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 100, 0, p.z + 100));
+        halt.SetElite(new HaltElite(halt));
+        Step(level, (int)(NPCData.HALT_CD * 60) + 5);
+        Assert.True(lm.GetPlayer().IsHalted());
+        Assert.Contains("Halt", client.got);
+
+        int kills = lm.GetLevelScorer().GetLocalNPCKilled();
+        On(_b);
+        client.networkView.RPC("NPCHit", RPCMode.Server, halt.GetRuntimeID(), false, 1e6f, 0, 0f);
+        On(_a);
+        Step(level, 10);
+        Assert.True(halt.IsDying());
+        Assert.Equal(kills, lm.GetLevelScorer().GetLocalNPCKilled());
+        Assert.Contains(AchivementGeneralLogicData.MELEE_KILL_A, lm.GetLocalNetworkGameManager()._clientAchievements);
+        Assert.Contains($"NPCDie {halt.GetRuntimeID()}", client.got);
+    }
+
+    [Fact]
+    public void TheClientSeesTheHostsNPCsAndPlayerAndItsBlowsGoToTheHost()
+    {
+        var (level, host) = CoopLevel(asHost: false);
+        var lm = MonoBasicLevel.levelManager;
+        Assert.Empty(lm.GetNPCList());   // the host brings the waves
+        var p = lm.GetPlayer().GetPosition();
+        On(_a);
+        host.networkView.RPC("SpawnNPC", RPCMode.Others, 77, NPCData.NPC_70_TYPE, p.x + 100, p.z);
+        host.networkView.RPC("PlayerState", RPCMode.Others, 300f, 200f, false, 80f);
+        host.networkView.RPC("Halt", RPCMode.Others);
+        On(_b);
+        Step(level, 10);
+        var mirror = lm.FindNPC(77);
+        Assert.NotNull(mirror);
+        Assert.Equal(300f, lm.GetRemotePlayer().GetPosition().x);
+        Assert.True(lm.GetPlayer().IsHalted());
+        mirror.BeHit(false, 30f, 0, 0f, lm.GetPlayer());
+        Assert.Equal(NPCData.HP[7], mirror.GetHP());   // the host decides
+        Step(level, 10);
+        Assert.Contains("NPCHit 77 30", host.got);
     }
 }
