@@ -80,7 +80,9 @@ public class InLevelUITests
         Input.SetVirtualTouch(9, null);
         host.Frames(12);
         Assert.Equal(hp - (int)(Near_A_Data.ATTACK[0] * 1.5f), npc.GetHP(), 1);
-        Assert.Throws<System.Exception>(() => Level.GetPlayer().AddInfiniteBuff(9, 1f));
+        Level.LevelToInfinite(new System.Collections.Generic.List<InfiniteBuffMeta> { new(9, 1f) });
+        var unknown = new InfiniteButton(GameObject.Find("InfiniteDialog").transform.Find("Button1"), new InfiniteBuffMeta(9, 1f));
+        Assert.Throws<System.Exception>(() => unknown.OnActiveHandler());
     }
 
     [Fact]

@@ -100,10 +100,22 @@ public class LevelTests
         foreach (var w in Level.GetNPCList().ToArray()) w.Destroy();
         var p = player.GetPosition();
         var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 300, 0, p.z));
-        host.Frames(120);
-        Assert.True(npc.GetPosition().x < p.x + 300);
-        Assert.True(player.GetHP() < PlayerData.HP_MAX);
-        Assert.True(player.IsUnderAttacking());
+        npc.AddSlowBuff(0.5f, 0.5f);
+        Assert.Equal(NPCData.SPEED[7] / 2, npc.GetSpeed());
+        Godot.Input.Joypads.Add(0);
+        try
+        {
+            host.Frames(150);
+            Assert.Equal(NPCData.SPEED[7], npc.GetSpeed());
+            Assert.True(npc.GetPosition().x < p.x + 300);
+            Assert.True(player.GetHP() < PlayerData.HP_MAX);
+            Assert.True(player.IsUnderAttacking());
+            Assert.True(Godot.Input.GetJoyVibrationStrength(0).Y > 0);   // the hit rumbles
+        }
+        finally
+        {
+            Godot.Input.Joypads.Clear();
+        }
         for (int i = 0; i < 60 * 30 && !player.IsDied(); i++) host.Frame();
         Assert.True(player.IsDied());
         Assert.False(Level.IsEnd());
@@ -227,6 +239,7 @@ public class LevelTests
         KillAll(npcs[1]);
         host.Frames(60);
         Assert.Equal(2, Level.GetCombo().GetComboNumber());
+        Assert.Equal("2KILLS", ((TextMesh)GameObject.Find("KillUI(Clone)").transform.Find("KillText").GetComponent(typeof(TextMesh))).text);
         host.Frames(60 * 3);
         Assert.Equal(0, Level.GetCombo().GetComboNumber());
         Assert.Equal(2, Level.GetCombo().GetMaxComboNumber());
