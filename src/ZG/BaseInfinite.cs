@@ -18,11 +18,6 @@ namespace ZG
             _buffList = buffList;
         }
 
-        public virtual List<InfiniteBuffMeta> GetBuffList()
-        {
-            return _buffList;
-        }
-
         public override void Core()
         {
             BasicPlayer player = MonoBasicLevel.levelManager.GetPlayer();

@@ -140,7 +140,7 @@ namespace ZG
             {
                 return;
             }
-            if (!_isLocal && attacker != null)
+            if (!_isLocal && damage < float.MaxValue)
             {
                 // A host NPC: the blow goes to the host, which tells back how it ends.
                 MonoBasicLevel.levelManager.GetMainLevelView().RPC("NPCHit", RPCMode.Server, _runtimeID, isFromLeft, damage, retreatDistance, retreatRadian);

@@ -60,11 +60,6 @@ namespace ZG
         {
         }
 
-        public virtual int GetWeaponID()
-        {
-            return _weaponID;
-        }
-
         /// <summary>Moves the player while the controller's stick is held, otherwise stands by.</summary>
         public virtual void Core()
         {

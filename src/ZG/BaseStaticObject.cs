@@ -42,11 +42,6 @@ namespace ZG
             return view.transform;
         }
 
-        public virtual int GetStaticObjectType()
-        {
-            return _type;
-        }
-
         public virtual int GetRuntimeID()
         {
             return _runtimeID;

@@ -41,11 +41,6 @@ namespace ZG
             return _chargeDialog.position.z == 0;
         }
 
-        public virtual bool IsInfiniteShow()
-        {
-            return _infiniteButtons.Count > 0;
-        }
-
         public virtual void ShowEnd(int status, int addEXP, int addSoftCoin, int comboEXP)
         {
             _endDialog.SetInfo(status, addEXP, addSoftCoin, comboEXP);

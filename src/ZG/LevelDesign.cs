@@ -88,7 +88,8 @@ namespace ZG
                     : i == 1 ? new Container_02(view, cx, cz, drops, id, true) : new Container_03(view, cx, cz, drops, id, true));
             }
             level.AddStaticObject(new BaseBarrier(x + 900, 500, level.NewStaticObjectRuntimeID()));
-            if (_levelType == NORMAL_LEVEL_TYPE && _levelID % 2 == 0)
+            // A two-player level has no defend target: each side's static objects are its own.
+            if (_levelType == NORMAL_LEVEL_TYPE && _levelID % 2 == 0 && !level.IsPvPLevel())
             {
                 var target = new DefendTarget(x + 1200, 400, level.NewStaticObjectRuntimeID());
                 level.AddStaticObject(target);

@@ -13,6 +13,8 @@ namespace ZG
     {
         [NonSerialized] public static int LEVEL_END_WIN = 1;
         [NonSerialized] public static int LEVEL_END_LOSE = 2;
+        /// <summary>A two-player level whose other side went away.</summary>
+        [NonSerialized] public static int LEVEL_END_OFFLINE = 3;
         /// <summary>Seconds of the start phase, when the players move but nothing attacks.</summary>
         [NonSerialized] public static float START_TIME = 1.0f;
         /// <summary>Seconds between the local player's fall and the lost end, while it can still be revived.</summary>
@@ -137,7 +139,22 @@ namespace ZG
         /// <summary>The client's copy of a host NPC: it does not think, and hits on it go to the host.</summary>
         public virtual void AddNPCMirror(int runtimeID, int typeID, Vector3 bornPos)
         {
-            _npcList.Add(new BaseNPC(typeID, runtimeID, bornPos, false));
+            if (FindNPC(runtimeID) == null)
+            {
+                _npcList.Add(new BaseNPC(typeID, runtimeID, bornPos, false));
+            }
+        }
+
+        /// <summary>The client's level is up: it gets the NPCs that came before it was there.</summary>
+        public virtual void OnClientReady()
+        {
+            foreach (BaseNPC npc in _npcList)
+            {
+                if (!npc.IsDying())
+                {
+                    SendToOthers("SpawnNPC", npc.GetRuntimeID(), npc.GetTypeID(), npc.GetPosition().x, npc.GetPosition().z);
+                }
+            }
         }
 
         public virtual BaseNPC FindNPC(int runtimeID)
@@ -178,7 +195,7 @@ namespace ZG
         {
             if (npc.GetIsLocal())
             {
-                SendToOthers("NPCDie", npc.GetRuntimeID());
+                SendToOthers("NPCDie", npc.GetRuntimeID(), attacker == _remotePlayer ? 1 - Network.player.id : Network.player.id);
             }
             _levelScorer.AddKill(attacker != null && attacker.IsLocal());
             if (attacker != null)
@@ -217,7 +234,10 @@ namespace ZG
                 return;
             }
             _playerDieTimeLeft = PLAYER_DIE_END_TIME;
-            _state = STATE_DIALOG;
+            if (!_isPvPLevel)
+            {
+                _state = STATE_DIALOG;
+            }
             _inLevelUIManager.ShowCharge(PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(player.GetReviveTime()));
         }
 
@@ -244,9 +264,10 @@ namespace ZG
             Application.LoadLevel("StoreMenu");
         }
 
+        /// <summary>A two-player game goes on behind the menu: only a level of one's own is held.</summary>
         public virtual void Pause()
         {
-            if (_state == STATE_RUN)
+            if (_state == STATE_RUN && !_isPvPLevel)
             {
                 _state = STATE_PAUSE;
             }
@@ -268,8 +289,14 @@ namespace ZG
             }
             _state = STATE_END;
             _endStatus = status;
+            _inLevelUIManager.ResumeFromCharge();
             if (Network.isServer)
             {
+                // The client's kills earned these achievements on the host; they are the client's to record.
+                foreach (int id in _localNetworkGameManager._clientAchievements)
+                {
+                    SendToOthers("ClientAchievement", id);
+                }
                 SendToOthers("LevelEnd", status);
             }
             int kills = _levelScorer.GetLocalNPCKilled();

@@ -2,16 +2,14 @@ using System;
 
 namespace ZG
 {
-    /// <summary>The kills of the level: this instance's player's, and all of them.</summary>
+    /// <summary>The kills of the level by this instance's player.</summary>
     [Serializable]
     public class LevelScorer
     {
         private int _localNPCKilled;
-        private int _totalNPCKilled;
 
         public virtual void AddKill(bool byLocalPlayer)
         {
-            _totalNPCKilled++;
             if (byLocalPlayer)
             {
                 _localNPCKilled++;
@@ -21,11 +19,6 @@ namespace ZG
         public virtual int GetLocalNPCKilled()
         {
             return _localNPCKilled;
-        }
-
-        public virtual int GetTotalNPCKilled()
-        {
-            return _totalNPCKilled;
         }
     }
 }

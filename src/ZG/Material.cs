@@ -75,6 +75,7 @@ public class Material : Object
         gd.AlbedoColor = new Godot.Color(c.r, c.g, c.b, c.a);
         gd.AlbedoTexture = _mainTexture?.gd;
         gd.Uv1Scale = new Godot.Vector3(_textureScale.x, _textureScale.y, 1f);
-        gd.Uv1Offset = new Godot.Vector3(_textureOffset.x, _textureOffset.y, 0f);
+        // Godot's v runs down the texture and Unity's up, so the offset is measured from the other edge.
+        gd.Uv1Offset = new Godot.Vector3(_textureOffset.x, 1f - _textureScale.y - _textureOffset.y, 0f);
     }
 }

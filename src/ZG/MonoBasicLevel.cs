@@ -21,8 +21,22 @@ namespace ZG
                 var view = (NetworkView)gameObject.AddComponent(typeof(NetworkView));
                 view.stateSynchronization = NetworkStateSynchronization.Off;
                 view.viewID = new NetworkViewID(LEVEL_VIEW_ID, 0);
+                Network.Event += OnNetworkEvent;
             }
             _levelManager = new LevelManager();
+            if (CoopSession.Active && !Network.isServer)
+            {
+                networkView.RPC("ClientReady", RPCMode.Server);
+            }
+        }
+
+        /// <summary>The other side went away: the two-player level ends offline.</summary>
+        private void OnNetworkEvent(string message, object detail)
+        {
+            if (message == "OnDisconnectedFromServer" || message == "OnPlayerDisconnected")
+            {
+                _levelManager.EndLevel(LevelManager.LEVEL_END_OFFLINE);
+            }
         }
 
         private void Update()
@@ -32,6 +46,7 @@ namespace ZG
 
         private void OnDestroy()
         {
+            Network.Event -= OnNetworkEvent;
             _levelManager.Destroy();
         }
 
@@ -41,7 +56,10 @@ namespace ZG
         private void Halt() => _levelManager.GetPlayer().SetHalt();
         private void SpawnNPC(int runtimeID, int typeID, float x, float z) => _levelManager.AddNPCMirror(runtimeID, typeID, new Vector3(x, 0, z));
         private void NPCState(int runtimeID, float x, float z) => _levelManager.FindNPC(runtimeID)?.SetRemoteState(x, z);
-        private void NPCDie(int runtimeID) => _levelManager.FindNPC(runtimeID)?.BeHit(false, float.MaxValue, 0, 0, null);
+        private void NPCDie(int runtimeID, int killerID) =>
+            _levelManager.FindNPC(runtimeID)?.BeHit(false, float.MaxValue, 0, 0, killerID == Network.player.id ? _levelManager.GetPlayer() : null);
+        private void ClientReady() => _levelManager.OnClientReady();
+        private void ClientAchievement(int id) => AchivementGeneralLogic.TriggerAchivement(1, id, false);
         private void LevelEnd(int status) => _levelManager.EndLevel(status);
 
         /// <summary>The client's blow on a host NPC: the host applies it, with the client's player as the attacker.</summary>

@@ -32,7 +32,7 @@ namespace ZG
             MonoBasicLevel.levelManager?.QuitLevel();
         }
 
-        /// <summary>A two-player level cannot be left from the pause menu.</summary>
+        /// <summary>A two-player level cannot be left from the pause menu: it goes on for the other player.</summary>
         public static bool CanQuit()
         {
             return MonoBasicLevel.levelManager != null && !MonoBasicLevel.levelManager.IsPvPLevel();

@@ -49,13 +49,17 @@ namespace ZG
         public static void IncreaseEXP(int exp)
         {
             int level = GetEXPLevel(), current = GetEXPForNextLevel() + exp;
-            while (level < PlayerGeneralLogicData.EXP_LEVEL_MAX && current >= PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level])
+            // As the end dialog counts: a level is passed once its EXP is exceeded.
+            while (level < PlayerGeneralLogicData.EXP_LEVEL_MAX && current > PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level])
             {
                 current -= PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level];
                 level++;
             }
             LanraRaGameData.GetInstance().SetInt("EXP_Level", level);
             LanraRaGameData.GetInstance().SetInt("EXP_For_Next_Level", level == PlayerGeneralLogicData.EXP_LEVEL_MAX ? 0 : current);
+            AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_A, false);
+            AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_B, false);
+            AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_C, false);
         }
 
         public static int GetHardCoinNum()
@@ -78,9 +82,13 @@ namespace ZG
             return LanraRaGameData.GetInstance().GetInt("Soft_Coin_Num");
         }
 
+        /// <summary>Coins earned also count toward the soft coin achievements.</summary>
         public static void IncreaseSoftCoinNum(int num)
         {
             LanraRaGameData.GetInstance().SetInt("Soft_Coin_Num", GetSoftCoinNum() + num);
+            AchivementGeneralLogic.TriggerAchivement(num, AchivementGeneralLogicData.SOFT_COIN_GET_A, false);
+            AchivementGeneralLogic.TriggerAchivement(num, AchivementGeneralLogicData.SOFT_COIN_GET_B, false);
+            AchivementGeneralLogic.TriggerAchivement(num, AchivementGeneralLogicData.SOFT_COIN_GET_C, false);
         }
 
         public static void DecreaseSoftCoinNum(int num)

@@ -329,5 +329,15 @@ public class CoopTests : IDisposable
         Assert.Equal(NPCData.HP[7], mirror.GetHP());   // the host decides
         Step(level, 10);
         Assert.Contains("NPCHit 77 30", host.got);
+        On(_a);
+        host.networkView.RPC("NPCDie", RPCMode.Others, 77, 1);   // the client's blow killed it
+        On(_b);
+        Step(level, 10);
+        Assert.Equal(1, lm.GetLevelScorer().GetLocalNPCKilled());
+        On(_a);
+        Network.Disconnect();
+        On(_b);
+        Step(level, 20);
+        Assert.True(lm.IsEnd());
     }
 }

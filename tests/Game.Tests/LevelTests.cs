@@ -84,11 +84,14 @@ public class LevelTests
         var front = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
         var behind = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x - 100, 0, p.z));
         float hp = front.GetHP();
-        Attack(host);
+        Input.SetVirtualTouch(9, new Vector2(Screen.width - TouchController.BUTTON_FROM_CORNER[0].x, TouchController.BUTTON_FROM_CORNER[0].y));
+        host.Frames(2);
+        Input.SetVirtualTouch(9, null);
+        host.Frames(6);   // the blow lands after ATTACK_TRIGGER_TIME and shakes the camera
+        Assert.True(Level.GetMainCamera().IsShaking());
         Assert.Equal(hp - Near_A_Data.ATTACK[0], front.GetHP(), 1);
         Assert.Equal(hp, behind.GetHP());
         Assert.True(front.GetPosition().x > p.x + 100);   // pushed back
-        Assert.True(Level.GetMainCamera().IsShaking() || player.GetHP() > 0);
     }
 
     [Fact]
