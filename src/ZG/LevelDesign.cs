@@ -68,6 +68,12 @@ namespace ZG
             return _challengeScore;
         }
 
+        /// <summary>The rounds of waves a challenge level has cleared.</summary>
+        public virtual int GetClearedStages()
+        {
+            return _supplyRound;
+        }
+
         public virtual bool IsCleared()
         {
             return _wavesCleared && !_hasDefendTarget;

@@ -308,6 +308,10 @@ namespace ZG
             {
                 MapGeneralLogic_V4.OpenLevel(_levelDesign.GetLevelID() + 1);
             }
+            if (GetLevelType() == LevelDesign.CHALLENGE_LEVEL_TYPE)
+            {
+                MapGeneralLogic_V4.ClearChallengeStages(_levelDesign.GetLevelID(), _levelDesign.GetClearedStages());
+            }
             PlayerGeneralLogic.Save();
             AchivementGeneralLogic.Save();
         }

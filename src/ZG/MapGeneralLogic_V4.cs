@@ -44,6 +44,24 @@ namespace ZG
             }
         }
 
+        /// <summary>
+        /// A challenge level ended after clearing stages rounds of its waves: its progress is one
+        /// more than its best, and the challenge group achievement of the level follows it.
+        /// </summary>
+        public static void ClearChallengeStages(int levelID, int stages)
+        {
+            int[] progress = PlayerPrefsX.GetIntArray("LevelProgress");
+            int group = Array.IndexOf(CHALLENGE_LEVEL_ID, levelID);
+            if (group < 0 || 1 + stages <= progress[levelID])
+            {
+                return;
+            }
+            progress[levelID] = 1 + stages;
+            PlayerPrefsX.SetIntArray("LevelProgress", progress);
+            int[] achievements = { AchivementGeneralLogicData.CHALLENGE_GROUP_A, AchivementGeneralLogicData.CHALLENGE_GROUP_B, AchivementGeneralLogicData.CHALLENGE_GROUP_C };
+            AchivementGeneralLogic.SetValueTriggerAchivement(stages, achievements[group], false);
+        }
+
         public static LevelMetaData_V4[] GetChallengeLevelList()
         {
             return CHALLENGE_LEVEL_ID.Select(id => new LevelMetaData_V4(id)).ToArray();

@@ -91,14 +91,21 @@ public class InLevelUITests
         var host = BootLevel(level: 4);
         RunPhase(host);
         LevelGeneralLogic_V4.SetInfiniteChallengeLevelHighScore(0);
-        KillAll(Level.GetNPCList().ToArray());
+        PlayerPrefsX.SetIntArray("LevelProgress", new[] { 0, 1, 1, 1, 1, 1, 1 });
+        for (int wave = 0; wave < 4; wave++)   // level 4 has 4 waves: one round, and the next begins
+        {
+            KillAll(Level.GetNPCList().Where(n => !n.IsDying()).ToArray());
+            host.Frames(2);
+        }
+        int score = Level.GetLevelDesign().GetChallengeScore();
         Level.EndLevel(LevelManager.LEVEL_END_WIN);
         var view = GameObject.Find("LevelEndDialog(Clone)").transform;
         string Text(string n) => ((TextMesh)view.Find(n).GetComponent(typeof(TextMesh))).text;
         Assert.Equal("Challenge over", Text("TitleText"));
-        Assert.Equal("Score: 2", Text("ScoreText"));
+        Assert.Equal("Score: " + score, Text("ScoreText"));
         Assert.Equal("New record", Text("RecordText"));
-        Assert.Equal(2, LevelGeneralLogic_V4.GetInfiniteChallengeLevelHighScore());
+        Assert.Equal(score, LevelGeneralLogic_V4.GetInfiniteChallengeLevelHighScore());
+        Assert.Equal(2, MapGeneralLogic_V4.GetChallengeLevelList()[0].GetChallengeProgress());   // one round cleared
         Assert.Equal(0f, view.Find("LoseFigure").localScale.x);
         string exp0 = Text("EXPText");
         host.Frames(10);
