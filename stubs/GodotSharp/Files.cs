@@ -20,26 +20,17 @@ public partial class FileAccess : RefCounted
         WriteRead = 7,
     }
 
-    private static Error _lastError;
     private readonly string _file;
 
     private FileAccess(string file) => _file = file;
-
-    public static Error GetOpenError() => _lastError;
 
     public static bool FileExists(string path) => File.Exists(ProjectSettings.GlobalizePath(path));
 
     public static FileAccess? Open(string path, ModeFlags flags)
     {
         var file = ProjectSettings.GlobalizePath(path);
-        if ((flags & ModeFlags.Write) == 0 && !File.Exists(file))
-        {
-            _lastError = Error.FileNotFound;
-            return null;
-        }
-        if (flags == ModeFlags.Write || flags == ModeFlags.WriteRead) File.WriteAllText(file, string.Empty);
-        _lastError = Error.Ok;
-        return new FileAccess(file);
+        // The game only reads: a file that is not there opens as null.
+        return File.Exists(file) ? new FileAccess(file) : null;
     }
 
     public string GetAsText(bool skipCr = false)
@@ -47,8 +38,6 @@ public partial class FileAccess : RefCounted
         var text = File.ReadAllText(_file);
         return skipCr ? text.Replace("\r", string.Empty) : text;
     }
-
-    public void StoreString(string @string) => File.AppendAllText(_file, @string);
 
     public void Close()
     {
@@ -78,13 +67,7 @@ public partial class ConfigFile : RefCounted
         return @default;
     }
 
-    public bool HasSection(string section) => _sections.ContainsKey(section);
-
     public bool HasSectionKey(string section, string key) => _sections.TryGetValue(section, out var k) && k.ContainsKey(key);
-
-    public string[] GetSections() => _sections.Keys.ToArray();
-
-    public string[] GetSectionKeys(string section) => _sections.TryGetValue(section, out var k) ? k.Keys.ToArray() : Array.Empty<string>();
 
     public void EraseSectionKey(string section, string key)
     {

@@ -185,8 +185,6 @@ public partial class Control : CanvasItem
     {
         if (IsInsideTree()) GetViewport().FocusOwner = this;
     }
-
-    public bool HasFocus() => IsInsideTree() && GetViewport().FocusOwner == this;
 }
 
 public partial class ColorRect : Control

@@ -16,9 +16,7 @@ namespace Godot.NativeInterop
 
     public static class GodotBoolExtensions
     {
-        public static godot_bool ToGodotBool(this bool @bool) => @bool ? godot_bool.True : godot_bool.False;
-        public static bool ToBool(this godot_bool godotBool) => godotBool != godot_bool.False;
-    }
+        public static godot_bool ToGodotBool(this bool @bool) => @bool ? godot_bool.True : godot_bool.False;    }
 
     public readonly struct godot_string_name
     {

@@ -18,16 +18,8 @@ public struct Vector2 : IEquatable<Vector2>
     public static Vector2 Zero => new(0, 0);
     public static Vector2 One => new(1, 1);
 
-    public float Length() => MathF.Sqrt(X * X + Y * Y);
-    public float LengthSquared() => X * X + Y * Y;
-    public float DistanceTo(Vector2 to) => (to - this).Length();
+    public float Length() => MathF.Sqrt(X * X + Y * Y);    public float DistanceTo(Vector2 to) => (to - this).Length();
     public Vector2 Lerp(Vector2 to, float weight) => new(X + (to.X - X) * weight, Y + (to.Y - Y) * weight);
-
-    public Vector2 Normalized()
-    {
-        var l = Length();
-        return l == 0 ? Zero : this / l;
-    }
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.X + b.X, a.Y + b.Y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.X - b.X, a.Y - b.Y);
@@ -97,7 +89,5 @@ public static class Mathf
     public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     public static float Abs(float s) => MathF.Abs(s);
-    public static float Lerp(float from, float to, float weight) => from + (to - from) * weight;
-    public static int RoundToInt(float s) => (int)MathF.Round(s);
-    public static float Round(float s) => MathF.Round(s);
+    public static float Lerp(float from, float to, float weight) => from + (to - from) * weight;    public static float Round(float s) => MathF.Round(s);
 }

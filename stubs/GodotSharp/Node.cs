@@ -126,10 +126,6 @@ public partial class Node : GodotObject
         throw new InvalidOperationException("The node is not inside a Viewport.");
     }
 
-    public int GetChildCount(bool includeInternal = false) => _children.Count;
-
-    public Node GetChild(int idx, bool includeInternal = false) => _children[idx < 0 ? _children.Count + idx : idx];
-
     public Array<Node> GetChildren(bool includeInternal = false) => new(_children);
 
     public void AddChild(Node node, bool forceReadableName = false, InternalMode @internal = InternalMode.Disabled)
@@ -161,8 +157,6 @@ public partial class Node : GodotObject
         _queuedForDeletion = true;
         SceneTree.QueueDelete(this);
     }
-
-    public bool IsQueuedForDeletion() => _queuedForDeletion;
 
     internal override void OnFree()
     {

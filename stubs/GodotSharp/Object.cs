@@ -19,9 +19,7 @@ public partial class GodotObject : IDisposable
     }
 
     public class SignalName
-    {
-        public static readonly StringName ScriptChanged = "script_changed";
-    }
+    {    }
 
     private readonly Dictionary<string, List<Callable>> _connections = new();
     internal bool _freed;
@@ -31,8 +29,6 @@ public partial class GodotObject : IDisposable
     public virtual void _Notification(int what)
     {
     }
-
-    public void Notification(int what, bool reversed = false) => _Notification(what);
 
     public void Free()
     {
@@ -49,8 +45,6 @@ public partial class GodotObject : IDisposable
     {
         GC.SuppressFinalize(this);
     }
-
-    public bool HasMethod(StringName method) => HasGodotClassMethod(new godot_string_name(method));
 
     public Variant Call(StringName method, params Variant[] args)
     {
@@ -176,8 +170,6 @@ public sealed class NodePath
     }
 
     public NodePath(string path) => _path = path ?? string.Empty;
-
-    public bool IsAbsolute() => _path.StartsWith('/');
     public bool IsEmpty => _path.Length == 0;
 
     public static implicit operator NodePath(string from) => new(from);

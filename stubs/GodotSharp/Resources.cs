@@ -238,9 +238,6 @@ public partial class Image : Resource
         return CreateEmpty(w, h, false, Format.Rgba8);
     }
 
-    public int GetWidth() => _width;
-    public int GetHeight() => _height;
-
     public static Image CreateEmpty(int width, int height, bool useMipmaps, Format format) =>
         new() { _width = width, _height = height, _data = new byte[width * height * 4] };
 

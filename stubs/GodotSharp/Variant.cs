@@ -27,8 +27,6 @@ public partial struct Variant : IDisposable
         _obj = obj;
     }
 
-    public object? Obj => _obj;
-
     public void Dispose()
     {
     }
