@@ -100,7 +100,8 @@ public class Animation : Behaviour
     private static void FadeTo(AnimationState s, float target, float length)
     {
         s.fadeTarget = target;
-        s.fadeSpeed = System.Math.Abs(target - s.weight) / length;
+        // A full weight's change over length: a fade asked for again each frame still ends in time.
+        s.fadeSpeed = 1f / length;
     }
 
     /// <summary>Moves time and fades on, ends finished clips, then samples the playing ones.</summary>

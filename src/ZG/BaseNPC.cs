@@ -233,8 +233,10 @@ namespace ZG
                 Vector3 p = GetPosition(), t = target.GetPosition();
                 float step = Mathf.Min(GetSpeed() * Time.deltaTime, best - reach);
                 SetPosition(new Vector3(p.x + (t.x - p.x) / best * step, 0, p.z + (t.z - p.z) / best * step));
+                // Within reach once the step covered the gap, whatever the rounding of the new position.
+                best -= step;
             }
-            else if (_attackCDLeft <= 0)
+            if (best <= reach && _attackCDLeft <= 0)
             {
                 _attackCDLeft = NPCData.ATTACK_CD;
                 target.BeAttack(NPCData.ATTACK[_typeIndex] * ATTACK_RATIO);

@@ -78,10 +78,14 @@ namespace ZG
             }
         }
 
-        /// <summary>The fist and the near weapons have states; an empty slot and every gun get PlayerWithNull.</summary>
+        /// <summary>
+        /// The fist (FIST_C, the id of an empty or locked slot) and the near weapons have states; every
+        /// gun gets PlayerWithNull.
+        /// </summary>
         private BasePlayerState CreateWeaponState(int weaponID, int slot)
         {
             Animation animation = _view.animation;
+            if (weaponID == WeaponGeneralLogicData.FIST_C) return new PlayerWithFist_C(animation, _transform, this, null, slot, 0);
             if (weaponID == WeaponGeneralLogicData.NEAR_A) return new PlayerWithNear_A(animation, _transform, this, null, slot, 0);
             if (weaponID == WeaponGeneralLogicData.NEAR_B) return new PlayerWithNear_B(animation, _transform, this, null, slot, 0);
             if (weaponID == WeaponGeneralLogicData.NEAR_C) return new PlayerWithNear_C(animation, _transform, this, null, slot, 0);

@@ -188,8 +188,9 @@ namespace ZG
         }
 
         /// <summary>
-        /// A kill: the scorer counts it for the attacker's side, a player's kill (all of them melee)
-        /// feeds the melee kill achievement, and the design's die triggers fire.
+        /// A kill: the scorer counts it for the attacker's side, and the design's die triggers fire. The
+        /// near weapon counts its own side's melee kills; the host counts here the other side's, which
+        /// the client's weapon cannot record.
         /// </summary>
         public virtual void OnNPCDying(BaseNPC npc, BasicPlayer attacker)
         {
@@ -198,7 +199,7 @@ namespace ZG
                 SendToOthers("NPCDie", npc.GetRuntimeID(), attacker == _remotePlayer ? 1 - Network.player.id : Network.player.id);
             }
             _levelScorer.AddKill(attacker != null && attacker.IsLocal());
-            if (attacker != null)
+            if (attacker != null && !attacker.IsLocal())
             {
                 AchivementGeneralLogic.CheckWeaponKillAchievement(attacker, npc, AchivementGeneralLogicData.MELEE_KILL_A);
             }
@@ -219,8 +220,8 @@ namespace ZG
         }
 
         /// <summary>
-        /// The local player fell: a stored life revives it at once; otherwise the charge dialog offers
-        /// a revive, and the level is lost (a challenge ends with its score) unless it is revived in time.
+        /// The local player fell: a stored life, else a free revive, revives it at once; otherwise the
+        /// charge dialog offers a revive.
         /// </summary>
         public virtual void OnPlayerDied(BasicPlayer player)
         {
@@ -231,6 +232,12 @@ namespace ZG
             if (player.GetLifeBuff() > 0)
             {
                 player.PlayRevive(true);
+                return;
+            }
+            if (PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0)
+            {
+                PossiveGeneralLogic.DecreaseReviveFreeTimeLeft();
+                player.PlayRevive(false);
                 return;
             }
             _playerDieTimeLeft = PLAYER_DIE_END_TIME;

@@ -55,8 +55,14 @@ namespace ZG
                 current -= PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level];
                 level++;
             }
+            bool levelChanged = level != GetEXPLevel();
             LanraRaGameData.GetInstance().SetInt("EXP_Level", level);
             LanraRaGameData.GetInstance().SetInt("EXP_For_Next_Level", level == PlayerGeneralLogicData.EXP_LEVEL_MAX ? 0 : current);
+            if (levelChanged)
+            {
+                // Skills whose unlock level is reached become buyable.
+                PossiveGeneralLogic.Refresh();
+            }
             AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_A, false);
             AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_B, false);
             AchivementGeneralLogic.SetValueTriggerAchivement(level, AchivementGeneralLogicData.CHAR_LEVEL_C, false);

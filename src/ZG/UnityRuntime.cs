@@ -93,11 +93,24 @@ public partial class UnityRuntime : Node
         foreach (var go in UnityResources.LoadSceneTemplates(name)) AddRoot(go);
     }
 
-    /// <summary>Pointer events become touch 0 in ZG.Input.</summary>
+    /// <summary>
+    /// Fingers become the touches of their index in ZG.Input and the mouse touch 0; a mouse event that
+    /// the engine emulates from a finger is that finger's already.
+    /// </summary>
     public override void _Input(InputEvent @event)
     {
+        if (@event is InputEventMouse && @event.Device == InputEvent.DeviceIdEmulation) return;
         switch (@event)
         {
+            case InputEventScreenTouch t when t.Pressed:
+                ZG.Input.QueueDown(t.Index, t.Position);
+                break;
+            case InputEventScreenTouch t:
+                ZG.Input.QueueUp(t.Index, t.Position);
+                break;
+            case InputEventScreenDrag d:
+                ZG.Input.QueueMove(d.Index, d.Position);
+                break;
             case InputEventMouseButton { ButtonIndex: MouseButton.Left } b when b.Pressed:
                 ZG.Input.QueueDown(0, b.Position);
                 break;

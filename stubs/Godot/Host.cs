@@ -70,12 +70,13 @@ public sealed class Host
             if (!main.StartsWith("res://")) main = ProjectSettings.LocalizePath(main);
             var node = Instantiate(main);
             if (node is null)
-                Console.Error.WriteLine($"ERROR: Failed loading scene: {main}.");
-            else
             {
-                tree.Root.AddChild(node);
-                tree.CurrentScene = node;
+                // The engine's start fails here.
+                Console.Error.WriteLine($"ERROR: Failed loading scene: {main}.");
+                return null;
             }
+            tree.Root.AddChild(node);
+            tree.CurrentScene = node;
         }
         return new Host(tree);
     }

@@ -47,6 +47,11 @@ public enum MouseButtonMask : long
 
 public partial class InputEvent : Resource
 {
+    /// <summary>The device of a mouse event that the engine emulates from a touch.</summary>
+    public const int DeviceIdEmulation = -1;
+
+    public int Device { get; set; }
+
     public virtual bool IsPressed() => false;
 }
 
@@ -75,6 +80,19 @@ public partial class InputEventMouseButton : InputEventMouse
 public partial class InputEventMouseMotion : InputEventMouse
 {
     public Vector2 Relative { get; set; }
+}
+
+public partial class InputEventScreenTouch : InputEventFromWindow
+{
+    public int Index { get; set; }
+    public Vector2 Position { get; set; }
+    public bool Pressed { get; set; }
+}
+
+public partial class InputEventScreenDrag : InputEventFromWindow
+{
+    public int Index { get; set; }
+    public Vector2 Position { get; set; }
 }
 
 public partial class InputEventAction : InputEvent

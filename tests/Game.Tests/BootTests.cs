@@ -32,4 +32,10 @@ public class BootTests
         Assert.Equal(61, host.Frames);
         Assert.True(File.Exists(Path.Combine(outDir, "scene_60.png")));
     }
+
+    [Fact]
+    public void TheStartFailsWithAnErrorCodeWhenTheMainSceneFailsToLoad()
+    {
+        Assert.Equal(1, GodotHost.Program.Main(new[] { "--path", Engine.ProjectDir, "--headless" }));
+    }
 }

@@ -129,7 +129,7 @@ public class InLevelUITests
     }
 
     [Fact]
-    public void TheChargeDialogsBuyAsksTheBankUnpaidAndRevivesWhenTheReviveIsPaid()
+    public void TheChargeDialogsBuyAsksTheBankAndRevivesWhenTheHardCoinPaysForIt()
     {
         var host = BootLevel();
         RunPhase(host);
@@ -141,12 +141,23 @@ public class InLevelUITests
         Assert.Equal(0, PlayerGeneralLogic.GetHardCoinNum());
         Assert.True(player.IsDied() && Level.IsRun());
 
+        // The store answers paid only when a test says so: the hard coin bought pays the revive.
         var revived = BootLevel();
         RunPhase(revived);
-        PlayerGeneralLogic.IncreaseHardCoinNum(PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(0) - PlayerGeneralLogic.GetHardCoinNum());
         Level.GetPlayer().BeAttack(1e6f);
         revived.Frame();
-        Tap(revived, 480 - 130, 320 - 100);
+        AppStore.Purchases.AnswerPaid = true;
+        try
+        {
+            Tap(revived, 480 - 130, 320 - 100);
+        }
+        finally
+        {
+            AppStore.Purchases.AnswerPaid = false;
+        }
+        int bought = BankGeneralLogic.HARD_COIN_NUM[InLevelUIManager.CHARGE_BANK_ID];
+        Assert.Equal(bought, SaveDataTests.Stored().GetInt("Hard_Coin_Num"));   // the bank saves; the revive's charge is not saved yet
+        Assert.Equal(bought - PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(0), PlayerGeneralLogic.GetHardCoinNum());
         Assert.False(Level.GetPlayer().IsDied());
         Assert.Equal(1, Level.GetPlayer().GetReviveTime());
     }

@@ -8,13 +8,17 @@ namespace Game.Tests;
 [Collection("engine")]
 public class LevelTests
 {
-    /// <summary>The level as GameLevelBoot starts it, with the near weapon A in slot 1 and level n selected.</summary>
-    internal static Host BootLevel(int level = 1, float missRate = 0f, float criticalRate = 0f)
+    /// <summary>
+    /// The level as GameLevelBoot starts it, with the near weapon A in slot 1, level n selected and
+    /// freeRevives free revives left.
+    /// </summary>
+    internal static Host BootLevel(int level = 1, float missRate = 0f, float criticalRate = 0f, int freeRevives = 0)
     {
-        Near_A_Data.MAX_MISS_RATE = missRate;
+        Near_A_Data.MAX_MISS_RATE = Fist_C_Data.MAX_MISS_RATE = missRate;
         Near_A_Data.CRITICAL_RATE = criticalRate;
         var host = Engine.Boot("res://src/ZG/GameLevelBoot.cs");
         GeneralLogicManager.InitAll();
+        PossiveGeneralLogic.IncreaseReviveFreeTimeLeft(freeRevives - PossiveGeneralLogic.GetReviveFreeTimeLeft());
         var weapons = PlayerPrefsX.GetIntArray("WeaponState");
         weapons[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_1] = WeaponGeneralLogicData.NOTEQUIP;
         weapons[WeaponGeneralLogicData.NEAR_A] = WeaponGeneralLogicData.EQUIPED_AT_1;
@@ -79,6 +83,10 @@ public class LevelTests
         host.Frame();
         Assert.Equal(x0 + PlayerData.MOVE_SPEED * 30 / 60f, player.GetPosition().x, 0);
         Assert.False(player.IsFaceLeft());
+        var animation = GameObject.Find("Player(Clone)").animation;
+        Assert.True(animation.IsPlaying("Near_Run"));
+        host.Frames(18);   // the standing clip fades in over 0.3 s, asked for again each frame
+        Assert.False(animation.IsPlaying("Near_Run"));
 
         var p = player.GetPosition();
         var front = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
@@ -94,6 +102,38 @@ public class LevelTests
         Assert.True(front.GetPosition().x > p.x + 100);   // pushed back
     }
 
+    private static void Finger(int index, float x, float y, bool? pressed) =>
+        Godot.Input.ParseInputEvent(pressed == null
+            ? new Godot.InputEventScreenDrag { Index = index, Position = new Godot.Vector2(x, y) }
+            : new Godot.InputEventScreenTouch { Index = index, Position = new Godot.Vector2(x, y), Pressed = pressed.Value });
+
+    [Fact]
+    public void TwoFingersOnATouchScreenMoveThePlayerAndStrikeAtOnce()
+    {
+        var host = BootLevel();
+        RunPhase(host);
+        var player = Level.GetPlayer();
+        var p = player.GetPosition();
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
+        float hp = npc.GetHP();
+        // The engine sends the first finger also as the mouse it emulates.
+        Finger(0, 100, 540, true);
+        Godot.Input.ParseInputEvent(new Godot.InputEventMouseButton { Device = Godot.InputEvent.DeviceIdEmulation, ButtonIndex = Godot.MouseButton.Left, Pressed = true, Position = new Godot.Vector2(100, 540) });
+        host.Frame();
+        Finger(0, 200, 540, null);
+        host.Frames(2);
+        Finger(1, Screen.width - TouchController.BUTTON_FROM_CORNER[0].x, Screen.height - TouchController.BUTTON_FROM_CORNER[0].y, true);
+        host.Frame();
+        Assert.Equal(2, Input.touchCount);
+        host.Frames(12);
+        Finger(0, 200, 540, false);
+        Finger(1, 0, 0, false);
+        host.Frames(2);
+        Assert.Equal(0, Input.touchCount);
+        Assert.True(player.GetPosition().x > p.x);
+        Assert.Equal(hp - Near_A_Data.ATTACK[0], npc.GetHP(), 1);
+    }
+
     [Fact]
     public void NPCsWalkToThePlayerAndHurtItUntilItFallsAndIsRevived()
     {
@@ -102,15 +142,16 @@ public class LevelTests
         var player = Level.GetPlayer();
         foreach (var w in Level.GetNPCList().ToArray()) w.Destroy();
         var p = player.GetPosition();
-        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 300, 0, p.z));
+        // A slanted walk whose last step ends a rounding error short of the NPC's reach.
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 167.81f, 0, p.z - 60));
         npc.AddSlowBuff(0.5f, 0.5f);
         Assert.Equal(NPCData.SPEED[7] / 2, npc.GetSpeed());
         Godot.Input.Joypads.Add(0);
         try
         {
-            host.Frames(150);
+            for (int i = 0; i < 150 && player.GetHP() == PlayerData.HP_MAX; i++) host.Frame();
             Assert.Equal(NPCData.SPEED[7], npc.GetSpeed());
-            Assert.True(npc.GetPosition().x < p.x + 300);
+            Assert.True(npc.GetPosition().x < p.x + 167.81f);
             Assert.True(player.GetHP() < PlayerData.HP_MAX);
             Assert.True(player.IsUnderAttacking());
             Assert.True(Godot.Input.GetJoyVibrationStrength(0).Y > 0);   // the hit rumbles
@@ -129,9 +170,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void KillsCountFeedTheComboAndClearingTheWavesWins()
+    public void KillsCountFeedTheComboAndClearingTheWavesWinsAndItsEXPUnlocksTheNewLevelsSkills()
     {
         var host = BootLevel();
+        var data = LanraRaGameData.GetInstance();
+        data.SetInt("EXP_Level", 2);
+        data.SetInt("EXP_For_Next_Level", PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[2] - 1);
+        var skills = PossiveGeneralLogic.GetPossiveStateList();
+        skills[3] = PossiveGeneralLogicData.LOCKED;
+        PlayerPrefsX.SetIntArray("PossiveState", skills);
         RunPhase(host);
         int waves = 0;
         while (!Level.IsEnd() && waves++ < 10)
@@ -143,13 +190,36 @@ public class LevelTests
         Assert.True(Level.GetCombo().GetMaxComboNumber() >= 2);
         Assert.True(Level.IsEnd());
         Assert.Equal(LevelManager.LEVEL_END_WIN, Level.GetEndStatus());
+        Assert.Equal(3, PlayerGeneralLogic.GetEXPLevel());
+        var stored = SaveDataTests.Stored();
+        Assert.Equal(PossiveGeneralLogicData.NOTBUY + "", stored.GetString("PossiveState").Split(',')[3]);
+        Assert.Equal(PossiveGeneralLogicData.HAS_CHECKED + "", stored.GetString("PossiveIcon").Split(',')[3]);
     }
 
     [Fact]
-    public void ADeadPlayerWhoDeclinesTheReviveLosesTheLevelAfterAWhile()
+    public void ANearWeaponKillCountsOnceForTheMeleeKillAchievement()
     {
         var host = BootLevel();
         RunPhase(host);
+        var p = Level.GetPlayer().GetPosition();
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
+        npc.BeHit(false, npc.GetHP() - 1, 0, 0, null);
+        int kills = AchivementGeneralLogic.GetAchivementCompleted(AchivementGeneralLogicData.MELEE_KILL_A);
+        Attack(host);
+        Assert.True(npc.IsDying());
+        Assert.Equal(kills + 1, AchivementGeneralLogic.GetAchivementCompleted(AchivementGeneralLogicData.MELEE_KILL_A));
+    }
+
+    [Fact]
+    public void ADeadPlayerIsRevivedFreeOnceThenDeclinesTheChargeAndLosesTheLevelAfterAWhile()
+    {
+        var host = BootLevel(freeRevives: 1);
+        RunPhase(host);
+        Level.GetPlayer().BeAttack(1e6f);
+        host.Frames(5);
+        Assert.False(Level.GetPlayer().IsDied());
+        Assert.Equal(0, SaveDataTests.Stored().GetInt("ReviveFreeTimeLeft"));
+        Assert.True(Level.IsRun());
         Level.GetPlayer().BeAttack(1e6f);
         host.Frames(5);
         Assert.True(Level.IsDialog() && Level.GetInLevelUIManager().IsChargeShow());
@@ -221,12 +291,15 @@ public class LevelTests
         Attack(host);
         Assert.Equal(hp - 2 * Near_A_Data.ATTACK[0], npc.GetHP(), 1);
 
-        // The fist on button 2, whose slot is empty: only the fist strikes.
-        Fist_C_Data.MAX_MISS_RATE = 0f;
-        var fist = new PlayerWithFist_C(GameObject.Find("Player(Clone)").animation, GameObject.Find("Player(Clone)").transform, Level.GetPlayer(), null, 1, 0);
+        // The locked third slot holds the fist: its button readies it and it strikes.
+        var animation = GameObject.Find("Player(Clone)").animation;
         hp = npc.GetHP();
-        for (int i = 0; i < 20; i++) { Input.SetVirtualTouch(9, new Vector2(Screen.width - 230, 70)); fist.Core(); host.Frame(); }
+        bool swung = false;
+        Input.SetVirtualTouch(9, new Vector2(Screen.width - TouchController.BUTTON_FROM_CORNER[2].x, TouchController.BUTTON_FROM_CORNER[2].y));
+        for (int i = 0; i < 40; i++, host.Frame()) swung |= animation.IsPlaying("Fist_StandByShoot");
         Input.SetVirtualTouch(9, null);
+        Assert.IsType<PlayerWithFist_C>(Level.GetPlayer().GetCurrentWeaponState());
+        Assert.True(swung);
         Assert.True(npc.GetHP() < hp);
         Assert.Equal(0f, (hp - npc.GetHP()) % (Fist_C_Data.ATTACK[0] * Fist_C_Data.ATTACK_NPC_RATIO), 1);
     }

@@ -95,12 +95,13 @@ public class OptionsTests
     [Fact]
     public void ScenesRouteToGodotScenesAndALevelLoadOpensItsScene()
     {
-        // A project of its own with the map scene present and the game's Unity data.
+        // A project of its own with the map scene present and the game's sources and Unity data.
         var dir = Path.Combine(Engine.DataHome, "project");
         Directory.CreateDirectory(Path.Combine(dir, "Assets/Scenes/Menus"));
         File.Copy(Path.Combine(Engine.ProjectDir, "project.godot"), Path.Combine(dir, "project.godot"), true);
         File.WriteAllText(Path.Combine(dir, "Assets/Scenes/Menus/MapMenuV4.tscn"), "[gd_scene format=3]\n\n[node name=\"MapMenuV4\" type=\"Node\"]\n");
-        if (!Directory.Exists(Path.Combine(dir, "Unity"))) Directory.CreateSymbolicLink(Path.Combine(dir, "Unity"), Path.Combine(Engine.ProjectDir, "Unity"));
+        foreach (var part in new[] { "Unity", "src" })
+            if (!Directory.Exists(Path.Combine(dir, part))) Directory.CreateSymbolicLink(Path.Combine(dir, part), Path.Combine(Engine.ProjectDir, part));
         try
         {
             var host = Host.Start(dir, "res://src/SceneShot.cs", new[] { "--shots=100000" });

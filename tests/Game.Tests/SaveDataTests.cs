@@ -15,19 +15,25 @@ public class SaveDataTests
         var data = LanraRaGameData.GetInstance();
         data.SetInt("EXP_Level", 7);
         data.SetString("Name", "a \"quoted\" name");
-        PlayerPrefsX.SetIntArray("PossiveState", new[] { 1, 0, 2 });
+        PlayerPrefsX.SetIntArray("Stars", new[] { 1, 0, 2 });
         PlayerPrefsX.SetBool("IS_CV_MUTE", true);
         data.Serialize();
 
-        // What another process finds on disk, read through the engine's own file format.
+        var stored = Stored();
+        Assert.Equal(7, stored.GetInt("EXP_Level"));
+        Assert.Equal("a \"quoted\" name", stored.GetString("Name"));
+        Assert.Equal("1,0,2", stored.GetString("Stars"));
+        Assert.Equal(1, stored.GetInt("IS_CV_MUTE"));
+    }
+
+    /// <summary>What another process finds on disk, read through the engine's own file format.</summary>
+    internal static LanraRaGameData Stored()
+    {
         var cfg = new ConfigFile();
         Assert.Equal(Error.Ok, cfg.Load(Engine.UserFile("playerprefs.cfg")));
         var stored = LanraRaGameData.CreateIndepedentOne();
         stored.DeserializeFromString((string)cfg.GetValue("prefs", LanraRaGameData.PLAYERPREFS_KEY));
-        Assert.Equal(7, stored.GetInt("EXP_Level"));
-        Assert.Equal("a \"quoted\" name", stored.GetString("Name"));
-        Assert.Equal("1,0,2", stored.GetString("PossiveState"));
-        Assert.Equal(1, stored.GetInt("IS_CV_MUTE"));
+        return stored;
     }
 
     [Theory]
