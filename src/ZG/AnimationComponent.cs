@@ -139,9 +139,6 @@ public class Animation : Behaviour
         {
             case WrapMode.Loop:
                 return ((s.time % len) + len) % len;
-            case WrapMode.PingPong:
-                float t = ((s.time % (2 * len)) + 2 * len) % (2 * len);
-                return t > len ? 2 * len - t : t;
             default:
                 return System.Math.Clamp(s.time, 0f, len);
         }

@@ -22,11 +22,6 @@ namespace ZG
             _hp = new XPer(StaticObjectData.HP_MAX_VALUE[type]);
         }
 
-        public virtual float GetHP()
-        {
-            return _hp.GetValue();
-        }
-
         public virtual void BeHit(bool isFromLeft, float damage)
         {
             if (_isDead)

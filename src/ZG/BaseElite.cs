@@ -32,11 +32,6 @@ namespace ZG
             _iconFlasher.Core();
         }
 
-        public virtual bool IsIconFlashing()
-        {
-            return _iconFlasher.IsActing();
-        }
-
         /// <summary>The player is up and within range in the x-z plane.</summary>
         protected bool PlayerInEffectRange(BasicPlayer player, float range)
         {

@@ -71,11 +71,6 @@ namespace ZG
             elite.Start();
         }
 
-        public virtual BaseElite GetElite()
-        {
-            return _elite;
-        }
-
         public virtual int GetTypeID()
         {
             return _typeID;
@@ -110,11 +105,6 @@ namespace ZG
         public virtual int GetCollisionRadius()
         {
             return NPCData.COLLISION_RADIUS;
-        }
-
-        public virtual float GetHP()
-        {
-            return _hp.GetValue();
         }
 
         public virtual float GetSpeed()

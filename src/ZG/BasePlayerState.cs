@@ -19,9 +19,9 @@ namespace ZG
         [NonSerialized] public static float FLAP_EYE_CYCLE = 4.0f;
         /// <summary>The chance that a blink is the second kind.</summary>
         [NonSerialized] public static float FLAP2_EYE_POSS = 0.3f;
-        // The indices of the sounds this base puts in _soundList; the weapons add theirs after them.
+        // The indices of the sounds this base puts in _soundList (the empty sound, which no weapon here
+        // plays, at 1); the weapons add theirs after them.
         [NonSerialized] protected static int WEAPON_READY_SOUND = 0;
-        [NonSerialized] protected static int WEAPON_EMPTY_SOUND = 1;
         [NonSerialized] protected static int WEAPON_FIRE_SOUND = 2;
 
         protected Animation _playerAnimation;

@@ -14,13 +14,11 @@ namespace ZG
         protected float _aniLeftTime;
         protected bool _isActive;
         private readonly int _typeID;
-        private readonly int _runtimeID;
 
         public BasePreAnimatedParticle(Transform particleTransform, int typeID, int runtimeID)
         {
             _particleTransform = particleTransform;
             _typeID = typeID;
-            _runtimeID = runtimeID;
             _particleAnimation = (Animation)particleTransform.GetComponent(typeof(Animation));
             string name = ParticleData.PARTICLE_ANIMATION_NAME[typeID];
             _aniLeftTime = _particleAnimation[name].length;
@@ -31,11 +29,6 @@ namespace ZG
         public virtual int GetTypeID()
         {
             return _typeID;
-        }
-
-        public virtual int GetRuntimeID()
-        {
-            return _runtimeID;
         }
 
         public virtual bool IsActive()

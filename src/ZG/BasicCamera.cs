@@ -58,11 +58,6 @@ namespace ZG
             _shakeRange = range;
         }
 
-        public virtual bool IsShaking()
-        {
-            return _shakeTimeLeft > 0;
-        }
-
         public virtual void Core()
         {
             if (_shakeTimeLeft > 0)

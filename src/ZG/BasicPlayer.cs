@@ -240,11 +240,6 @@ namespace ZG
             _transform.position = new Vector3(Mathf.Max(0, p.x), z * LevelConstants.Z_Y_RATIO, z);
         }
 
-        public virtual bool IsHalted()
-        {
-            return _haltTimeLeft > 0;
-        }
-
         /// <summary>A halt elite froze the player for HALT_FREEZE_TIME, with its effect.</summary>
         public virtual void SetHalt()
         {

@@ -20,8 +20,6 @@ namespace ZG
         public static Color operator *(Color x, float f) => new(x.r * f, x.g * f, x.b * f, x.a * f);
         public static Color operator +(Color x, Color y) => new(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
         public static Color operator -(Color x, Color y) => new(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-        public static bool operator ==(Color x, Color y) => x.Equals(y);
-        public static bool operator !=(Color x, Color y) => !x.Equals(y);
 
         public static Color Lerp(Color x, Color y, float t)
         {

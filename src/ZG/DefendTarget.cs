@@ -14,11 +14,6 @@ namespace ZG
         {
         }
 
-        public virtual float GetHP()
-        {
-            return _hp.GetValue();
-        }
-
         public virtual void BeHit(float damage)
         {
             if (_isDead)

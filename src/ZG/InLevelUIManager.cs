@@ -31,16 +31,6 @@ namespace ZG
             SetShown(_chargeDialog, false);
         }
 
-        public virtual LevelEndDialog GetEndDialog()
-        {
-            return _endDialog;
-        }
-
-        public virtual bool IsChargeShow()
-        {
-            return _chargeDialog.position.z == 0;
-        }
-
         public virtual void ShowEnd(int status, int addEXP, int addSoftCoin, int comboEXP)
         {
             _endDialog.SetInfo(status, addEXP, addSoftCoin, comboEXP);

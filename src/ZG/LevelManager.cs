@@ -51,7 +51,6 @@ namespace ZG
         private int _state = STATE_START;
         private float _startTimeLeft = START_TIME;
         private float _playerDieTimeLeft = -1;
-        private int _endStatus;
         private int _nextNPCRuntimeID;
         private int _nextStaticObjectRuntimeID;
 
@@ -83,7 +82,6 @@ namespace ZG
         public virtual bool IsRun() => _state == STATE_RUN;
         public virtual bool IsPause() => _state == STATE_PAUSE;
         public virtual bool IsEnd() => _state == STATE_END;
-        public virtual int GetEndStatus() => _endStatus;
         public virtual bool IsPvPLevel() => _isPvPLevel;
         public virtual bool GetFrindlyFire() => _friendlyFire;
         public virtual int GetLevelType() => _levelDesign.GetLevelType();
@@ -92,12 +90,9 @@ namespace ZG
         public virtual BasicPlayer GetPlayer() => _player;
         public virtual BasicPlayer GetRemotePlayer() => _remotePlayer;
         public virtual LevelScorer GetLevelScorer() => _levelScorer;
-        public virtual Combo GetCombo() => _combo;
         public virtual NetworkGameManager GetLocalNetworkGameManager() => _localNetworkGameManager;
         public virtual InLevelUIManager GetInLevelUIManager() => _inLevelUIManager;
         public virtual UIAudioManager GetUIAudioManager() => _uiAudioManager;
-        public virtual List<BasePreAnimatedParticle> GetParticleList() => _particleList;
-        public virtual bool IsDialog() => _state == STATE_DIALOG;
         public virtual List<BaseNPC> GetNPCList() => _npcList;
         public virtual List<BaseContainer> GetContainerList() => Live<BaseContainer>();
         public virtual List<BaseBarrier> GetBarrierList() => Live<BaseBarrier>();
@@ -295,7 +290,6 @@ namespace ZG
                 return;
             }
             _state = STATE_END;
-            _endStatus = status;
             _inLevelUIManager.ResumeFromCharge();
             if (Network.isServer)
             {

@@ -34,11 +34,6 @@ namespace ZG
         {
         }
 
-        public virtual bool IsDown()
-        {
-            return _fingerID >= 0;
-        }
-
         public virtual void Core()
         {
             if (_upView.position.z <= GlobalVars.CAMERA_INVISIBLE_Z / 2)

@@ -294,7 +294,7 @@ public class CoopTests : IDisposable
         var halt = lm.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 100, 0, p.z + 100));
         halt.SetElite(new HaltElite(halt));
         Step(level, (int)(NPCData.HALT_CD * 60) + 5);
-        Assert.True(lm.GetPlayer().IsHalted());
+        Assert.Equal(0.8f, GameObject.Find("HaltEffect(Clone)").transform.localScale.x, 3);   // the host's player, made first
         Assert.Contains("Halt", client.got);
 
         int kills = lm.GetLevelScorer().GetLocalNPCKilled();
@@ -324,11 +324,11 @@ public class CoopTests : IDisposable
         var mirror = lm.FindNPC(77);
         Assert.NotNull(mirror);
         Assert.Equal(300f, lm.GetRemotePlayer().GetPosition().x);
-        Assert.True(lm.GetPlayer().IsHalted());
-        mirror.BeHit(false, 30f, 0, 0f, lm.GetPlayer());
-        Assert.Equal(NPCData.HP[7], mirror.GetHP());   // the host decides
+        Assert.Equal(0.8f, GameObject.Find("HaltEffect(Clone)").transform.localScale.x, 3);   // the client's player, made first
+        mirror.BeHit(false, NPCData.HP[7], 0, 0f, lm.GetPlayer());
+        Assert.False(mirror.IsDying());   // the host decides
         Step(level, 10);
-        Assert.Contains("NPCHit 77 30", host.got);
+        Assert.Contains($"NPCHit 77 {NPCData.HP[7]}", host.got);
         On(_a);
         host.networkView.RPC("NPCDie", RPCMode.Others, 77, 1);   // the client's blow killed it
         On(_b);

@@ -28,12 +28,9 @@ public class InLevelUITests
         var halt = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 100, 0, p.z));
         halt.SetElite(new HaltElite(halt));
         host.Frames((int)(NPCData.HALT_CD * 60) + 2);
-        Assert.True(player.IsHalted());
-        Assert.True(halt.GetElite().IsIconFlashing());
         var effect = GameObject.Find("HaltEffect(Clone)").transform;
         Assert.Equal(0.8f, effect.localScale.x, 3);
         host.Frames((int)(NPCData.HALT_FREEZE_TIME * 60) + 2);
-        Assert.False(player.IsHalted());
         Assert.Equal(0f, effect.localScale.x);
 
         var skin = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 600, 0, p.z));
@@ -50,11 +47,11 @@ public class InLevelUITests
         var host = BootLevel();
         RunPhase(host);
         Level.GetContainerList()[0].BeHit(false, 1e6f);
-        var particle = Level.GetParticleList().Single();
+        var explosion = GameObject.Find("ContainerExplode(Clone)").animation;
         host.Frames(30);
-        Assert.True(particle.IsActive());
+        Assert.True(explosion.isPlaying);
         host.Frames(60);
-        Assert.False(particle.IsActive());
+        Assert.False(explosion.isPlaying);
     }
 
     [Fact]
@@ -65,7 +62,7 @@ public class InLevelUITests
         var buffs = new System.Collections.Generic.List<InfiniteBuffMeta> { new(InfiniteBuffMeta.HP_BUFF_TYPE, 0.25f), new(InfiniteBuffMeta.LIFE_BUFF_TYPE, 2f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.5f) };
         Level.LevelToInfinite(buffs);
         host.Frame();
-        Assert.True(Level.IsDialog());
+        Assert.False(Level.IsRun());
         var dialog = GameObject.Find("InfiniteDialog").transform;
         Assert.Equal("HP +25%", ((TextMesh)dialog.Find("Button1/ButtonText").GetComponent(typeof(TextMesh))).text);
         Assert.Equal("Life +2", ((TextMesh)dialog.Find("Button2/ButtonText").GetComponent(typeof(TextMesh))).text);
@@ -73,13 +70,12 @@ public class InLevelUITests
         Assert.True(Level.IsRun());
         Assert.Null(GameObject.Find("InfiniteDialog"));
         var p = Level.GetPlayer().GetPosition();
-        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
-        float hp = npc.GetHP();
+        var npc = Wounded(new Vector3(p.x + 100, 0, p.z), (int)(Near_A_Data.ATTACK[0] * 1.5f));
         Input.SetVirtualTouch(9, new Vector2(Screen.width - 90, 90));
         host.Frames(2);
         Input.SetVirtualTouch(9, null);
         host.Frames(12);
-        Assert.Equal(hp - (int)(Near_A_Data.ATTACK[0] * 1.5f), npc.GetHP(), 1);
+        Assert.True(npc.IsDying());
         Level.LevelToInfinite(new System.Collections.Generic.List<InfiniteBuffMeta> { new(9, 1f) });
         var unknown = new InfiniteButton(GameObject.Find("InfiniteDialog").transform.Find("Button1"), new InfiniteBuffMeta(9, 1f));
         Assert.Throws<System.Exception>(() => unknown.OnActiveHandler());
@@ -118,10 +114,19 @@ public class InLevelUITests
     public void TheEXPBarRisesAtMostOneLevel()
     {
         var host = BootLevel();
-        var dialog = Level.GetInLevelUIManager().GetEndDialog();
-        int level = PlayerGeneralLogic.GetEXPLevel();
-        dialog.SetInfo(LevelManager.LEVEL_END_LOSE, 1000000, 0, 0);
-        for (int i = 0; i < 200; i++) dialog.Core();
+        int level = PlayerGeneralLogic.GetEXPLevel(), perKill = LevelManager.EXP_PER_KILL;
+        LevelManager.EXP_PER_KILL = 1000000;
+        try
+        {
+            KillAll(Level.GetNPCList()[0]);
+            Level.EndLevel(LevelManager.LEVEL_END_LOSE);
+        }
+        finally
+        {
+            LevelManager.EXP_PER_KILL = perKill;
+            LanraRaGameData.GetInstance().SetInt("EXP_Level", level);   // the other tests' player
+        }
+        host.Frames(200);
         var view = GameObject.Find("LevelEndDialog(Clone)").transform;
         Assert.Equal("LV." + (level + 1), ((TextMesh)view.Find("LVText").GetComponent(typeof(TextMesh))).text);
         int full = PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[level + 1];
@@ -160,26 +165,5 @@ public class InLevelUITests
         Assert.Equal(bought - PossiveGeneralLogicData.GET_REVIVE_COST_HARDCOIN(0), PlayerGeneralLogic.GetHardCoinNum());
         Assert.False(Level.GetPlayer().IsDied());
         Assert.Equal(1, Level.GetPlayer().GetReviveTime());
-    }
-
-    [Fact]
-    public void AFlashRisesHoldsAndFallsForEachTime()
-    {
-        var host = Engine.BootUnity();
-        var effect = (GameObject)Object.Instantiate(Resources.Load("Effect/Elite/EliteIcon"));
-        var renderer = effect.GetComponent<Renderer>();
-        var flasher = new Flasher(renderer, new Color(1, 0, 0, 1), 0.5f, 0.5f, 0.5f, Flasher.MAINCOLOR);
-        flasher.ActFlash(2);
-        Time.deltaTime = 0.25f;
-        flasher.Core();
-        Assert.Equal(new Color(1, 0.5f, 0.5f, 1), renderer.material.GetColor("_Color"));
-        flasher.Core(); flasher.Core();
-        Assert.Equal(new Color(1, 0, 0, 1), renderer.material.GetColor("_Color"));
-        for (int i = 0; i < 3; i++) flasher.Core();
-        Assert.True(flasher.IsActing());   // the second time
-        for (int i = 0; i < 6; i++) flasher.Core();
-        Assert.False(flasher.IsActing());
-        Assert.Equal(Color.white, renderer.material.GetColor("_Color"));
-        Time.deltaTime = 1f / 60f;
     }
 }

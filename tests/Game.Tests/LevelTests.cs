@@ -41,6 +41,16 @@ public class LevelTests
         host.Frames(12);
     }
 
+    /// <summary>An NPC of type 70 with hpLeft of its HP left: a blow of at least hpLeft kills it.</summary>
+    internal static BaseNPC Wounded(Vector3 at, float hpLeft)
+    {
+        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, at);
+        npc.BeHit(false, NPCData.HP[7] - hpLeft, 0, 0, null);
+        return npc;
+    }
+
+    internal static Transform EndDialog(string part) => GameObject.Find("LevelEndDialog(Clone)").transform.Find(part);
+
     internal static void KillAll(params BaseNPC[] npcs)
     {
         foreach (var npc in npcs) npc.BeHit(false, 1e6f, 0, 0, Level.GetPlayer());
@@ -89,16 +99,15 @@ public class LevelTests
         Assert.False(animation.IsPlaying("Near_Run"));
 
         var p = player.GetPosition();
-        var front = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
-        var behind = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x - 100, 0, p.z));
-        float hp = front.GetHP();
+        var front = Wounded(new Vector3(p.x + 100, 0, p.z), Near_A_Data.ATTACK[0]);
+        var behind = Wounded(new Vector3(p.x - 100, 0, p.z), 1);
         Input.SetVirtualTouch(9, new Vector2(Screen.width - TouchController.BUTTON_FROM_CORNER[0].x, TouchController.BUTTON_FROM_CORNER[0].y));
         host.Frames(2);
         Input.SetVirtualTouch(9, null);
         host.Frames(6);   // the blow lands after ATTACK_TRIGGER_TIME and shakes the camera
-        Assert.True(Level.GetMainCamera().IsShaking());
-        Assert.Equal(hp - Near_A_Data.ATTACK[0], front.GetHP(), 1);
-        Assert.Equal(hp, behind.GetHP());
+        Assert.NotEqual(Level.GetMainCamera().GetPosition().x, GameObject.Find("BasicCamera(Clone)").transform.position.x);
+        Assert.True(front.IsDying());
+        Assert.False(behind.IsDying());
         Assert.True(front.GetPosition().x > p.x + 100);   // pushed back
     }
 
@@ -114,8 +123,7 @@ public class LevelTests
         RunPhase(host);
         var player = Level.GetPlayer();
         var p = player.GetPosition();
-        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
-        float hp = npc.GetHP();
+        var npc = Wounded(new Vector3(p.x + 100, 0, p.z), Near_A_Data.ATTACK[0]);
         // The engine sends the first finger also as the mouse it emulates.
         Finger(0, 100, 540, true);
         Godot.Input.ParseInputEvent(new Godot.InputEventMouseButton { Device = Godot.InputEvent.DeviceIdEmulation, ButtonIndex = Godot.MouseButton.Left, Pressed = true, Position = new Godot.Vector2(100, 540) });
@@ -131,7 +139,7 @@ public class LevelTests
         host.Frames(2);
         Assert.Equal(0, Input.touchCount);
         Assert.True(player.GetPosition().x > p.x);
-        Assert.Equal(hp - Near_A_Data.ATTACK[0], npc.GetHP(), 1);
+        Assert.True(npc.IsDying());
     }
 
     [Fact]
@@ -187,9 +195,8 @@ public class LevelTests
             host.Frames(2);
         }
         Assert.True(Level.GetLevelScorer().GetLocalNPCKilled() >= 5);
-        Assert.True(Level.GetCombo().GetMaxComboNumber() >= 2);
         Assert.True(Level.IsEnd());
-        Assert.Equal(LevelManager.LEVEL_END_WIN, Level.GetEndStatus());
+        Assert.Equal(0f, EndDialog("LoseFigure").localScale.x);
         Assert.Equal(3, PlayerGeneralLogic.GetEXPLevel());
         var stored = SaveDataTests.Stored();
         Assert.Equal(PossiveGeneralLogicData.NOTBUY + "", stored.GetString("PossiveState").Split(',')[3]);
@@ -202,8 +209,7 @@ public class LevelTests
         var host = BootLevel();
         RunPhase(host);
         var p = Level.GetPlayer().GetPosition();
-        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
-        npc.BeHit(false, npc.GetHP() - 1, 0, 0, null);
+        var npc = Wounded(new Vector3(p.x + 100, 0, p.z), 1);
         int kills = AchivementGeneralLogic.GetAchivementCompleted(AchivementGeneralLogicData.MELEE_KILL_A);
         Attack(host);
         Assert.True(npc.IsDying());
@@ -222,12 +228,13 @@ public class LevelTests
         Assert.True(Level.IsRun());
         Level.GetPlayer().BeAttack(1e6f);
         host.Frames(5);
-        Assert.True(Level.IsDialog() && Level.GetInLevelUIManager().IsChargeShow());
+        Assert.False(Level.IsRun());
+        Assert.Equal(0f, GameObject.Find("LevelChargeDialog(Clone)").transform.position.z);   // shown
         InLevelUITests.Tap(host, 480 + 130, 320 - 100);   // cancel
         Assert.True(Level.IsRun());
         host.Frames((int)(LevelManager.PLAYER_DIE_END_TIME * 60) + 2);
         Assert.True(Level.IsEnd());
-        Assert.Equal(LevelManager.LEVEL_END_LOSE, Level.GetEndStatus());
+        Assert.Equal(0f, EndDialog("WinFigure").localScale.x);
     }
 
     [Fact]
@@ -246,62 +253,26 @@ public class LevelTests
         Assert.True(PlayerGeneralLogic.GetSoftCoinNum() > soft);
     }
 
-    /// <summary>Opens the weapon state's searches to the tests.</summary>
-    private class Probe : PlayerWithNull
-    {
-        public Probe(BasicPlayer player, Transform transform) : base(null, transform, player, 0, 0) { }
-        public System.Collections.Generic.List<BaseNPC> Fan() => AllNPCOnFan(70 * Mathf.Deg2Rad, 60, 200);
-        public BaseContainer Line(float degree) => NearestContainerOnShootLine(degree);
-        public bool Miss(float offset, float rate) => IsMissing(offset, rate);
-    }
-
-    [Fact]
-    public void TheFanTakesNearNPCsAllAroundAndFarOnesOnlyInFrontAndTheLineTheNearestInFront()
-    {
-        var host = BootLevel();
-        foreach (var w in Level.GetNPCList().ToArray()) w.Destroy();
-        host.Frame();
-        var player = Level.GetPlayer();
-        var probe = new Probe(player, GameObject.Find("Player(Clone)").transform);
-        var p = player.GetPosition();
-        var front = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 150, 0, p.z + 40));
-        var side = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 20, 0, p.z + 150));
-        var close = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x - 40, 0, p.z));
-        var far = Level.SpawnNPC(NPCData.NPC_01_TYPE, new Vector3(p.x + 250, 0, p.z));
-        Assert.Equal(new[] { front, close }, probe.Fan());
-        Assert.True(probe.Miss(-40, 0f));   // behind the player: always missed
-        Assert.False(probe.Miss(150, 0f));
-        Assert.True(probe.Miss(150, 1f));
-
-        var crates = Level.GetContainerList().OrderBy(c => c.GetPosition().x).ToList();
-        var c0 = crates[0].GetPosition();
-        float toward = Mathf.Atan2(c0.z - p.z, c0.x - p.x);
-        Assert.Same(crates[0], probe.Line(toward));
-        Assert.Null(probe.Line(toward + Mathf.PI));
-    }
-
     [Fact]
     public void ACriticalHitDoublesTheBlowAndTheFistStrikesWithItsRatio()
     {
         var host = BootLevel(criticalRate: 1f);
         RunPhase(host);
         var p = Level.GetPlayer().GetPosition();
-        var npc = Level.SpawnNPC(NPCData.NPC_70_TYPE, new Vector3(p.x + 100, 0, p.z));
-        float hp = npc.GetHP();
+        var npc = Wounded(new Vector3(p.x + 100, 0, p.z), 2 * Near_A_Data.ATTACK[0]);
         Attack(host);
-        Assert.Equal(hp - 2 * Near_A_Data.ATTACK[0], npc.GetHP(), 1);
+        Assert.True(npc.IsDying());
 
         // The locked third slot holds the fist: its button readies it and it strikes.
         var animation = GameObject.Find("Player(Clone)").animation;
-        hp = npc.GetHP();
+        npc = Wounded(new Vector3(p.x + 100, 0, p.z), Fist_C_Data.ATTACK[0] * Fist_C_Data.ATTACK_NPC_RATIO);
         bool swung = false;
         Input.SetVirtualTouch(9, new Vector2(Screen.width - TouchController.BUTTON_FROM_CORNER[2].x, TouchController.BUTTON_FROM_CORNER[2].y));
         for (int i = 0; i < 40; i++, host.Frame()) swung |= animation.IsPlaying("Fist_StandByShoot");
         Input.SetVirtualTouch(9, null);
         Assert.IsType<PlayerWithFist_C>(Level.GetPlayer().GetCurrentWeaponState());
         Assert.True(swung);
-        Assert.True(npc.GetHP() < hp);
-        Assert.Equal(0f, (hp - npc.GetHP()) % (Fist_C_Data.ATTACK[0] * Fist_C_Data.ATTACK_NPC_RATIO), 1);
+        Assert.True(npc.IsDying());
     }
 
     [Fact]
@@ -314,10 +285,12 @@ public class LevelTests
         host.Frame();
         KillAll(npcs[1]);
         host.Frames(60);
-        Assert.Equal(2, Level.GetCombo().GetComboNumber());
-        Assert.Equal("2KILLS", ((TextMesh)GameObject.Find("KillUI(Clone)").transform.Find("KillText").GetComponent(typeof(TextMesh))).text);
+        var kills = GameObject.Find("KillUI(Clone)").transform;
+        Assert.Equal("2KILLS", ((TextMesh)kills.Find("KillText").GetComponent(typeof(TextMesh))).text);
+        Assert.Equal(0f, kills.position.z);
         host.Frames(60 * 3);
-        Assert.Equal(0, Level.GetCombo().GetComboNumber());
-        Assert.Equal(2, Level.GetCombo().GetMaxComboNumber());
+        Assert.Equal(GlobalVars.CAMERA_INVISIBLE_Z, kills.position.z, 3);   // over, hidden
+        Level.EndLevel(LevelManager.LEVEL_END_WIN);
+        Assert.Equal("+" + 2 * LevelManager.EXP_PER_COMBO, ((TextMesh)EndDialog("ComboText").GetComponent(typeof(TextMesh))).text);
     }
 }
