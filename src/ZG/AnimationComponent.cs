@@ -164,10 +164,10 @@ public class Animation : Behaviour
                     target.localScale = Mix(target.localScale, new Vector3(V(0), V(1), V(2)), w, add);
                     break;
                 case 1:
-                    var q = new Quaternion(c.Evaluate(t, 0), c.Evaluate(t, 1), c.Evaluate(t, 2), c.Evaluate(t, 3)).normalized;
+                    var q = new Quaternion(c.Evaluate(t, 0), c.Evaluate(t, 1), c.Evaluate(t, 2), c.Evaluate(t, 3)).Normalized();
                     if (add)
                     {
-                        var q0 = new Quaternion(c.values[0], c.values[1], c.values[2], c.values[3]).normalized;
+                        var q0 = new Quaternion(c.values[0], c.values[1], c.values[2], c.values[3]).Normalized();
                         q = target.localRotation * (Quaternion.Inverse(q0) * q);
                     }
                     target.localRotation = Slerp(target.localRotation, q, add ? 1f : w);
@@ -188,6 +188,6 @@ public class Animation : Behaviour
             b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
             dot = -dot;
         }
-        return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
+        return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
     }
 }

@@ -144,9 +144,18 @@ namespace ZG
         private void SpawnInfiniteSupply()
         {
             _supplyRound++;
-            var buffs = _supplyRound % 2 == 1
-                ? new List<InfiniteBuffMeta> { new(InfiniteBuffMeta.HP_BUFF_TYPE, 0.25f), new(InfiniteBuffMeta.AMMO_BUFF_TYPE, 0.5f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.25f) }
-                : new List<InfiniteBuffMeta> { new(InfiniteBuffMeta.LIFE_BUFF_TYPE, 1f), new(InfiniteBuffMeta.STORE_BUFF_TYPE, 0f), new(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.25f) };
+            List<InfiniteBuffMeta> buffs = new List<InfiniteBuffMeta>();
+            if (_supplyRound % 2 == 1)
+            {
+                buffs.Add(new InfiniteBuffMeta(InfiniteBuffMeta.HP_BUFF_TYPE, 0.25f));
+                buffs.Add(new InfiniteBuffMeta(InfiniteBuffMeta.AMMO_BUFF_TYPE, 0.5f));
+            }
+            else
+            {
+                buffs.Add(new InfiniteBuffMeta(InfiniteBuffMeta.LIFE_BUFF_TYPE, 1f));
+                buffs.Add(new InfiniteBuffMeta(InfiniteBuffMeta.STORE_BUFF_TYPE, 0f));
+            }
+            buffs.Add(new InfiniteBuffMeta(InfiniteBuffMeta.ATK_BUFF_TYPE, 0.25f));
             Vector3 p = _level.GetPlayer().GetPosition();
             _level.AddStaticObject(new Infinite_01(BaseStaticObject.NewView(StaticObjectData.INFINITE_01_TYPE), (int)p.x + 200, (int)p.z, buffs, _level.NewStaticObjectRuntimeID()));
         }
@@ -161,26 +170,29 @@ namespace ZG
         public virtual void OnNPCDying(BaseNPC npc)
         {
             _challengeScore++;
-            Fire(_npcDieTriggers, t => t.GetNpcID() == npc.GetRuntimeID(), t => t.GetCallback());
+            foreach (NpcDieTrigger trigger in _npcDieTriggers.FindAll(t => t.GetNpcID() == npc.GetRuntimeID()))
+            {
+                _npcDieTriggers.Remove(trigger);
+                trigger.GetCallback()();
+            }
         }
 
         public virtual void OnStaticObjectDie(BaseStaticObject staticObject)
         {
-            Fire(_staticObjectDieTriggers, t => t.GetStaticObjectID() == staticObject.GetRuntimeID(), t => t.GetCallback());
+            foreach (StaticObjectDieTrigger trigger in _staticObjectDieTriggers.FindAll(t => t.GetStaticObjectID() == staticObject.GetRuntimeID()))
+            {
+                _staticObjectDieTriggers.Remove(trigger);
+                trigger.GetCallback()();
+            }
         }
 
         /// <summary>Left-count triggers fire once no more NPCs than their count are left.</summary>
         public virtual void CheckTriggers(int npcLeft)
         {
-            Fire(_npcLeftCountTriggers, t => npcLeft <= t.GetCount(), t => t.GetCallback());
-        }
-
-        private static void Fire<T>(List<T> triggers, Predicate<T> due, Func<T, Action> callback)
-        {
-            foreach (T t in triggers.FindAll(due))
+            foreach (NpcLeftCountTrigger trigger in _npcLeftCountTriggers.FindAll(t => npcLeft <= t.GetCount()))
             {
-                triggers.Remove(t);
-                callback(t)();
+                _npcLeftCountTriggers.Remove(trigger);
+                trigger.GetCallback()();
             }
         }
     }

@@ -78,25 +78,100 @@ namespace ZG
             _audioManager.StartBGM();
         }
 
-        public virtual bool IsStart() => _state == STATE_START;
-        public virtual bool IsRun() => _state == STATE_RUN;
-        public virtual bool IsPause() => _state == STATE_PAUSE;
-        public virtual bool IsEnd() => _state == STATE_END;
-        public virtual bool IsPvPLevel() => _isPvPLevel;
-        public virtual bool GetFrindlyFire() => _friendlyFire;
-        public virtual int GetLevelType() => _levelDesign.GetLevelType();
-        public virtual LevelDesign GetLevelDesign() => _levelDesign;
-        public virtual BasicCamera GetMainCamera() => _mainCamera;
-        public virtual BasicPlayer GetPlayer() => _player;
-        public virtual BasicPlayer GetRemotePlayer() => _remotePlayer;
-        public virtual LevelScorer GetLevelScorer() => _levelScorer;
-        public virtual NetworkGameManager GetLocalNetworkGameManager() => _localNetworkGameManager;
-        public virtual InLevelUIManager GetInLevelUIManager() => _inLevelUIManager;
-        public virtual UIAudioManager GetUIAudioManager() => _uiAudioManager;
-        public virtual List<BaseNPC> GetNPCList() => _npcList;
-        public virtual List<BaseContainer> GetContainerList() => Live<BaseContainer>();
-        public virtual List<BaseBarrier> GetBarrierList() => Live<BaseBarrier>();
-        public virtual List<DefendTarget> GetDefendTargetList() => Live<DefendTarget>();
+        public virtual bool IsStart()
+        {
+            return _state == STATE_START;
+        }
+
+        public virtual bool IsRun()
+        {
+            return _state == STATE_RUN;
+        }
+
+        public virtual bool IsPause()
+        {
+            return _state == STATE_PAUSE;
+        }
+
+        public virtual bool IsEnd()
+        {
+            return _state == STATE_END;
+        }
+
+        public virtual bool IsPvPLevel()
+        {
+            return _isPvPLevel;
+        }
+
+        public virtual bool GetFrindlyFire()
+        {
+            return _friendlyFire;
+        }
+
+        public virtual int GetLevelType()
+        {
+            return _levelDesign.GetLevelType();
+        }
+
+        public virtual LevelDesign GetLevelDesign()
+        {
+            return _levelDesign;
+        }
+
+        public virtual BasicCamera GetMainCamera()
+        {
+            return _mainCamera;
+        }
+
+        public virtual BasicPlayer GetPlayer()
+        {
+            return _player;
+        }
+
+        public virtual BasicPlayer GetRemotePlayer()
+        {
+            return _remotePlayer;
+        }
+
+        public virtual LevelScorer GetLevelScorer()
+        {
+            return _levelScorer;
+        }
+
+        public virtual NetworkGameManager GetLocalNetworkGameManager()
+        {
+            return _localNetworkGameManager;
+        }
+
+        public virtual InLevelUIManager GetInLevelUIManager()
+        {
+            return _inLevelUIManager;
+        }
+
+        public virtual UIAudioManager GetUIAudioManager()
+        {
+            return _uiAudioManager;
+        }
+
+        public virtual List<BaseNPC> GetNPCList()
+        {
+            return _npcList;
+        }
+
+        public virtual List<BaseContainer> GetContainerList()
+        {
+            return Live<BaseContainer>();
+        }
+
+        public virtual List<BaseBarrier> GetBarrierList()
+        {
+            return Live<BaseBarrier>();
+        }
+
+        public virtual List<DefendTarget> GetDefendTargetList()
+        {
+            return Live<DefendTarget>();
+        }
 
         /// <summary>What NPCs attack: the players that are up.</summary>
         public virtual List<INPCAttackable> GetAttackableList()

@@ -13,7 +13,7 @@ namespace ZG
         [NonSerialized] public static string TEXT_RESOURCE_PATH = "Data/LocalizationGeneralLogicData";
 
         private static string[] _languages = Array.Empty<string>();
-        private static readonly Dictionary<int, string[]> _texts = new();
+        private static readonly Dictionary<int, string[]> _texts = new Dictionary<int, string[]>();
         private static int _current;
 
         public static void LoadFromFile()

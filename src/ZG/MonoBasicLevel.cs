@@ -51,19 +51,55 @@ namespace ZG
         }
 
         // What the other side's level sends.
-        private void PlayerState(float x, float z, bool faceLeft, float hp) => _levelManager.GetRemotePlayer()?.SetRemoteState(x, z, faceLeft, hp);
-        private void PlayerHit(float damage) => _levelManager.GetPlayer().BeAttack(damage);
-        private void Halt() => _levelManager.GetPlayer().SetHalt();
-        private void SpawnNPC(int runtimeID, int typeID, float x, float z) => _levelManager.AddNPCMirror(runtimeID, typeID, new Vector3(x, 0, z));
-        private void NPCState(int runtimeID, float x, float z) => _levelManager.FindNPC(runtimeID)?.SetRemoteState(x, z);
-        private void NPCDie(int runtimeID, int killerID) =>
+        private void PlayerState(float x, float z, bool faceLeft, float hp)
+        {
+            _levelManager.GetRemotePlayer()?.SetRemoteState(x, z, faceLeft, hp);
+        }
+
+        private void PlayerHit(float damage)
+        {
+            _levelManager.GetPlayer().BeAttack(damage);
+        }
+
+        private void Halt()
+        {
+            _levelManager.GetPlayer().SetHalt();
+        }
+
+        private void SpawnNPC(int runtimeID, int typeID, float x, float z)
+        {
+            _levelManager.AddNPCMirror(runtimeID, typeID, new Vector3(x, 0, z));
+        }
+
+        private void NPCState(int runtimeID, float x, float z)
+        {
+            _levelManager.FindNPC(runtimeID)?.SetRemoteState(x, z);
+        }
+
+        private void NPCDie(int runtimeID, int killerID)
+        {
             _levelManager.FindNPC(runtimeID)?.BeHit(false, float.MaxValue, 0, 0, killerID == Network.player.id ? _levelManager.GetPlayer() : null);
-        private void ClientReady() => _levelManager.OnClientReady();
-        private void ClientAchievement(int id) => AchivementGeneralLogic.TriggerAchivement(1, id, false);
-        private void LevelEnd(int status) => _levelManager.EndLevel(status);
+        }
+
+        private void ClientReady()
+        {
+            _levelManager.OnClientReady();
+        }
+
+        private void ClientAchievement(int id)
+        {
+            AchivementGeneralLogic.TriggerAchivement(1, id, false);
+        }
+
+        private void LevelEnd(int status)
+        {
+            _levelManager.EndLevel(status);
+        }
 
         /// <summary>The client's blow on a host NPC: the host applies it, with the client's player as the attacker.</summary>
-        private void NPCHit(int runtimeID, bool isFromLeft, float damage, int retreatDistance, float retreatRadian) =>
+        private void NPCHit(int runtimeID, bool isFromLeft, float damage, int retreatDistance, float retreatRadian)
+        {
             _levelManager.FindNPC(runtimeID)?.BeHit(isFromLeft, damage, retreatDistance, retreatRadian, _levelManager.GetRemotePlayer());
+        }
     }
 }

@@ -14,13 +14,11 @@ namespace ZG
 
         public static Quaternion identity => new(0f, 0f, 0f, 1f);
 
-        public Quaternion normalized
+        /// <summary>The unit quaternion of the same rotation, as UnityResources reads rotations.</summary>
+        public Quaternion Normalized()
         {
-            get
-            {
-                var m = MathF.Sqrt(x * x + y * y + z * z + w * w);
-                return m < 1E-05f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
-            }
+            var m = MathF.Sqrt(x * x + y * y + z * z + w * w);
+            return m < 1E-05f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
         }
 
         public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);

@@ -616,7 +616,7 @@ internal static class UnityResources
     /// <summary>
     /// Anything other than exactly four floats yields identity; four floats are normalized.
     /// </summary>
-    private static Quaternion Q(JsonElement a) { float[] f = Floats(a); return f.Length == 4 ? new Quaternion(f[0], f[1], f[2], f[3]).normalized : Quaternion.identity; }
+    private static Quaternion Q(JsonElement a) { float[] f = Floats(a); return f.Length == 4 ? new Quaternion(f[0], f[1], f[2], f[3]).Normalized() : Quaternion.identity; }
     /// <summary>
     /// At least three floats are required; alpha defaults to 1.
     /// </summary>
