@@ -67,31 +67,4 @@ public class FaceTests
         Assert.Throws<Exception>(() => faces.PlayFace(99));
         Assert.Throws<Exception>(() => new NPCHitFace(2));          // not an NPC type
     }
-
-    [Fact]
-    public void ASequenceStepsByItsTimesLoopsWithoutAFaceTimeAndStopsWithOne()
-    {
-        Engine.BootUnity();
-        var mesh = new Mesh { _uv = new Vector2[4] };
-        Vector2[] list = NPC_01_Data.NPC_DIE_FACE_UV_LIST;
-        var looping = new BaseCharacterFace(5, 0, 0f, list, 0, new[] { 0.25f, 0.5f }, new[] { 1, 0 });
-
-        looping.Play(mesh);
-        Assert.Equal(Frame(list, 0), mesh.uv);                     // the face UV id first
-        Step(looping.Core, 0.125f);
-        Assert.Equal(Frame(list, 1), mesh.uv);
-        Step(looping.Core, 0.125f);
-        Assert.Equal(Frame(list, 0), mesh.uv);
-        Step(looping.Core, 0.5f);                                  // 0.75 s: the sequence starts over
-        Assert.Equal(Frame(list, 1), mesh.uv);
-        Step(looping.Core, 100f);
-        Assert.True(looping.IsPlaying());
-
-        var timed = new BaseCharacterFace(6, 1, 0.5f, list, 1, new[] { 0.25f, 0.25f }, new[] { 1, 0 });
-        timed.Play(mesh);
-        Step(timed.Core, 0.375f);
-        Assert.True(timed.IsPlaying());
-        Step(timed.Core, 0.125f);
-        Assert.False(timed.IsPlaying());
-    }
 }

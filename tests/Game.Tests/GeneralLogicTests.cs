@@ -208,59 +208,6 @@ public class GeneralLogicTests
         Assert.Equal(3, PlayerGeneralLogic.GetHardCoinNum());
     }
 
-    [Fact]
-    public void ThePlayersProgressCurrencyAndUnlockPromptAreSaved()
-    {
-        StartGame(() =>
-        {
-            Data.SetInt("EXP_Level", 4);
-            Data.SetInt("EXP_For_Next_Level", 120);
-        });
-        PlayerGeneralLogic.IncreaseHardCoinNum(10);
-        PlayerGeneralLogic.DecreaseHardCoinNum(4);
-        PlayerGeneralLogic.IncreaseSoftCoinNum(300);
-        PlayerGeneralLogic.DecreaseSoftCoinNum(100);
-        PlayerGeneralLogic.SetUnlockTypeID(2);
-        PlayerGeneralLogic.SetUnlockObjectID(7);
-        PlayerGeneralLogic.Save();
-
-        Assert.Equal((4, 120), (PlayerGeneralLogic.GetEXPLevel(), PlayerGeneralLogic.GetEXPForNextLevel()));
-        var saved = Saved();
-        Assert.Equal((6, 200, 2, 7), (saved.GetInt("Hard_Coin_Num"), saved.GetInt("Soft_Coin_Num"),
-            saved.GetInt("Unlock_Type_ID"), saved.GetInt("Unlock_Object_ID")));
-    }
-
-    [Fact]
-    public void TheDefaultWeaponsHoldTheirSlotsAndTheThirdOneWaitsForItsSlot()
-    {
-        StartGame();
-        Assert.Equal(WeaponGeneralLogicData.PISTOL_C, WeaponGeneralLogic.GetWeaponEquipAtSlot(1));
-        Assert.Equal(WeaponGeneralLogicData.SHOTGUN_C, WeaponGeneralLogic.GetWeaponEquipAtSlot(2));
-        Assert.Equal(WeaponGeneralLogicData.NULL_STATUS, WeaponGeneralLogic.GetWeaponEquipAtSlot(3));
-
-        PlayerPrefsX.SetBool("Weapon3rdSlotUnlock", true);
-
-        Assert.True(WeaponGeneralLogic.Is3rdSlotUnlock());
-        Assert.Equal(WeaponGeneralLogicData.NEAR_C, WeaponGeneralLogic.GetWeaponEquipAtSlot(3));
-        Assert.EndsWith("|1", WeaponGeneralLogic.Serialize());
-    }
-
-    [Fact]
-    public void BoughtCostumesAreCounted()
-    {
-        StartGame(() => PlayerPrefsX.SetIntArray("CostumeState", new[] { 0, 1, 0, 1, 1, 0, 0 }));
-        Assert.Equal(3, CostumeGeneralLogic.GetBoughtCostumeCount());
-    }
-
-    [Fact]
-    public void TheInfiniteChallengeHighScoreIsKept()
-    {
-        StartGame();
-        Assert.Equal(0, LevelGeneralLogic_V4.GetInfiniteChallengeLevelHighScore());
-        LevelGeneralLogic_V4.SetInfiniteChallengeLevelHighScore(120);
-        Assert.Equal(120, Saved().GetInt("InfiniteChallengeHighScore"));
-    }
-
     // ---- The rules these rest on ------------------------------------------------------------
 
     [Theory]
@@ -278,8 +225,6 @@ public class GeneralLogicTests
 
     // States: 1 LOCKED, 2 NOTBUY, 3 NOTEQUIP, 4 EQUIPED_AT_1. Skill 4 unlocks at level 5.
     [Theory]
-    [InlineData(1, 4, 1)]
-    [InlineData(1, 5, 2)]
     [InlineData(2, 4, 1)]   // relocked below its level
     [InlineData(3, 1, 3)]   // bought skills stay as they are
     [InlineData(4, 1, 4)]

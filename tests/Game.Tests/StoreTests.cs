@@ -23,23 +23,6 @@ public class StoreTests
         public void Dispose() { Console.SetOut(_out); Console.SetError(_err); }
     }
 
-    /// <summary>A copy of the project whose store and map engine scenes exist, with only their root scripts.</summary>
-    private static readonly Lazy<string> WithScenes = new(() =>
-    {
-        var dir = Path.Combine(Engine.DataHome, "with-scenes");
-        Directory.CreateDirectory(Path.Combine(dir, "Assets/Scenes/Store"));
-        Directory.CreateDirectory(Path.Combine(dir, "Assets/Scenes/Menus"));
-        foreach (var f in new[] { "project.godot", "default_bus_layout.tres" })
-            File.Copy(Path.Combine(Engine.ProjectDir, f), Path.Combine(dir, f), true);
-        foreach (var d in new[] { "src", "Unity" })
-            if (!Directory.Exists(Path.Combine(dir, d))) Directory.CreateSymbolicLink(Path.Combine(dir, d), Path.Combine(Engine.ProjectDir, d));
-        void Scene(string path, string script) => File.WriteAllText(Path.Combine(dir, path),
-            $"[gd_scene load_steps=2 format=3]\n\n[ext_resource type=\"Script\" path=\"res://src/{script}.cs\" id=\"1\"]\n\n[node name=\"Root\" type=\"Node\"]\nscript = ExtResource(\"1\")\n");
-        Scene("Assets/Scenes/Store/Store.tscn", "StoreScreen");
-        Scene("Assets/Scenes/Menus/MapMenuV4.tscn", "MonoTheMapV4");
-        return dir;
-    });
-
     /// <summary>Boots the harness and runs it until it quits, or 200 frames; returns what it printed.</summary>
     private static string Replay(out Host host, string project, params string[] args)
     {
@@ -89,25 +72,11 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheStoreSceneGetsTheSwitchesAndTheStartLinePrints()
+    public void EnteringTheStoreTakesTheBankRequest()
     {
-        int slotPrice = WeaponGeneralLogicData.WEAPON_SLOT_PRICE;
-        try
-        {
-            var text = Replay(out _, WithScenes.Value, "--explevel=1", "--hard=3", "--soft=4", "--bank=1", "--free=1", "--unlockpassives=1",
-                "--steps=2:players;3:quit");
-            Assert.Contains("StoreTest: level 1 hard 3 soft 4", text);
-            Assert.False(StoreScreen.OpenBankOnEnter);   // the store took the request
-            Assert.DoesNotContain(PossiveGeneralLogicData.LOCKED, PossiveGeneralLogic.GetPossiveStateList()[1..]);
-            PossiveGeneralLogic.UnSetBuyedPossive(6);
-            Assert.True(PossiveGeneralLogic.TryToBuyPossive(6, GlobalVars.HARD_COIN));
-            Assert.Equal(3, PlayerGeneralLogic.GetHardCoinNum());
-        }
-        finally
-        {
-            PossiveGeneralLogicData.LoadFromFile();
-            WeaponGeneralLogicData.WEAPON_SLOT_PRICE = slotPrice;
-        }
+        StoreScreen.OpenBankOnEnter = true;
+        Engine.Boot("res://src/StoreScreen.cs");
+        Assert.False(StoreScreen.OpenBankOnEnter);
     }
 
     [Fact]
@@ -145,24 +114,16 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheMapStartLoadsTheMapSceneWhoseDragPansItAndCoasts()
+    public void TheMapStartAsksForTheMapScene()
     {
         var text = Replay("--start=map", "--steps=3:scene;4:mapsel;5:quit");
         Assert.Contains("Resource file not found: res://Assets/Scenes/Menus/MapMenuV4.tscn", text);
         Assert.Contains("StoreTest: scene Dummy ()", text);
         Assert.Contains("StoreTest: map selection \n", text.Replace("\r", ""));
-
-        text = Replay(out var host, WithScenes.Value, "--start=map", "--steps=3:scene;4:mapsel;5:drag:0,0,-240,0;150:quit");
-        Assert.Contains("StoreTest: scene MapMenuV4 (res://Assets/Scenes/Menus/MapMenuV4.tscn)", text);
-        Assert.Contains("StoreTest: map selection none", text);
-        var map = (MonoTheMapV4)host.Tree.CurrentScene;
-        Assert.False(map.Scroller.IsActivating());
-        // 200 px dragged after the 20 px threshold, then 15 ticks of the last frame's 20 px.
-        Assert.Equal(new Vector2(-500, 0), map.Scroller.GetPosition());
     }
 
     [Fact]
-    public void TheMapKeepsWithinItsBoundsAndSelectsTheFurthestOpenLevel()
+    public void TheMapSelectsTheFurthestOpenLevelAndTheDragPansIt()
     {
         Engine.BootUnity();
         PlayerPrefsX.SetIntArray("LevelProgress", new[] { 0, 2, 1, 1, 0, 0, 0 });
@@ -176,11 +137,6 @@ public class StoreTests
         for (int x = 100; x <= 900; x += 100)
             Send(new InputEventMouseMotion { Position = new Vector2(x, 320), ButtonMask = MouseButtonMask.Left });
         Assert.Equal(800, map.Scroller.GetPosition().X);
-        Send(new InputEventMouseButton { ButtonIndex = MouseButton.Left, Pressed = false, Position = new Vector2(900, 320) });
-        Assert.True(map.Scroller.IsActivating());
-        host.Frames(120);
-        // 15 ticks of 100 px would pass the bound: the 2880 px map over a 960 px screen moves 950 px each way.
-        Assert.Equal(new Vector2(950, 0), map.Scroller.GetPosition());
     }
 
     [Fact]

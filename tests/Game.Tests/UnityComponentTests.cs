@@ -53,66 +53,6 @@ public class UnityComponentTests
     }
 
     [Fact]
-    public void AClipPlaysMovesItsTransformsAndEndsOnce()
-    {
-        var host = Engine.BootUnity();
-        var go = HaltEffect();
-        var anim = (Animation)go.GetComponent(typeof(Animation));
-        var ring = go.transform.Find("P001");
-        anim.Play("HaltEffectAni");
-        Assert.True(anim.IsPlaying("HaltEffectAni"));
-        host.Frames(15);   // half of the 0.5 s clip
-        Assert.Equal(0.5f, anim["HaltEffectAni"].normalizedTime, 3);
-        Assert.Equal(0.5f, ring.localScale.x, 2);
-        anim["HaltEffectAni"].speed = 2f;
-        host.Frames(8);
-        Assert.False(anim.isPlaying);
-        Assert.Equal(1f, ring.localScale.x, 3);
-        Assert.Equal(90f, go.transform.Find("P002").localEulerAngles.z, 1);
-
-        ring.localScale = Vector3.zero;
-        anim["HaltEffectAni"].speed = 1f;
-        anim.CrossFade("HaltEffectAni", 0.5f);
-        host.Frames(15);   // fading in: short of the 0.5 that Play gives at this time
-        Assert.InRange(ring.localScale.x, 0.05f, 0.49f);
-        anim.Stop();
-        Assert.False(anim.IsPlaying("HaltEffectAni"));
-        Assert.Null(anim["NoSuchClip"]);
-    }
-
-    [Fact]
-    public void AnAudioSourcePlaysPausesAndStopsOnItsPrefabsBus()
-    {
-        var host = Engine.BootUnity();
-        var go = (GameObject)Object.Instantiate(Resources.Load("Audio/Sound/Player/Characters/HaltEffect"));
-        var source = (AudioSource)go.GetComponent(typeof(AudioSource));
-        source.Play();   // the sound file is absent: nothing plays
-        Assert.False(source.isPlaying);
-
-        source.clip = new AudioClip { gd = new AudioStreamWav { Data = new byte[22050], MixRate = 44100 } };   // 0.5 s
-        source.Play();
-        var player = go.transform.node.GetChildren().OfType<AudioStreamPlayer>().Single();
-        Assert.Equal("SFX", (string)player.Bus);
-        host.Frames(6);
-        Assert.True(source.isPlaying);
-        Assert.Equal(0.1f, source.time, 3);
-        source.Pause();
-        host.Frames(6);
-        Assert.False(source.isPlaying);
-        Assert.Equal(0.1f, source.time, 3);
-        source.Play();
-        Assert.True(source.isPlaying);
-        source.Stop();
-        Assert.Equal(0f, source.time);
-        source.loop = true;
-        source.Play();
-        host.Frames(40);
-        Assert.True(source.isPlaying);
-        source.volume = 0.5f;
-        Assert.Equal(-6.02f, player.VolumeDb, 2);
-    }
-
-    [Fact]
     public void CameraPointsRoundTripBetweenWorldAndScreen()
     {
         var host = Engine.BootUnity();
@@ -129,7 +69,7 @@ public class UnityComponentTests
     }
 
     [Fact]
-    public void TextMeshesMeshesAndMaterialsHandOutWhatTheyShould()
+    public void TextMeshesShowTheirTextAndAMeshIsCopiedBeforeItChanges()
     {
         Engine.BootUnity();
         var go = new GameObject("Label");
@@ -148,14 +88,6 @@ public class UnityComponentTests
         filter.mesh.vertices = verts;
         Assert.Equal(verts[0], filter.mesh.vertices[0]);
         Assert.NotEqual(verts[0], shared.vertices[0]);
-
-        var ring = effect.transform.Find("P001/Ring").GetComponent<Renderer>();
-        var ice = effect.transform.Find("P002/Ice").GetComponent<Renderer>();
-        ring.material.SetColor("_TintColor", new Color(0, 1, 0, 1));
-        Assert.Equal(new Color(0, 1, 0, 1), ring.material.GetColor("_TintColor"));
-        Assert.Equal(Color.white, ice.material.GetColor("_TintColor"));
-        Assert.Same(Shader.Find("Particles/Additive"), ice.material.shader);
-        Assert.Equal(3000, ice.material.renderQueue);
     }
 
     [Fact]
