@@ -35,7 +35,7 @@ public class GlobalVarsTests
         Mesh quad = filter.sharedMesh;
         Vector2[][] tables = new[] { typeof(InLevelUIData), typeof(NPC_01_Data), typeof(NPC_10_Data), typeof(NPC_20_Data),
                 typeof(NPC_30_Data), typeof(NPC_40_Data), typeof(NPC_50_Data), typeof(NPC_60_Data), typeof(NPC_70_Data) }
-            .SelectMany(t => t.GetFields()).Where(f => f.FieldType == typeof(Vector2[])).Select(f => (Vector2[])f.GetValue(null)).ToArray();
+            .SelectMany(t => t.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy)).Where(f => f.FieldType == typeof(Vector2[])).Select(f => (Vector2[])f.GetValue(null)).ToArray();
         Vector2[][] saved = tables.Select(t => (Vector2[])t.Clone()).ToArray();
         Vector2[] d = saved[Array.IndexOf(tables, NPC_01_Data.NPC_DIE_FACE_UV_LIST)];
         try
