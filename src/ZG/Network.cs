@@ -68,13 +68,6 @@ public static class Network
 
     internal static void RegisterView(NetworkView view, NetworkViewID old)
     {
-        // A clone's view takes its id in CloneComponent, before it is attached, with the owner that
-        // PendingCloneIds queued kept in group: the id is given that owner.
-        if (view.gameObject == null && view.viewID.id != 0 && view.viewID.ownerId != view.group)
-        {
-            view.viewID = new NetworkViewID(view.viewID.id, view.group);
-            return;
-        }
         var views = Current.Views;
         if (old.id != 0 && views.TryGetValue(old.id, out var v) && v == view) views.Remove(old.id);
         if (view.viewID.id != 0) views[view.viewID.id] = view;

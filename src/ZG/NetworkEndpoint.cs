@@ -12,12 +12,12 @@ namespace ZG;
 /// One side of a network session: a server listening on a loopback port with its clients, or a
 /// client linked to a server, or alone. It holds its player id and its registry of network views;
 /// Network's static members act on the current one. Nothing runs on threads of its own: the poll,
-/// once a frame on the main thread, accepts, reads and dispatches what has arrived, then sends the
-/// states of its synchronized views. Several endpoints can live in one process, each a side.
+/// once a frame on the main thread, accepts, reads and dispatches what has arrived. Several endpoints
+/// can live in one process, each a side.
 /// </summary>
 internal sealed class NetworkEndpoint
 {
-    private const byte Welcome = 1, Rpc = 2, State = 3;
+    private const byte Welcome = 1, Rpc = 2;
     /// <summary>How long a client waits for the server to take it in.</summary>
     private const int ConnectTimeoutMs = 5000;
 
@@ -26,7 +26,6 @@ internal sealed class NetworkEndpoint
     internal int playerId;
     private readonly List<NetworkLink> _links = new();
     private readonly List<byte[]> _buffered = new();
-    private readonly Dictionary<int, (Vector3, Quaternion)> _sent = new();
     private TcpListener _listener;
     private int _maxClients, _nextPlayer;
     private Socket _connecting;
@@ -130,7 +129,6 @@ internal sealed class NetworkEndpoint
             foreach (var m in messages) Dispatch(link, m);
             if (!open) Lost(link);
         }
-        if (peerType is NetworkPeerType.Server or NetworkPeerType.Client) SendStates();
     }
 
     private void Accept(Socket socket)
@@ -145,7 +143,6 @@ internal sealed class NetworkEndpoint
         _links.Add(link);
         link.Send(Message(Welcome, w => w.Write(link.player)));
         foreach (var m in _buffered) link.Send(m);
-        _sent.Clear();
         CoopLog.Detail($"welcome sent to player {link.player} with {_buffered.Count} buffered RPC(s)");
         CoopLog.Info($"player {link.player} connected");
         Network.Raise("OnPlayerConnected", new NetworkPlayer(link.player));
@@ -178,7 +175,6 @@ internal sealed class NetworkEndpoint
         {
             case Welcome when peerType == NetworkPeerType.Connecting:
                 (playerId, peerType) = (r.ReadInt32(), NetworkPeerType.Client);
-                _sent.Clear();
                 CoopLog.Info($"connected to {_target} as player {playerId}");
                 Network.Raise("OnConnectedToServer", null);
                 break;
@@ -196,14 +192,6 @@ internal sealed class NetworkEndpoint
                 foreach (var link in _links)
                     if (link != from && (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
                 if (mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
-                break;
-            case State:
-                int id = r.ReadInt32();
-                var pos = new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
-                var rot = new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
-                if (Views.TryGetValue(id, out var v) && !v.isMine && v.observed is Transform t) (t.position, t.rotation) = (pos, rot);
-                if (peerType == NetworkPeerType.Server)
-                    foreach (var link in _links) if (link != from) link.Send(message);
                 break;
         }
     }
@@ -242,26 +230,6 @@ internal sealed class NetworkEndpoint
             CoopLog.Detail($"RPC {name} on view {view.viewID.id} sent");
         }
         if (here) Network.Invoke(view, name, args, new NetworkPlayer(playerId));
-    }
-
-    /// <summary>This side's views with state synchronization on send their observed transform when it moved.</summary>
-    private void SendStates()
-    {
-        foreach (var (id, view) in Views)
-        {
-            if (view.gameObject == null || view.stateSynchronization == NetworkStateSynchronization.Off || !view.isMine
-                || view.observed is not Transform t) continue;
-            var state = (t.position, t.rotation);
-            if (_sent.TryGetValue(id, out var last) && last.Equals(state)) continue;
-            _sent[id] = state;
-            var message = Message(State, w =>
-            {
-                w.Write(id);
-                foreach (var f in new[] { state.position.x, state.position.y, state.position.z, state.rotation.x, state.rotation.y, state.rotation.z, state.rotation.w })
-                    w.Write(f);
-            });
-            foreach (var link in _links) link.Send(message);
-        }
     }
 
     private static byte[] Message(byte kind, Action<BinaryWriter> body)

@@ -223,31 +223,6 @@ public class CoopTests : IDisposable
     }
 
     [Fact]
-    public void ASynchronizedViewMovesTheOtherSidesCopyAndClonesTakeTheirOwner()
-    {
-        Join();
-        On(_a);
-        var mover = new GameObject("Mover");
-        var view = mover.AddComponent<NetworkView>();
-        view.observed = mover.transform;
-        view.viewID = new NetworkViewID(9);
-        On(_b);
-        Network.PendingCloneIds.Enqueue((9, 0));
-        Network.PendingCloneIds.Enqueue((10, 1));
-        var copy = ZG.Object.Instantiate(mover);
-        var mine = ZG.Object.Instantiate(mover);
-        Assert.Equal((9, false, 10, true), (copy.networkView.viewID.id, copy.networkView.isMine, mine.networkView.viewID.id, mine.networkView.isMine));
-        On(_a);
-        mover.transform.position = new Vector3(1, 2, 3);
-        mover.transform.rotation = Quaternion.Euler(0, 90, 0);
-        Assert.True(Until(() => copy.transform.position == new Vector3(1, 2, 3)));
-        Assert.Equal(mover.transform.rotation, copy.transform.rotation);
-        copy.transform.position = Vector3.zero;   // not the client's to send
-        Settle();
-        Assert.Equal(new Vector3(1, 2, 3), mover.transform.position);
-    }
-
-    [Fact]
     public void SteamCannotBeReachedSoRoomsAreLocalAndSteamRequestsFail()
     {
         Assert.False(SteamService.Available);
