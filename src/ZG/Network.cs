@@ -91,7 +91,7 @@ public static class Network
         Current.SendRpc(view, name, -1, target.id, args);
 
     /// <summary>Calls the method on every script of the view's object that has it, as Unity's RPC does.</summary>
-    internal static void Invoke(NetworkView view, string name, object[] args, NetworkPlayer sender)
+    internal static void Invoke(NetworkView view, string name, object[] args)
     {
         if (view == null || view.gameObject == null) return;
         foreach (var c in view.gameObject.components.ToArray())
@@ -101,9 +101,7 @@ public static class Network
             var ps = m.GetParameters();
             var call = new object?[ps.Length];
             for (int i = 0; i < ps.Length; i++)
-                call[i] = i < args.Length ? args[i] : ps[i].ParameterType == typeof(NetworkMessageInfo)
-                    ? new NetworkMessageInfo { sender = sender, networkView = view, timestamp = Time.realtimeSinceStartup }
-                    : null;
+                call[i] = i < args.Length ? args[i] : null;
             m.Invoke(c, call);
         }
     }

@@ -25,7 +25,6 @@ internal sealed class NetworkEndpoint
     internal NetworkPeerType peerType;
     internal int playerId;
     private readonly List<NetworkLink> _links = new();
-    private readonly List<byte[]> _buffered = new();
     private TcpListener _listener;
     private int _maxClients, _nextPlayer;
     private Socket _connecting;
@@ -91,7 +90,6 @@ internal sealed class NetworkEndpoint
         _links.Clear();
         _connecting?.Dispose();
         (_connecting, _connect) = (null, null);
-        _buffered.Clear();
         (peerType, playerId) = (NetworkPeerType.Disconnected, 0);
         Network.Live.Remove(this);
     }
@@ -142,8 +140,7 @@ internal sealed class NetworkEndpoint
         var link = new NetworkLink(socket, _nextPlayer++);
         _links.Add(link);
         link.Send(Message(Welcome, w => w.Write(link.player)));
-        foreach (var m in _buffered) link.Send(m);
-        CoopLog.Detail($"welcome sent to player {link.player} with {_buffered.Count} buffered RPC(s)");
+        CoopLog.Detail($"welcome sent to player {link.player}");
         CoopLog.Info($"player {link.player} connected");
         Network.Raise("OnPlayerConnected", new NetworkPlayer(link.player));
     }
@@ -187,25 +184,25 @@ internal sealed class NetworkEndpoint
                 // A client runs what the server sends it. The server runs what includes it: every
                 // mode does, as a client never sends its own share, and a target only when it is 0;
                 // it passes the rest on to the other clients that the mode or the target names.
-                if (peerType == NetworkPeerType.Client || mode >= 0 || target == 0) Invoke(view, name, args, sender);
+                if (peerType == NetworkPeerType.Client || mode >= 0 || target == 0) Invoke(view, name, args);
                 if (peerType != NetworkPeerType.Server) break;
                 foreach (var link in _links)
                     if (link != from && (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
-                if (mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
                 break;
         }
     }
 
-    private void Invoke(int view, string name, object[] args, int sender)
+    private void Invoke(int view, string name, object[] args)
     {
-        if (Views.TryGetValue(view, out var v)) Network.Invoke(v, name, args, new NetworkPlayer(sender));
+        if (Views.TryGetValue(view, out var v)) Network.Invoke(v, name, args);
         else CoopLog.Detail($"no view {view} here for RPC {name}");
     }
 
     /// <summary>
     /// Runs the RPC here when the mode or the target includes this side, and sends it to the peers
     /// that it is for: a client sends all but its own share to the server, which passes them on.
-    /// A mode of -1 means the target player.
+    /// A mode of -1 means the target player. The buffered modes act as their unbuffered ones: nothing
+    /// is kept for clients that join later.
     /// </summary>
     internal void SendRpc(NetworkView view, string name, int mode, int target, object[] args)
     {
@@ -226,10 +223,9 @@ internal sealed class NetworkEndpoint
             });
             foreach (var link in _links)
                 if (peerType == NetworkPeerType.Client || (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
-            if (peerType == NetworkPeerType.Server && mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
             CoopLog.Detail($"RPC {name} on view {view.viewID.id} sent");
         }
-        if (here) Network.Invoke(view, name, args, new NetworkPlayer(playerId));
+        if (here) Network.Invoke(view, name, args);
     }
 
     private static byte[] Message(byte kind, Action<BinaryWriter> body)
@@ -251,11 +247,6 @@ internal sealed class NetworkEndpoint
             case int i: w.Write((byte)1); w.Write(i); break;
             case float f: w.Write((byte)2); w.Write(f); break;
             case bool b: w.Write((byte)3); w.Write(b); break;
-            case string s: w.Write((byte)4); w.Write(s); break;
-            case Vector3 v: w.Write((byte)5); w.Write(v.x); w.Write(v.y); w.Write(v.z); break;
-            case Quaternion q: w.Write((byte)6); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); break;
-            case NetworkViewID id: w.Write((byte)7); w.Write(id.id); w.Write(id.ownerId); break;
-            case NetworkPlayer p: w.Write((byte)8); w.Write(p.id); break;
             default: throw new ArgumentException($"an RPC cannot carry a {a.GetType().Name}");
         }
     }
@@ -265,11 +256,6 @@ internal sealed class NetworkEndpoint
         1 => r.ReadInt32(),
         2 => r.ReadSingle(),
         3 => r.ReadBoolean(),
-        4 => r.ReadString(),
-        5 => new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
-        6 => new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
-        7 => new NetworkViewID(r.ReadInt32(), r.ReadInt32()),
-        8 => new NetworkPlayer(r.ReadInt32()),
         _ => null,
     };
 }

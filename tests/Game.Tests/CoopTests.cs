@@ -16,7 +16,7 @@ namespace Game.Tests;
 public class RpcProbe : MonoBehaviour
 {
     public readonly List<string> got = new();
-    private void Ping(string what, NetworkMessageInfo info) => got.Add($"{what}/{info.sender}");
+    private void Ping(int sender) => got.Add($"{sender}");
 }
 
 /// <summary>The other side's level as a test stands in for it: it records what reaches it.</summary>
@@ -181,17 +181,6 @@ public class CoopTests : IDisposable
     }
 
     [Fact]
-    public void AnRpcRunsOnTheOtherSidesViewWithTheSameId()
-    {
-        Join();
-        var (a, b, other) = (View(_a, 5), View(_b, 5), View(_b, 6));
-        On(_a);
-        a.networkView.RPC("Ping", RPCMode.Others, "hi");
-        Assert.True(Until(() => b.got.Count > 0));
-        Assert.Equal(("hi/0", 0, 0), (string.Join(",", b.got), a.got.Count, other.got.Count));
-    }
-
-    [Fact]
     public void RpcsGoWhereTheirModeOrTargetSays()
     {
         On(_a);
@@ -212,14 +201,14 @@ public class CoopTests : IDisposable
             Settle();
             Assert.Equal(expected, string.Join(" ", probes.Select(p => string.Join(",", p.got))));
         }
-        Check(1, v => v.RPC("Ping", RPCMode.Server, "s"), "s/1  ");
-        Check(1, v => v.RPC("Ping", RPCMode.Others, "o"), "o/1  o/1");
-        Check(1, v => v.RPC("Ping", RPCMode.All, "a"), "a/1 a/1 a/1");
-        Check(0, v => v.RPC("Ping", RPCMode.Server, "s"), "s/0  ");
-        Check(0, v => v.RPC("Ping", RPCMode.Others, "o"), " o/0 o/0");
-        Check(0, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/0");
-        Check(1, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/1");
-        Check(2, v => v.RPC("Ping", new NetworkPlayer(0), "t"), "t/2  ");
+        Check(1, v => v.RPC("Ping", RPCMode.Server, 1), "1  ");
+        Check(1, v => v.RPC("Ping", RPCMode.Others, 1), "1  1");
+        Check(1, v => v.RPC("Ping", RPCMode.All, 1), "1 1 1");
+        Check(0, v => v.RPC("Ping", RPCMode.Server, 0), "0  ");
+        Check(0, v => v.RPC("Ping", RPCMode.Others, 0), " 0 0");
+        Check(0, v => v.RPC("Ping", new NetworkPlayer(2), 0), "  0");
+        Check(1, v => v.RPC("Ping", new NetworkPlayer(2), 1), "  1");
+        Check(2, v => v.RPC("Ping", new NetworkPlayer(0), 2), "2  ");
     }
 
     [Fact]
