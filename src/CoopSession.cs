@@ -12,9 +12,6 @@ public static class CoopSession
     /// <summary>Whether the players' blows hit each other in the session's levels.</summary>
     public static bool FriendlyFire { get; set; }
 
-    /// <summary>This side hosts the session: it is the server.</summary>
-    public static bool IsHost => Network.isServer;
-
     public static string MapScene()
     {
         return Active ? "MultiPlayerRoom" : "MapMenuV4";

@@ -6,15 +6,13 @@ namespace ZG;
 
 /// <summary>
 /// The network layer: the connection (a server on a loopback port or a client of one), its events,
-/// the registry of network views by id, RPCs, the ids that the next clones take, and the prefab each
-/// object was loaded from. The connection and the registry belong to the current NetworkEndpoint, one
-/// side of a session; a process normally has one. Without a connection this instance is the only
-/// peer: RPCs reach the local views that their mode includes, and none go out.
+/// the registry of network views by id, RPCs and the ids that the next clones take. The connection and
+/// the registry belong to the current NetworkEndpoint, one side of a session; a process normally has
+/// one. Without a connection this instance is the only peer: RPCs reach the local views that their
+/// mode includes, and none go out.
 /// </summary>
 public static class Network
 {
-    private static readonly Dictionary<GameObject, string> PrefabPaths = new();
-
     /// <summary>The side that the static members act on.</summary>
     internal static NetworkEndpoint Current = new();
 
@@ -32,11 +30,8 @@ public static class Network
     public static event Action<string, object> Event;
 
     public static NetworkPlayer player => new(Current.playerId);
-    public static NetworkPeerType peerType => Current.peerType;
     public static bool isServer => Current.peerType == NetworkPeerType.Server;
     public static bool isClient => Current.peerType == NetworkPeerType.Client;
-    /// <summary>The peers linked to this side: the clients on the server, the server on a client.</summary>
-    public static NetworkPlayer[] connections => Current.Connections;
 
     /// <summary>Serves on a loopback address and port for up to the given number of clients.</summary>
     public static NetworkConnectionError InitializeServer(int connections, int listenPort, string address) =>
@@ -78,9 +73,9 @@ public static class Network
         if (Current.Views.TryGetValue(view.viewID.id, out var v) && v == view) Current.Views.Remove(view.viewID.id);
     }
 
+    /// <summary>Nothing needs the prefab an object was loaded from, so this does nothing; UnityResources still calls it.</summary>
     internal static void RememberPrefabPath(GameObject? root, string path)
     {
-        if (root != null) PrefabPaths[root] = path;
     }
 
     /// <summary>Server, All and AllBuffered include this instance while it is the server or alone.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -31,9 +30,6 @@ internal sealed class NetworkEndpoint
     private Task _connect;
     private long _deadline;
     private string _target = string.Empty;
-
-    internal NetworkPlayer[] Connections =>
-        peerType == NetworkPeerType.Connecting ? Array.Empty<NetworkPlayer>() : _links.Select(l => new NetworkPlayer(l.player)).ToArray();
 
     internal NetworkConnectionError InitializeServer(int connections, int port, string address)
     {

@@ -7,9 +7,5 @@ public struct NetworkPlayer
 
     internal NetworkPlayer(int id) => this.id = id;
 
-    public static bool operator ==(NetworkPlayer a, NetworkPlayer b) => a.id == b.id;
-    public static bool operator !=(NetworkPlayer a, NetworkPlayer b) => a.id != b.id;
-    public override bool Equals(object? obj) => obj is NetworkPlayer p && p.id == id;
-    public override int GetHashCode() => id;
     public override string ToString() => id.ToString();
 }

@@ -17,9 +17,5 @@ public struct NetworkViewID
     public NetworkPlayer owner => new(ownerId);
     public bool isMine => ownerId == Network.player.id;
 
-    public static bool operator ==(NetworkViewID a, NetworkViewID b) => a.id == b.id;
-    public static bool operator !=(NetworkViewID a, NetworkViewID b) => a.id != b.id;
-    public override bool Equals(object? obj) => obj is NetworkViewID v && v.id == id;
-    public override int GetHashCode() => id;
     public override string ToString() => $"ViewID {id}";
 }

@@ -33,7 +33,5 @@ public class SteamRoomService : CoopRoomService
         started?.Invoke(false);
     }
 
-    public override void InviteFriends() => Unreachable("invite friends");
-
     private static void Unreachable(string what) => CoopLog.Warn($"Steam cannot be reached, so it cannot {what}");
 }

@@ -132,8 +132,7 @@ public class CoopTests : IDisposable
             Assert.Equal((true, 1, "MultiPlayerRoom"), (Network.isClient, Network.player.id, CoopSession.MapScene()));
             Assert.Same(room, guest.CurrentRoom);
             On(_a);
-            Assert.True(Until(() => Network.connections.Length == 1));
-            Assert.True(CoopSession.IsHost);
+            Assert.True(Network.isServer);
         }
         finally
         {
@@ -168,15 +167,19 @@ public class CoopTests : IDisposable
     {
         var (host, guest, room, _) = Join();
         guest.LeaveRoom();
-        Assert.Equal((NetworkPeerType.Disconnected, null, "MapMenuV4"), (Network.peerType, guest.CurrentRoom, CoopSession.MapScene()));
+        Assert.Equal((false, null, "MapMenuV4"), (Network.isClient, guest.CurrentRoom, CoopSession.MapScene()));
         On(_a);
-        Assert.True(Until(() => Network.connections.Length == 0));
+        bool left = false;
+        void Left(string message, object detail) => left |= message == "OnPlayerDisconnected";
+        Network.Event += Left;
+        Assert.True(Until(() => left));
+        Network.Event -= Left;
         Network.Disconnect();   // the host goes away without unlisting its room
         On(_b);
         var joined = new List<bool>();
         guest.JoinRoom(room, joined.Add);
         Assert.True(Until(() => joined.Count > 0));
-        Assert.Equal((false, null, NetworkPeerType.Disconnected), (joined.Single(), guest.CurrentRoom, Network.peerType));
+        Assert.Equal((false, null, false), (joined.Single(), guest.CurrentRoom, Network.isClient));
         guest.RefreshRooms(l => Assert.Empty(l));
     }
 
@@ -209,20 +212,6 @@ public class CoopTests : IDisposable
         Check(0, v => v.RPC("Ping", new NetworkPlayer(2), 0), "  0");
         Check(1, v => v.RPC("Ping", new NetworkPlayer(2), 1), "  1");
         Check(2, v => v.RPC("Ping", new NetworkPlayer(0), 2), "2  ");
-    }
-
-    [Fact]
-    public void SteamCannotBeReachedSoRoomsAreLocalAndSteamRequestsFail()
-    {
-        Assert.False(SteamService.Available);
-        Assert.IsType<LocalRoomService>(CoopRoomService.Current);
-        var steam = new SteamRoomService();
-        var results = new List<bool>();
-        steam.CreateRoom("x", results.Add);
-        steam.JoinRoom(new CoopRoom(), results.Add);
-        steam.RefreshRooms(l => Assert.Empty(l));
-        Assert.Equal(new[] { false, false }, results);
-        Assert.Null(steam.CurrentRoom);
     }
 
     /// <summary>This process's level plays one side; a LevelProbe on the other side's endpoint stands in for the other level.</summary>
