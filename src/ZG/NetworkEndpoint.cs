@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -12,12 +11,12 @@ namespace ZG;
 /// One side of a network session: a server listening on a loopback port with its clients, or a
 /// client linked to a server, or alone. It holds its player id and its registry of network views;
 /// Network's static members act on the current one. Nothing runs on threads of its own: the poll,
-/// once a frame on the main thread, accepts, reads and dispatches what has arrived, then sends the
-/// states of its synchronized views. Several endpoints can live in one process, each a side.
+/// once a frame on the main thread, accepts, reads and dispatches what has arrived. Several endpoints
+/// can live in one process, each a side.
 /// </summary>
 internal sealed class NetworkEndpoint
 {
-    private const byte Welcome = 1, Rpc = 2, State = 3;
+    private const byte Welcome = 1, Rpc = 2;
     /// <summary>How long a client waits for the server to take it in.</summary>
     private const int ConnectTimeoutMs = 5000;
 
@@ -25,17 +24,12 @@ internal sealed class NetworkEndpoint
     internal NetworkPeerType peerType;
     internal int playerId;
     private readonly List<NetworkLink> _links = new();
-    private readonly List<byte[]> _buffered = new();
-    private readonly Dictionary<int, (Vector3, Quaternion)> _sent = new();
     private TcpListener _listener;
     private int _maxClients, _nextPlayer;
     private Socket _connecting;
     private Task _connect;
     private long _deadline;
     private string _target = string.Empty;
-
-    internal NetworkPlayer[] Connections =>
-        peerType == NetworkPeerType.Connecting ? Array.Empty<NetworkPlayer>() : _links.Select(l => new NetworkPlayer(l.player)).ToArray();
 
     internal NetworkConnectionError InitializeServer(int connections, int port, string address)
     {
@@ -92,7 +86,6 @@ internal sealed class NetworkEndpoint
         _links.Clear();
         _connecting?.Dispose();
         (_connecting, _connect) = (null, null);
-        _buffered.Clear();
         (peerType, playerId) = (NetworkPeerType.Disconnected, 0);
         Network.Live.Remove(this);
     }
@@ -130,7 +123,6 @@ internal sealed class NetworkEndpoint
             foreach (var m in messages) Dispatch(link, m);
             if (!open) Lost(link);
         }
-        if (peerType is NetworkPeerType.Server or NetworkPeerType.Client) SendStates();
     }
 
     private void Accept(Socket socket)
@@ -144,9 +136,7 @@ internal sealed class NetworkEndpoint
         var link = new NetworkLink(socket, _nextPlayer++);
         _links.Add(link);
         link.Send(Message(Welcome, w => w.Write(link.player)));
-        foreach (var m in _buffered) link.Send(m);
-        _sent.Clear();
-        CoopLog.Detail($"welcome sent to player {link.player} with {_buffered.Count} buffered RPC(s)");
+        CoopLog.Detail($"welcome sent to player {link.player}");
         CoopLog.Info($"player {link.player} connected");
         Network.Raise("OnPlayerConnected", new NetworkPlayer(link.player));
     }
@@ -178,7 +168,6 @@ internal sealed class NetworkEndpoint
         {
             case Welcome when peerType == NetworkPeerType.Connecting:
                 (playerId, peerType) = (r.ReadInt32(), NetworkPeerType.Client);
-                _sent.Clear();
                 CoopLog.Info($"connected to {_target} as player {playerId}");
                 Network.Raise("OnConnectedToServer", null);
                 break;
@@ -191,33 +180,25 @@ internal sealed class NetworkEndpoint
                 // A client runs what the server sends it. The server runs what includes it: every
                 // mode does, as a client never sends its own share, and a target only when it is 0;
                 // it passes the rest on to the other clients that the mode or the target names.
-                if (peerType == NetworkPeerType.Client || mode >= 0 || target == 0) Invoke(view, name, args, sender);
+                if (peerType == NetworkPeerType.Client || mode >= 0 || target == 0) Invoke(view, name, args);
                 if (peerType != NetworkPeerType.Server) break;
                 foreach (var link in _links)
                     if (link != from && (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
-                if (mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
-                break;
-            case State:
-                int id = r.ReadInt32();
-                var pos = new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
-                var rot = new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
-                if (Views.TryGetValue(id, out var v) && !v.isMine && v.observed is Transform t) (t.position, t.rotation) = (pos, rot);
-                if (peerType == NetworkPeerType.Server)
-                    foreach (var link in _links) if (link != from) link.Send(message);
                 break;
         }
     }
 
-    private void Invoke(int view, string name, object[] args, int sender)
+    private void Invoke(int view, string name, object[] args)
     {
-        if (Views.TryGetValue(view, out var v)) Network.Invoke(v, name, args, new NetworkPlayer(sender));
+        if (Views.TryGetValue(view, out var v)) Network.Invoke(v, name, args);
         else CoopLog.Detail($"no view {view} here for RPC {name}");
     }
 
     /// <summary>
     /// Runs the RPC here when the mode or the target includes this side, and sends it to the peers
     /// that it is for: a client sends all but its own share to the server, which passes them on.
-    /// A mode of -1 means the target player.
+    /// A mode of -1 means the target player. The buffered modes act as their unbuffered ones: nothing
+    /// is kept for clients that join later.
     /// </summary>
     internal void SendRpc(NetworkView view, string name, int mode, int target, object[] args)
     {
@@ -238,30 +219,9 @@ internal sealed class NetworkEndpoint
             });
             foreach (var link in _links)
                 if (peerType == NetworkPeerType.Client || (mode < 0 ? link.player == target : mode != (int)RPCMode.Server)) link.Send(message);
-            if (peerType == NetworkPeerType.Server && mode is (int)RPCMode.OthersBuffered or (int)RPCMode.AllBuffered) _buffered.Add(message);
             CoopLog.Detail($"RPC {name} on view {view.viewID.id} sent");
         }
-        if (here) Network.Invoke(view, name, args, new NetworkPlayer(playerId));
-    }
-
-    /// <summary>This side's views with state synchronization on send their observed transform when it moved.</summary>
-    private void SendStates()
-    {
-        foreach (var (id, view) in Views)
-        {
-            if (view.gameObject == null || view.stateSynchronization == NetworkStateSynchronization.Off || !view.isMine
-                || view.observed is not Transform t) continue;
-            var state = (t.position, t.rotation);
-            if (_sent.TryGetValue(id, out var last) && last.Equals(state)) continue;
-            _sent[id] = state;
-            var message = Message(State, w =>
-            {
-                w.Write(id);
-                foreach (var f in new[] { state.position.x, state.position.y, state.position.z, state.rotation.x, state.rotation.y, state.rotation.z, state.rotation.w })
-                    w.Write(f);
-            });
-            foreach (var link in _links) link.Send(message);
-        }
+        if (here) Network.Invoke(view, name, args);
     }
 
     private static byte[] Message(byte kind, Action<BinaryWriter> body)
@@ -283,11 +243,6 @@ internal sealed class NetworkEndpoint
             case int i: w.Write((byte)1); w.Write(i); break;
             case float f: w.Write((byte)2); w.Write(f); break;
             case bool b: w.Write((byte)3); w.Write(b); break;
-            case string s: w.Write((byte)4); w.Write(s); break;
-            case Vector3 v: w.Write((byte)5); w.Write(v.x); w.Write(v.y); w.Write(v.z); break;
-            case Quaternion q: w.Write((byte)6); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); break;
-            case NetworkViewID id: w.Write((byte)7); w.Write(id.id); w.Write(id.ownerId); break;
-            case NetworkPlayer p: w.Write((byte)8); w.Write(p.id); break;
             default: throw new ArgumentException($"an RPC cannot carry a {a.GetType().Name}");
         }
     }
@@ -297,11 +252,6 @@ internal sealed class NetworkEndpoint
         1 => r.ReadInt32(),
         2 => r.ReadSingle(),
         3 => r.ReadBoolean(),
-        4 => r.ReadString(),
-        5 => new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
-        6 => new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle()),
-        7 => new NetworkViewID(r.ReadInt32(), r.ReadInt32()),
-        8 => new NetworkPlayer(r.ReadInt32()),
         _ => null,
     };
 }

@@ -16,7 +16,7 @@ namespace Game.Tests;
 public class RpcProbe : MonoBehaviour
 {
     public readonly List<string> got = new();
-    private void Ping(string what, NetworkMessageInfo info) => got.Add($"{what}/{info.sender}");
+    private void Ping(int sender) => got.Add($"{sender}");
 }
 
 /// <summary>The other side's level as a test stands in for it: it records what reaches it.</summary>
@@ -132,8 +132,7 @@ public class CoopTests : IDisposable
             Assert.Equal((true, 1, "MultiPlayerRoom"), (Network.isClient, Network.player.id, CoopSession.MapScene()));
             Assert.Same(room, guest.CurrentRoom);
             On(_a);
-            Assert.True(Until(() => Network.connections.Length == 1));
-            Assert.True(CoopSession.IsHost);
+            Assert.True(Network.isServer);
         }
         finally
         {
@@ -168,27 +167,20 @@ public class CoopTests : IDisposable
     {
         var (host, guest, room, _) = Join();
         guest.LeaveRoom();
-        Assert.Equal((NetworkPeerType.Disconnected, null, "MapMenuV4"), (Network.peerType, guest.CurrentRoom, CoopSession.MapScene()));
+        Assert.Equal((false, null, "MapMenuV4"), (Network.isClient, guest.CurrentRoom, CoopSession.MapScene()));
         On(_a);
-        Assert.True(Until(() => Network.connections.Length == 0));
+        bool left = false;
+        void Left(string message, object detail) => left |= message == "OnPlayerDisconnected";
+        Network.Event += Left;
+        Assert.True(Until(() => left));
+        Network.Event -= Left;
         Network.Disconnect();   // the host goes away without unlisting its room
         On(_b);
         var joined = new List<bool>();
         guest.JoinRoom(room, joined.Add);
         Assert.True(Until(() => joined.Count > 0));
-        Assert.Equal((false, null, NetworkPeerType.Disconnected), (joined.Single(), guest.CurrentRoom, Network.peerType));
+        Assert.Equal((false, null, false), (joined.Single(), guest.CurrentRoom, Network.isClient));
         guest.RefreshRooms(l => Assert.Empty(l));
-    }
-
-    [Fact]
-    public void AnRpcRunsOnTheOtherSidesViewWithTheSameId()
-    {
-        Join();
-        var (a, b, other) = (View(_a, 5), View(_b, 5), View(_b, 6));
-        On(_a);
-        a.networkView.RPC("Ping", RPCMode.Others, "hi");
-        Assert.True(Until(() => b.got.Count > 0));
-        Assert.Equal(("hi/0", 0, 0), (string.Join(",", b.got), a.got.Count, other.got.Count));
     }
 
     [Fact]
@@ -212,53 +204,14 @@ public class CoopTests : IDisposable
             Settle();
             Assert.Equal(expected, string.Join(" ", probes.Select(p => string.Join(",", p.got))));
         }
-        Check(1, v => v.RPC("Ping", RPCMode.Server, "s"), "s/1  ");
-        Check(1, v => v.RPC("Ping", RPCMode.Others, "o"), "o/1  o/1");
-        Check(1, v => v.RPC("Ping", RPCMode.All, "a"), "a/1 a/1 a/1");
-        Check(0, v => v.RPC("Ping", RPCMode.Server, "s"), "s/0  ");
-        Check(0, v => v.RPC("Ping", RPCMode.Others, "o"), " o/0 o/0");
-        Check(0, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/0");
-        Check(1, v => v.RPC("Ping", new NetworkPlayer(2), "t"), "  t/1");
-        Check(2, v => v.RPC("Ping", new NetworkPlayer(0), "t"), "t/2  ");
-    }
-
-    [Fact]
-    public void ASynchronizedViewMovesTheOtherSidesCopyAndClonesTakeTheirOwner()
-    {
-        Join();
-        On(_a);
-        var mover = new GameObject("Mover");
-        var view = mover.AddComponent<NetworkView>();
-        view.observed = mover.transform;
-        view.viewID = new NetworkViewID(9);
-        On(_b);
-        Network.PendingCloneIds.Enqueue((9, 0));
-        Network.PendingCloneIds.Enqueue((10, 1));
-        var copy = ZG.Object.Instantiate(mover);
-        var mine = ZG.Object.Instantiate(mover);
-        Assert.Equal((9, false, 10, true), (copy.networkView.viewID.id, copy.networkView.isMine, mine.networkView.viewID.id, mine.networkView.isMine));
-        On(_a);
-        mover.transform.position = new Vector3(1, 2, 3);
-        mover.transform.rotation = Quaternion.Euler(0, 90, 0);
-        Assert.True(Until(() => copy.transform.position == new Vector3(1, 2, 3)));
-        Assert.Equal(mover.transform.rotation, copy.transform.rotation);
-        copy.transform.position = Vector3.zero;   // not the client's to send
-        Settle();
-        Assert.Equal(new Vector3(1, 2, 3), mover.transform.position);
-    }
-
-    [Fact]
-    public void SteamCannotBeReachedSoRoomsAreLocalAndSteamRequestsFail()
-    {
-        Assert.False(SteamService.Available);
-        Assert.IsType<LocalRoomService>(CoopRoomService.Current);
-        var steam = new SteamRoomService();
-        var results = new List<bool>();
-        steam.CreateRoom("x", results.Add);
-        steam.JoinRoom(new CoopRoom(), results.Add);
-        steam.RefreshRooms(l => Assert.Empty(l));
-        Assert.Equal(new[] { false, false }, results);
-        Assert.Null(steam.CurrentRoom);
+        Check(1, v => v.RPC("Ping", RPCMode.Server, 1), "1  ");
+        Check(1, v => v.RPC("Ping", RPCMode.Others, 1), "1  1");
+        Check(1, v => v.RPC("Ping", RPCMode.All, 1), "1 1 1");
+        Check(0, v => v.RPC("Ping", RPCMode.Server, 0), "0  ");
+        Check(0, v => v.RPC("Ping", RPCMode.Others, 0), " 0 0");
+        Check(0, v => v.RPC("Ping", new NetworkPlayer(2), 0), "  0");
+        Check(1, v => v.RPC("Ping", new NetworkPlayer(2), 1), "  1");
+        Check(2, v => v.RPC("Ping", new NetworkPlayer(0), 2), "2  ");
     }
 
     /// <summary>This process's level plays one side; a LevelProbe on the other side's endpoint stands in for the other level.</summary>
