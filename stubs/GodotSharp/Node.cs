@@ -11,19 +11,10 @@ public partial class Node : GodotObject
 {
     public new class MethodName : GodotObject.MethodName
     {
-        public static readonly StringName _EnterTree = "_enter_tree";
-        public static readonly StringName _ExitTree = "_exit_tree";
-        public static readonly StringName _Ready = "_ready";
-        public static readonly StringName _Process = "_process";
-        public static readonly StringName _PhysicsProcess = "_physics_process";
-        public static readonly StringName _Input = "_input";
-        public static readonly StringName _UnhandledInput = "_unhandled_input";
-        public static readonly StringName QueueFree = "queue_free";
     }
 
     public new class PropertyName : GodotObject.PropertyName
     {
-        public static readonly StringName Name = "name";
     }
 
     public new class SignalName : GodotObject.SignalName
@@ -37,21 +28,16 @@ public partial class Node : GodotObject
     public const long NotificationEnterTree = 10;
     public const long NotificationExitTree = 11;
     public const long NotificationReady = 13;
-    public const long NotificationPredelete = 1;
     public const long NotificationWMCloseRequest = 1006;
 
     public enum AutoTranslateModeEnum : long
     {
-        Inherit = 0,
         Always = 1,
-        Disabled = 2,
     }
 
     public enum InternalMode : long
     {
         Disabled = 0,
-        Front = 1,
-        Back = 2,
     }
 
     private static int _nextAutoName = 2;
@@ -117,8 +103,6 @@ public partial class Node : GodotObject
 
     public Node? GetParent() => _parent;
 
-    public T? GetParent<T>() where T : class => _parent as T;
-
     public Viewport GetViewport()
     {
         for (Node? n = this; n is not null; n = n._parent)
@@ -172,8 +156,6 @@ public partial class Node : GodotObject
         return "/" + string.Join("/", parts);
     }
 
-    public Node? GetNodeOrNull(NodePath path) => Resolve(path);
-
     public T? GetNodeOrNull<T>(NodePath path) where T : class => Resolve(path) as T;
 
     public Node GetNode(NodePath path)
@@ -182,8 +164,6 @@ public partial class Node : GodotObject
         if (n is null) GD.PushError($"Node not found: \"{path}\" (relative to \"{GetPath()}\").");
         return n!;
     }
-
-    public T GetNode<T>(NodePath path) where T : class => (T)(object)GetNode(path);
 
     public Node? FindChild(string pattern, bool recursive = true, bool owned = true)
     {

@@ -11,7 +11,6 @@ public partial class GodotObject : IDisposable
 {
     public class MethodName
     {
-        public static readonly StringName Free = "free";
     }
 
     public class PropertyName
@@ -133,7 +132,7 @@ internal static class MessageQueue
     }
 }
 
-public sealed class StringName : IEquatable<StringName>
+public sealed class StringName
 {
     private readonly string _value;
 
@@ -152,12 +151,7 @@ public sealed class StringName : IEquatable<StringName>
     public static bool operator !=(StringName? left, StringName? right) => !(left == right);
     public static bool operator ==(in godot_string_name left, StringName? right) => left.Name == right?._value;
     public static bool operator !=(in godot_string_name left, StringName? right) => !(left == right);
-    public static bool operator ==(StringName? left, in godot_string_name right) => right == left;
-    public static bool operator !=(StringName? left, in godot_string_name right) => !(right == left);
 
-    public bool Equals(StringName? other) => other is not null && other._value == _value;
-    public override bool Equals(object? obj) => obj is StringName s && Equals(s);
-    public override int GetHashCode() => _value.GetHashCode();
     public override string ToString() => _value;
 }
 
@@ -165,12 +159,7 @@ public sealed class NodePath
 {
     private readonly string _path;
 
-    public NodePath() : this(string.Empty)
-    {
-    }
-
     public NodePath(string path) => _path = path ?? string.Empty;
-    public bool IsEmpty => _path.Length == 0;
 
     public static implicit operator NodePath(string from) => new(from);
     public static implicit operator string(NodePath? from) => from?._path!;
@@ -180,33 +169,19 @@ public sealed class NodePath
 public readonly struct Callable : IEquatable<Callable>
 {
     private readonly Delegate? _delegate;
-    private readonly GodotObject? _target;
-    private readonly StringName? _method;
-
-    public Callable(GodotObject target, StringName method)
-    {
-        _target = target;
-        _method = method;
-        _delegate = null;
-    }
 
     private Callable(Delegate d)
     {
         _delegate = d;
-        _target = null;
-        _method = null;
     }
 
-    public bool Equals(Callable other) => Equals(_delegate, other._delegate) && _target == other._target && _method == other._method;
-    public override bool Equals(object? obj) => obj is Callable c && Equals(c);
-    public override int GetHashCode() => HashCode.Combine(_delegate, _target, _method);
+    public bool Equals(Callable other) => Equals(_delegate, other._delegate);
 
     public static Callable From(Action action) => new(action);
     public static Callable From<T0>(Action<T0> action) => new(action);
 
     public Variant Call(params Variant[] args)
     {
-        if (_target is not null && _method is not null) return _target.Call(_method, args);
         if (_delegate is null) return default;
         var ps = _delegate.Method.GetParameters();
         var converted = new object?[ps.Length];
@@ -219,28 +194,11 @@ public readonly struct Callable : IEquatable<Callable>
 public enum Error : long
 {
     Ok = 0,
-    Failed = 1,
     Unavailable = 2,
-    Unconfigured = 3,
-    Unauthorized = 4,
-    ParameterRangeError = 5,
-    OutOfMemory = 6,
     FileNotFound = 7,
-    FileBadDrive = 8,
-    FileBadPath = 9,
-    FileNoPermission = 10,
-    FileAlreadyInUse = 11,
-    FileCantOpen = 12,
     FileCantWrite = 13,
-    FileCantRead = 14,
-    FileUnrecognized = 15,
-    FileCorrupt = 16,
-    FileMissingDependencies = 17,
-    FileEof = 18,
     CantOpen = 19,
-    CantCreate = 20,
     ParseError = 43,
-    InvalidParameter = 31,
 }
 
 [AttributeUsage(AttributeTargets.Class)]
@@ -261,47 +219,24 @@ public sealed class GlobalClassAttribute : Attribute
 {
 }
 
-[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
-public sealed class ExportAttribute : Attribute
-{
-    public ExportAttribute(PropertyHint hint = PropertyHint.None, string hintString = "")
-    {
-    }
-}
-
 public enum PropertyHint : long
 {
-    None = 0,
 }
 
 [Flags]
 public enum PropertyUsageFlags : long
 {
-    None = 0,
-    Storage = 2,
-    Editor = 4,
-    Default = 6,
-    ScriptVariable = 4096,
-    NilIsVariant = 131072,
 }
 
 [Flags]
 public enum MethodFlags : long
 {
-    Normal = 1,
-    Default = 1,
 }
 
 [AttributeUsage(AttributeTargets.Assembly)]
 public sealed class AssemblyHasScriptsAttribute : Attribute
 {
-    public bool RequiresLookup { get; }
     public Type[]? ScriptTypes { get; }
-
-    public AssemblyHasScriptsAttribute()
-    {
-        RequiresLookup = true;
-    }
 
     public AssemblyHasScriptsAttribute(Type[] scriptTypes)
     {

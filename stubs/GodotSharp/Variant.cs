@@ -6,15 +6,12 @@ using System.Linq;
 
 namespace Godot;
 
-public partial struct Variant : IDisposable
+public partial struct Variant
 {
     public enum Type : long
     {
-        Nil, Bool, Int, Float, String, Vector2, Vector2I, Rect2, Rect2I, Vector3, Vector3I, Transform2D,
-        Vector4, Vector4I, Plane, Quaternion, Aabb, Basis, Transform3D, Projection, Color, StringName,
-        NodePath, Rid, Object, Callable, Signal, Dictionary, Array, PackedByteArray, PackedInt32Array,
-        PackedInt64Array, PackedFloat32Array, PackedFloat64Array, PackedStringArray, PackedVector2Array,
-        PackedVector3Array, PackedColorArray, PackedVector4Array, Max,
+        Nil = 0, Bool = 1, Int = 2, Float = 3, String = 4, Vector2 = 5, StringName = 21, NodePath = 22, Object = 24,
+        Callable = 25, PackedInt32Array = 30, PackedStringArray = 34, PackedVector2Array = 35, PackedVector3Array = 36,
     }
 
     private readonly object? _obj;
@@ -25,10 +22,6 @@ public partial struct Variant : IDisposable
     {
         VariantType = obj is null && type != Type.Object ? Type.Nil : type;
         _obj = obj;
-    }
-
-    public void Dispose()
-    {
     }
 
     public static implicit operator Variant(bool from) => new(Type.Bool, from);
@@ -48,15 +41,9 @@ public partial struct Variant : IDisposable
     public static implicit operator Variant(Vector2[] from) => new(Type.PackedVector2Array, from);
     public static implicit operator Variant(Vector3[] from) => new(Type.PackedVector3Array, from);
 
-    public static explicit operator bool(Variant from) => from.AsBool();
     public static explicit operator int(Variant from) => from.AsInt32();
-    public static explicit operator long(Variant from) => from.AsInt64();
     public static explicit operator float(Variant from) => from.AsSingle();
-    public static explicit operator double(Variant from) => from.AsDouble();
     public static explicit operator string(Variant from) => from.AsString();
-    public static explicit operator StringName(Variant from) => from.AsStringName();
-    public static explicit operator GodotObject(Variant from) => from.AsGodotObject();
-    public static explicit operator Vector2(Variant from) => from.AsVector2();
 
     public bool AsBool() => _obj switch
     {
@@ -94,8 +81,6 @@ public partial struct Variant : IDisposable
 
     public StringName AsStringName() => _obj as StringName ?? new StringName(ToString());
 
-    public GodotObject AsGodotObject() => (_obj as GodotObject)!;
-
     public Vector2 AsVector2() => _obj is Vector2 v ? v : default;
 
     public string[] AsStringArray() => _obj as string[] ?? System.Array.Empty<string>();
@@ -105,8 +90,6 @@ public partial struct Variant : IDisposable
     public T As<T>() => (T)ToManaged(typeof(T))!;
 
     public static Variant From<T>(in T from) => FromObject(from);
-
-    public static Variant CreateFrom<T>(in T from) => FromObject(from);
 
     /// <summary>Wraps a managed value as the engine type it maps to.</summary>
     internal static Variant FromObject(object? value) => value switch
