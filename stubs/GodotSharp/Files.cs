@@ -15,9 +15,6 @@ public partial class FileAccess : RefCounted
     public enum ModeFlags : long
     {
         Read = 1,
-        Write = 2,
-        ReadWrite = 3,
-        WriteRead = 7,
     }
 
     private readonly string _file;
@@ -37,10 +34,6 @@ public partial class FileAccess : RefCounted
     {
         var text = File.ReadAllText(_file);
         return skipCr ? text.Replace("\r", string.Empty) : text;
-    }
-
-    public void Close()
-    {
     }
 }
 
@@ -78,8 +71,6 @@ public partial class ConfigFile : RefCounted
         }
         if (keys.Count == 0) _sections.Remove(section);
     }
-
-    public void Clear() => _sections.Clear();
 
     public Error Save(string path)
     {

@@ -66,22 +66,17 @@ public partial class Control : CanvasItem
     public enum LayoutPresetMode : long
     {
         Minsize = 0,
-        KeepWidth = 1,
-        KeepHeight = 2,
-        KeepSize = 3,
     }
 
     public enum MouseFilterEnum : long
     {
         Stop = 0,
-        Pass = 1,
         Ignore = 2,
     }
 
     public enum FocusModeEnum : long
     {
         None = 0,
-        Click = 1,
         All = 2,
     }
 
@@ -208,8 +203,6 @@ public partial class BaseButton : Control
     public BaseButton() => FocusMode = FocusModeEnum.All;
 
     public bool Disabled { get; set; }
-
-    internal bool IsDown;
 
     public virtual void _Pressed()
     {

@@ -29,10 +29,7 @@ public static class Input
 
 public enum MouseButton : long
 {
-    None = 0,
     Left = 1,
-    Right = 2,
-    Middle = 3,
     WheelUp = 4,
     WheelDown = 5,
 }
@@ -41,8 +38,6 @@ public enum MouseButton : long
 public enum MouseButtonMask : long
 {
     Left = 1,
-    Right = 2,
-    Middle = 4,
 }
 
 public partial class InputEvent : Resource
@@ -51,8 +46,6 @@ public partial class InputEvent : Resource
     public const int DeviceIdEmulation = -1;
 
     public int Device { get; set; }
-
-    public virtual bool IsPressed() => false;
 }
 
 public partial class InputEventFromWindow : InputEvent
@@ -74,12 +67,10 @@ public partial class InputEventMouseButton : InputEventMouse
 {
     public MouseButton ButtonIndex { get; set; }
     public bool Pressed { get; set; }
-    public override bool IsPressed() => Pressed;
 }
 
 public partial class InputEventMouseMotion : InputEventMouse
 {
-    public Vector2 Relative { get; set; }
 }
 
 public partial class InputEventScreenTouch : InputEventFromWindow
@@ -100,5 +91,4 @@ public partial class InputEventAction : InputEvent
     public StringName Action { get; set; } = new();
     public bool Pressed { get; set; }
     public float Strength { get; set; } = 1f;
-    public override bool IsPressed() => Pressed;
 }

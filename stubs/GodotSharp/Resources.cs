@@ -85,15 +85,11 @@ public static class GD
 {
     public static void Print(string what) => Console.WriteLine(what);
 
-    public static void Print(params object[] what) => Console.WriteLine(string.Concat(what));
-
     public static void PrintErr(params object[] what) => Console.Error.WriteLine(string.Concat(what));
 
     public static void PushError(string message) => Console.Error.WriteLine($"ERROR: {message}");
 
     public static void PushWarning(string message) => Console.Error.WriteLine($"WARNING: {message}");
-
-    public static Resource? Load(string path) => ResourceLoader.Load(path);
 
     public static T? Load<T>(string path) where T : class => ResourceLoader.Load(path, typeof(T).Name) as T;
 }
@@ -191,10 +187,6 @@ public partial class ImageTexture : Texture2D
 public partial class ViewportTexture : Texture2D
 {
     private readonly Viewport? _viewport;
-
-    public ViewportTexture()
-    {
-    }
 
     internal ViewportTexture(Viewport viewport) => _viewport = viewport;
 
@@ -324,8 +316,6 @@ public static class DisplayServer
     public enum WindowMode : long
     {
         Windowed = 0,
-        Minimized = 1,
-        Maximized = 2,
         Fullscreen = 3,
         ExclusiveFullscreen = 4,
     }
@@ -334,8 +324,6 @@ public static class DisplayServer
     {
         Disabled = 0,
         Enabled = 1,
-        Adaptive = 2,
-        Mailbox = 3,
     }
 
     /// <summary>"headless" when the host runs with --headless; it has no other display to offer.</summary>

@@ -5,7 +5,7 @@ using System;
 
 namespace Godot;
 
-public struct Vector3 : IEquatable<Vector3>
+public struct Vector3
 {
     public float X;
     public float Y;
@@ -26,15 +26,7 @@ public struct Vector3 : IEquatable<Vector3>
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
     public static Vector3 operator *(Vector3 v, float s) => new(v.X * s, v.Y * s, v.Z * s);
-    public static Vector3 operator *(float s, Vector3 v) => new(v.X * s, v.Y * s, v.Z * s);
     public static Vector3 operator /(Vector3 v, float s) => new(v.X / s, v.Y / s, v.Z / s);
-    public static bool operator ==(Vector3 a, Vector3 b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-    public bool Equals(Vector3 other) => this == other;
-    public override bool Equals(object? obj) => obj is Vector3 v && this == v;
-    public override int GetHashCode() => HashCode.Combine(X, Y, Z);
-    public override string ToString() => $"({Variant.FormatFloat(X)}, {Variant.FormatFloat(Y)}, {Variant.FormatFloat(Z)})";
 }
 
 /// <summary>A 3x3 matrix given by its columns X, Y, Z.</summary>
@@ -127,7 +119,6 @@ public enum HorizontalAlignment : long
     Left = 0,
     Center = 1,
     Right = 2,
-    Fill = 3,
 }
 
 public enum VerticalAlignment : long
@@ -135,7 +126,6 @@ public enum VerticalAlignment : long
     Top = 0,
     Center = 1,
     Bottom = 2,
-    Fill = 3,
 }
 
 public partial class Node3D : Node
@@ -193,7 +183,6 @@ public partial class BaseMaterial3D : Material
 
     public enum TextureFilterEnum : long
     {
-        Nearest = 0,
         Linear = 1,
     }
 }
@@ -211,28 +200,14 @@ public partial class Mesh : Resource
     public enum ArrayType : long
     {
         Vertex = 0,
-        Normal = 1,
-        Tangent = 2,
-        Color = 3,
         TexUV = 4,
-        TexUV2 = 5,
-        Custom0 = 6,
-        Custom1 = 7,
-        Custom2 = 8,
-        Custom3 = 9,
-        Bones = 10,
-        Weights = 11,
         Index = 12,
         Max = 13,
     }
 
     public enum PrimitiveType : long
     {
-        Points = 0,
-        Lines = 1,
-        LineStrip = 2,
         Triangles = 3,
-        TriangleStrip = 4,
     }
 
     public virtual int GetSurfaceCount() => 0;
@@ -293,7 +268,6 @@ public partial class Camera3D : Node3D
 
     public enum KeepAspectEnum : long
     {
-        Width = 0,
         Height = 1,
     }
 
