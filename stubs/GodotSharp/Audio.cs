@@ -79,24 +79,6 @@ public partial class AudioStream : Resource
     public virtual double GetLength() => 0.0;
 }
 
-/// <summary>PCM sound data; its length follows from the data size, format and mix rate.</summary>
-public partial class AudioStreamWav : AudioStream
-{
-    public enum FormatEnum : long
-    {
-        Format8Bits = 0,
-        Format16Bits = 1,
-    }
-
-    public byte[] Data { get; set; } = Array.Empty<byte>();
-    public FormatEnum Format { get; set; } = FormatEnum.Format8Bits;
-    public int MixRate { get; set; } = 44100;
-    public bool Stereo { get; set; }
-
-    public override double GetLength() =>
-        (double)Data.Length / ((Format == FormatEnum.Format16Bits ? 2 : 1) * (Stereo ? 2 : 1)) / MixRate;
-}
-
 public partial class AudioStreamPlayer : Node
 {
     private double _position;

@@ -114,8 +114,8 @@ public class StoreTests
     public void PlayersAreCountedByBusAndStream()
     {
         var host = Engine.Boot("res://src/StoreTest.cs", "--steps=1:players;2:quit");
-        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStreamWav { ResourcePath = "res://a/bgm.wav" } });
-        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStreamWav { ResourcePath = "res://b/bgm.wav" } });
+        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStream { ResourcePath = "res://a/bgm.wav" } });
+        host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "Music", Stream = new AudioStream { ResourcePath = "res://b/bgm.wav" } });
         host.Tree.Root.AddChild(new AudioStreamPlayer { Bus = "SFX" });
         using var output = new Output();
         host.Run(10);
