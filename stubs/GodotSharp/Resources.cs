@@ -50,7 +50,9 @@ public static class OS
 
     public static string[] GetCmdlineUserArgs() => UserArgs;
 
-    public static string GetName() => "Linux";
+    /// <summary>The engine's name of the OS the runtime reports; the runtime's description for another.</summary>
+    public static string GetName() => Array.Find(new[] { "Windows", "macOS", "Linux", "FreeBSD", "NetBSD", "OpenBSD", "Android", "iOS" },
+        OperatingSystem.IsOSPlatform) ?? System.Runtime.InteropServices.RuntimeInformation.OSDescription;
 
     /// <summary>On Linux the machine id, or an empty string when the machine has none.</summary>
     public static string GetUniqueId() =>
