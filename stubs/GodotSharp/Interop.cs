@@ -118,12 +118,7 @@ namespace Godot.Bridge
         public PropertyInfo(Variant.Type type, StringName name, PropertyHint hint, string hintString,
             PropertyUsageFlags usage, StringName? className, bool exported)
         {
-            Type = type;
-            Name = name;
         }
-
-        public Variant.Type Type { get; }
-        public StringName Name { get; }
     }
 
     public readonly struct MethodInfo
@@ -131,12 +126,7 @@ namespace Godot.Bridge
         public MethodInfo(StringName name, PropertyInfo returnVal, MethodFlags flags, List<PropertyInfo>? arguments,
             List<Variant>? defaultArguments)
         {
-            Name = name;
-            Arguments = arguments;
         }
-
-        public StringName Name { get; }
-        public List<PropertyInfo>? Arguments { get; }
     }
 
     public sealed class GodotSerializationInfo
