@@ -2,15 +2,11 @@ using System.Linq;
 using Godot;
 using Xunit;
 using ZG;
-using Animation = ZG.Animation;
-using AudioStreamPlayer = Godot.AudioStreamPlayer;
 using Camera = ZG.Camera;
 using Color = ZG.Color;
 using GameObject = ZG.GameObject;
 using Input = ZG.Input;
-using Material = ZG.Material;
 using Object = ZG.Object;
-using Shader = ZG.Shader;
 using Vector2 = ZG.Vector2;
 using Vector3 = ZG.Vector3;
 
