@@ -19,7 +19,6 @@ namespace ZG
             if (CoopSession.Active)
             {
                 var view = (NetworkView)gameObject.AddComponent(typeof(NetworkView));
-                view.stateSynchronization = NetworkStateSynchronization.Off;
                 view.viewID = new NetworkViewID(LEVEL_VIEW_ID, 0);
                 Network.Event += OnNetworkEvent;
             }
