@@ -295,13 +295,13 @@ public class MoveScrollerBase_V4
 
     private void HandleEndMove()
     {
-        // Momentum coasts about 15 ticks of the release velocity; the unclamped request is kept so
-        // SetWindow can re-clamp it later.
+        // Momentum coasts about 15 ticks of the release velocity, scaled to world units; the
+        // unclamped request is kept so SetWindow can re-clamp it later.
         _requestedScrollPos = _position + 
-                              _touchPointInc * MOVE_CONTINUE_RATIO;
+                              _touchPointInc * _moveRatio * MOVE_CONTINUE_RATIO;
         _targetScrollPos = new Vector2(
-            GetInBoundaryWithBufferX(_position.X + _touchPointInc.X * MOVE_CONTINUE_RATIO, 0f),
-            GetInBoundaryWithBufferY(_position.Y + _touchPointInc.Y * MOVE_CONTINUE_RATIO, 0f));
+            GetInBoundaryWithBufferX(_position.X + _touchPointInc.X * _moveRatio * MOVE_CONTINUE_RATIO, 0f),
+            GetInBoundaryWithBufferY(_position.Y + _touchPointInc.Y * _moveRatio * MOVE_CONTINUE_RATIO, 0f));
         // The velocity is recomputed from the clamped target so the coast stays consistent with
         // Step's easing.
         _touchPointInc = (_targetScrollPos - _position) / MOVE_CONTINUE_RATIO;

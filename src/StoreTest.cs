@@ -26,7 +26,8 @@ using Vector2 = Godot.Vector2;
  */
 public partial class StoreTest : Node
 {
-    int _frame;
+    // The first _Process call is frame 0.
+    int _frame = -1;
     readonly System.Collections.Generic.List<(int frame, string act, string arg)> _steps = new();
     string _out;
     readonly System.Collections.Generic.List<(int frame, InputEvent ev)> _queued = new();
@@ -150,12 +151,12 @@ public partial class StoreTest : Node
         {
             var ev = q.ev;
             // Parsing a motion event does not move the real cursor; sync it to the event's position.
-            Input.WarpMouse((ev as InputEventMouse)?.Position ?? Vector2.Zero);
+            if (ev is InputEventMouse m) Input.WarpMouse(m.Position);
             Input.ParseInputEvent(ev);
             _queued.Remove(q);
         }
-        // Steps are matched on the exact frame, so a step scheduled at or below the current frame
-        // count never runs; frame 0 never runs because _frame is incremented before this check.
+        // Steps are matched on the exact frame, counted from 0, so a step scheduled below the
+        // current frame count never runs.
         foreach (var (_, act, arg) in _steps.Where(s => s.frame == _frame))
         {
             switch (act)
@@ -165,25 +166,25 @@ public partial class StoreTest : Node
                     GD.Print($"StoreTest: shot {arg} (hard {PlayerGeneralLogic.GetHardCoinNum()}, soft {PlayerGeneralLogic.GetSoftCoinNum()})");
                     break;
                 case "click":
-                    // Move first, click a frame later.
+                    // Move on the next frame, whose queue pass is still to come, click a frame later.
                     float[] c = Nums(arg);
                     Vector2 at = Vp(c[0], c[1]);
-                    Mouse(_frame, at, null);
-                    Mouse(_frame + 1, at, true);
+                    Mouse(_frame + 1, at, null);
+                    Mouse(_frame + 2, at, true);
                     // The release lands two frames after the press, so press and release are never
                     // parsed in the same tick.
-                    Mouse(_frame + 3, at, false);
+                    Mouse(_frame + 4, at, false);
                     break;
                 case "clicknode":
                     var node = GetTree().CurrentScene?.GetNodeOrNull<Control>(arg);
                     GD.Print($"StoreTest: clicknode {arg} -> {(node == null ? "missing" : "ok")} (scene {GetTree().CurrentScene?.Name})");
                     if (node != null)
                     {
-                        // Press at the centre, release two frames later.
+                        // Move to the centre, press a frame later, release two frames after that.
                         Vector2 center = node.GetGlobalTransformWithCanvas() * (node.Size / 2);
-                        Mouse(_frame, center, null);
-                        Mouse(_frame + 1, center, true);
-                        Mouse(_frame + 3, center, false);
+                        Mouse(_frame + 1, center, null);
+                        Mouse(_frame + 2, center, true);
+                        Mouse(_frame + 4, center, false);
                     }
                     break;
                 case "setopt":

@@ -13,9 +13,13 @@ public partial class UIScaleRoot : Control
     {
         MouseFilter = MouseFilterEnum.Ignore;
         SetAnchorsPreset(LayoutPreset.TopLeft);
-        // Unsubscribed in _ExitTree.
-        GetViewport().SizeChanged += Refresh;
         Refresh();
+    }
+
+    public override void _EnterTree()
+    {
+        // Unsubscribed in _ExitTree; subscribed again on every entry.
+        GetViewport().SizeChanged += Refresh;
     }
 
     public override void _ExitTree()

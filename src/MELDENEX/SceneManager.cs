@@ -180,9 +180,8 @@ namespace ZG
 		}
 
         /// <summary>
-        /// Calls Destroy on each owned part and drops references. It does not call
-        /// GameObject.Destroy on _sceneView, so the instantiated prefab is only released by
-        /// reference here. Calling this twice throws, because _platform and _landScapeList are
+        /// Calls Destroy on each owned part, destroys the instantiated scene prefab and drops
+        /// references. Calling this twice throws, because _platform and _landScapeList are
         /// already null.
         /// </summary>
         public virtual void Destroy()
@@ -204,6 +203,7 @@ namespace ZG
 
             _landScapeList = null;
             _sceneTransform = null;
+            GameObject.Destroy(_sceneView);
             _sceneView = null;
         }
 	}

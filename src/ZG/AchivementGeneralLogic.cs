@@ -200,14 +200,17 @@ namespace ZG
             }
             else
             {
-                // In PvP only the host records kills; a kill by a remote player is also cached so
-                // it can be passed to that client.
+                // In PvP only the host records kills: its own player's count here, and a kill by a
+                // remote player is cached instead so it can be passed to that client.
                 if (Network.isServer == true && npc.IsDying())
                 {
-                    TriggerAchivement(1, id, false);
                     if (player.IsLocal() == false)
                     {
                         MonoBasicLevel.levelManager.GetLocalNetworkGameManager().CacheClientAchievement(id);
+                    }
+                    else
+                    {
+                        TriggerAchivement(1, id, false);
                     }
                 }
             }

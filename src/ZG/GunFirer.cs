@@ -243,6 +243,7 @@ namespace ZG {
                     randomCoreFireType--;
                 }
             }
+            _lastTimeCoreFireType = randomCoreFireType;
             // From here the index is 1-based to match the Fire_NN names, hence the -1 below.
             randomCoreFireType += 1;
             

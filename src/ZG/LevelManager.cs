@@ -259,8 +259,8 @@ namespace ZG
 
         /// <summary>
         /// A kill: the scorer counts it for the attacker's side, and the design's die triggers fire. The
-        /// near weapon counts its own side's melee kills; the host counts here the other side's, which
-        /// the client's weapon cannot record.
+        /// near weapon counts its own side's melee kills; the host caches here the other side's for the
+        /// client, whose weapon cannot record them.
         /// </summary>
         public virtual void OnNPCDying(BaseNPC npc, BasicPlayer attacker)
         {

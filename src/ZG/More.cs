@@ -130,7 +130,7 @@ namespace ZG
         internal Godot.Camera3D? gd;
         private float _orthoSize = 5f, _fov = 60f, _near = 0.3f, _far = 1000f;
         private bool _ortho;
-        private Matrix4x4 _proj = Matrix4x4.identity;
+        private Matrix4x4 _proj;
 
         public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
@@ -156,10 +156,8 @@ namespace ZG
             get
             {
                 var m = _proj;
-                // An m11 of zero marks a matrix that was never assigned, including the identity
-                // default, whose m11 is 1 only after assignment; the default here has m11 as set
-                // by Matrix4x4.identity, so synthesis runs only when the stored matrix has a zero
-                // there.
+                // An m11 of zero marks a matrix that was never assigned: the stored default is
+                // all zeros, so synthesis runs until a matrix is assigned.
                 if (m.m11 == 0) // 未赋值 → 由透视参数合成
                 {
                     // Example: fov 60 gives m11 = 1/tan(30°) ≈ 1.732, and with aspect 1.5 m00 ≈

@@ -19,8 +19,8 @@ public static class Network
     /// <summary>The endpoints with a socket open, polled once a frame.</summary>
     internal static readonly List<NetworkEndpoint> Live = new();
 
-    /// <summary>View ids and owner groups for the network views of the next clones, in order.</summary>
-    internal static readonly Queue<(int id, int group)> PendingCloneIds = new();
+    /// <summary>View ids and owners for the network views of the next clones, in order.</summary>
+    internal static readonly Queue<(int id, int owner)> PendingCloneIds = new();
 
     /// <summary>
     /// The connection's messages, as Unity sends them to scripts: "OnServerInitialized",

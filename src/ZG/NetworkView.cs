@@ -54,11 +54,10 @@ public class NetworkView : Behaviour
         // (exact ids required for RPC routing); consume that assignment in instantiation order.
         if (Network.PendingCloneIds.Count > 0)
         {
-            // Each clone takes the next queued id, so clones must be made in the same order the
-            // ids were queued. The owner value from the queue is stored in group.
+            // Each clone takes the next queued id and owner, so clones must be made in the same
+            // order the ids were queued.
             var (id, own) = Network.PendingCloneIds.Dequeue();
-            copy.group = own;
-            copy.viewID = new NetworkViewID(id);
+            copy.viewID = new NetworkViewID(id, own);
         }
         return copy;
     }

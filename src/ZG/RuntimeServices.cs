@@ -55,8 +55,8 @@ namespace ZG
         public static float parseFloat(string s)
         {
             // NumberStyles.Float rejects thousands separators and trailing text, so "1.5x" gives
-            // 0.
-            return float.TryParse(s.Trim(), System.Globalization.NumberStyles.Float,
+            // 0, and so does null.
+            return float.TryParse(s?.Trim(), System.Globalization.NumberStyles.Float,
                 System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : 0f;
         }
     }

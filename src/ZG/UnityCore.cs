@@ -278,7 +278,8 @@ public class GameObject : Object
     /// <summary>Reflection dispatch to all script components with this method name.</summary>
     public void SendMessage(string method, object? arg = null)
     {
-        foreach (var c in components)
+        // A copy, so a handler may destroy or add components.
+        foreach (var c in components.ToArray())
         {
             var m = c.GetType().GetMethod(method,
                 System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);

@@ -75,8 +75,9 @@ internal static class UnityResources
         // Index keys must be stored in this normalized form; for example "\Fonts\Arial/" becomes
         // "fonts/arial".
         string norm = path.Replace('\\', '/').Trim('/').ToLowerInvariant();
+        if (type == typeof(Object)) type = null;
 
-        // With a null type every category is tried in this order and the first match wins: prefab,
+        // With a null type, or Object, every category is tried in this order and the first match wins: prefab,
         // texture, font, material, text. The warning is logged only in that untyped case.
         if (type == null || type == typeof(GameObject) || typeof(GameObject).IsAssignableFrom(type) || type == typeof(Object))
         {

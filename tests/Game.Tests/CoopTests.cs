@@ -251,6 +251,7 @@ public class CoopTests : IDisposable
         Assert.Contains("Halt", client.got);
 
         int kills = lm.GetLevelScorer().GetLocalNPCKilled();
+        int melee = AchivementGeneralLogic.GetAchivementCompleted(AchivementGeneralLogicData.MELEE_KILL_A);
         On(_b);
         client.networkView.RPC("NPCHit", RPCMode.Server, halt.GetRuntimeID(), false, 1e6f, 0, 0f);
         On(_a);
@@ -258,6 +259,7 @@ public class CoopTests : IDisposable
         Assert.True(halt.IsDying());
         Assert.Equal(kills, lm.GetLevelScorer().GetLocalNPCKilled());
         Assert.Contains(AchivementGeneralLogicData.MELEE_KILL_A, lm.GetLocalNetworkGameManager()._clientAchievements);
+        Assert.Equal(melee, AchivementGeneralLogic.GetAchivementCompleted(AchivementGeneralLogicData.MELEE_KILL_A));   // not the host's kill
         Assert.Contains($"NPCDie {halt.GetRuntimeID()}", client.got);
     }
 

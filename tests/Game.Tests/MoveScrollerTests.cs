@@ -7,8 +7,8 @@ public class MoveScrollerTests
 {
     // A 2000x1000 map shown whole, untilted (sin(pi/2) = 1), through an 800x600 screen window:
     // the position may range over x in [-590, 590] and y in [-190, 190].
-    private static MoveScrollerBase_V4 Scroller() =>
-        new(2000, 1000, Mathf.Pi / 2, 0, 800, 600, 0, -1000, 1000, 500, -500, 1, 800, 600);
+    private static MoveScrollerBase_V4 Scroller(float moveRatio = 1) =>
+        new(2000, 1000, Mathf.Pi / 2, 0, 800, 600, 0, -1000, 1000, 500, -500, moveRatio, 800, 600);
 
     private static void Touch(MoveScrollerBase_V4 s, MapTouchPhase phase, float x, float y) =>
         s.HandleTouch(new MapTouch { FingerId = 1, Position = new Vector2(x, y), Phase = phase });
@@ -38,6 +38,18 @@ public class MoveScrollerTests
         Settle(s);
         Assert.False(s.IsActivating());
         Assert.Equal(new Vector2(590, 0), s.GetPosition());
+
+        // At half a map unit per pixel, a 30 px drag moves 15 and its release coasts 15 ticks of
+        // 30 px as 225 units.
+        var half = Scroller(0.5f);
+        Touch(half, MapTouchPhase.Began, 100, 300);
+        Touch(half, MapTouchPhase.Moved, 130, 300);
+        half.Step(1f / 60f);
+        Touch(half, MapTouchPhase.Moved, 160, 300);
+        half.Step(1f / 60f);
+        Touch(half, MapTouchPhase.Ended, 160, 300);
+        Settle(half);
+        Assert.Equal(240f, half.GetPosition().X, 2);
     }
 
     [Fact]

@@ -44,6 +44,7 @@ public class SceneSuiteTests
         Assert.Equal(550f + 1622f, front1.localPosition.x);
         Assert.Equal(4.5f * 463f, platform1.localPosition.x);
         scene.Destroy();
+        Assert.Null(GameObject.Find("Scene6_Step_01(Clone)"));
     }
 
     [Fact]

@@ -57,7 +57,7 @@ public class StoreTests
         var text = Replay(out var host, Engine.ProjectDir, $"--out={outDir}", "--explevel=5", "--hard=300", "--soft=2000",
             "--steps=2:log:start;3:setopt:MusicVolume=40;4:buses;5:ach:3,2;6:players;8:shot:one;9:loadvia:AchieveMenu;12:scene;14:quit");
         GameOptions.Set(GameOptions.MusicVolumeKey, music);
-        Assert.Equal(14, host.Frames);
+        Assert.Equal(15, host.Frames);   // frames 0 to 14
         Assert.Contains("Resource file not found: res://Assets/Scenes/Store/Store.tscn", text);
         Assert.DoesNotContain("StoreTest: level", text);   // _Ready stopped at the missing store
         Assert.Contains("StoreTest: start | focus= hard=300 soft=2000 slot1=1 slot2=4 slot3=0 3rd=False", text);
@@ -102,14 +102,14 @@ public class StoreTests
         probe.Pressed += () => pressed++;
         host.Tree.CurrentScene.AddChild(probe);
         using (new Output()) host.Run(100);
-        Assert.Equal(42, host.Frames);
+        Assert.Equal(43, host.Frames);
         Assert.Equal(3, pressed);   // clicknode, click and drag each released over it
-        // A step's own-frame motion is never sent; the press is parsed a frame later and reaches the
-        // tree on the next one.
+        // Step N runs on frame N + 1 as the probe counts; a click's motion is parsed on the next
+        // frame, its press a frame after that, and each event reaches the tree on the next one.
         Assert.Equal(new[]
         {
-            "4:Left:True", "6:Left:False", "10:Left:True", "12:Left:False", "16:WheelDown:True",
-            "18:Left:True", "31:Left:False", "33:jump:True", "35:jump:False", "37:fire:True", "40:fire:False",
+            "6:Left:True", "8:Left:False", "12:Left:True", "14:Left:False", "17:WheelDown:True",
+            "19:Left:True", "32:Left:False", "34:jump:True", "36:jump:False", "38:fire:True", "41:fire:False",
         }, probe.Seen);
     }
 
@@ -159,7 +159,6 @@ public class StoreTests
         var text = Replay(out var host, Engine.ProjectDir, "--steps=0:log:zero;2:log:a:b;2:log:c;5;3:quit").Replace("\r", "");
         Assert.Equal(200, host.Frames);   // the quit after the bad entry was never read
         Assert.Contains("System.IndexOutOfRangeException", text);
-        Assert.DoesNotContain("zero", text);
-        Assert.Matches("StoreTest: a:b \\|[^\n]*\nStoreTest: c \\|", text);
+        Assert.Matches("StoreTest: zero \\|[^\n]*\nStoreTest: a:b \\|[^\n]*\nStoreTest: c \\|", text);
     }
 }

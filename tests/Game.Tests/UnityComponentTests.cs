@@ -58,6 +58,7 @@ public class UnityComponentTests
         Assert.True(new Vector3(480, 320, 10) == cam.WorldToScreenPoint(Vector3.zero));
         Assert.True(new Vector3(1.5f, 0, 0) == cam.ScreenToWorldPoint(new Vector3(576, 320, 10)));
         cam.orthographic = false;
+        Assert.Equal(-1f, cam.projectionMatrix.m32);   // never assigned: a perspective matrix from the fov
         var p = new Vector3(2, -1, 5);
         var s = cam.WorldToScreenPoint(p);
         Assert.Equal(15f, s.z, 3);

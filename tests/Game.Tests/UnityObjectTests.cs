@@ -16,6 +16,7 @@ public class Counter : MonoBehaviour
     private void LateUpdate() => late++;
     private void OnDestroy() => destroyed++;
     private void Hit(object what) => message = (string)what;
+    private void Die() => Destroy(gameObject);
 }
 
 [Collection("engine")]
@@ -27,6 +28,7 @@ public class UnityObjectTests
         Engine.BootUnity();
         var prefab = Resources.Load("Effect/Particle/HaltEffect") as GameObject;
         Assert.NotNull(prefab);
+        Assert.IsType<TextAsset>(Resources.Load("Data/LocalizationGeneralLogicData", typeof(Object)));
         Assert.Null(GameObject.Find("HaltEffect"));   // the template is not in the scene
         var go = (GameObject)Object.Instantiate(prefab);
         go.tag = "Effect";
@@ -61,7 +63,7 @@ public class UnityObjectTests
         Assert.Equal(3, c.update);
         go.SendMessage("Hit", "ouch");
         Assert.Equal("ouch", c.message);
-        Object.Destroy(go);
+        go.SendMessage("Die");
         Assert.Equal(1, c.destroyed);
         Assert.True(go == null);
     }
