@@ -207,7 +207,7 @@ public partial class StoreTest : Node
                 case "players":
                 {
                     // Count audio players by bus and stream.
-                    var counts = new Bt { counts = new System.Collections.Generic.Dictionary<string, int>() };
+                    var counts = new AudioPlayerTally { counts = new System.Collections.Generic.Dictionary<string, int>() };
                     Walk(GetTree().Root, ref counts);
                     foreach (var e in counts.counts.OrderBy(k => k.Key))
                         GD.Print($"StoreTest: player {e.Key} x{e.Value}");
@@ -289,19 +289,19 @@ public partial class StoreTest : Node
         }
     }
 
-    struct Bt { public System.Collections.Generic.Dictionary<string, int> counts; }
+    struct AudioPlayerTally { public System.Collections.Generic.Dictionary<string, int> counts; }
     /// <summary>
-    /// Bt is a struct passed by ref; its dictionary is shared, so the counts gather across the
+    /// AudioPlayerTally is a struct passed by ref; its dictionary is shared, so the counts gather across the
     /// whole tree.
     /// </summary>
-    static void Walk(Node n, ref Bt a)
+    static void Walk(Node n, ref AudioPlayerTally tally)
     {
         if (n is AudioStreamPlayer p)
         {
             // Players without a stream are counted under "-" for their bus.
             string key = p.Bus + ":" + (p.Stream?.ResourcePath.GetFile() ?? "-");
-            a.counts[key] = a.counts.GetValueOrDefault(key) + 1;
+            tally.counts[key] = tally.counts.GetValueOrDefault(key) + 1;
         }
-        foreach (Node c in n.GetChildren()) Walk(c, ref a);
+        foreach (Node c in n.GetChildren()) Walk(c, ref tally);
     }
 }
