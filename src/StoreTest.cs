@@ -105,7 +105,7 @@ public partial class StoreTest : Node
     }
 
     // Design coords are y-up around the centre of the screen.
-    Vector2 Vp(float x, float y)
+    Vector2 ToViewport(float x, float y)
     {
         Vector2 vp = GetViewport().GetVisibleRect().Size;
         // Scale maps design height to viewport height; with a 720 px viewport and a 360-unit
@@ -168,7 +168,7 @@ public partial class StoreTest : Node
                 case "click":
                     // Move on the next frame, whose queue pass is still to come, click a frame later.
                     float[] c = Nums(arg);
-                    Vector2 at = Vp(c[0], c[1]);
+                    Vector2 at = ToViewport(c[0], c[1]);
                     Mouse(_frame + 1, at, null);
                     Mouse(_frame + 2, at, true);
                     // The release lands two frames after the press, so press and release are never
@@ -227,19 +227,19 @@ public partial class StoreTest : Node
                     // The press comes a frame after the step and the release at frame +14, after
                     // twelve motion events that split the path evenly; from x 0 to 120, each frame
                     // moves 10 design units.
-                    Mouse(_frame + 1, Vp(d[0], d[1]), true);
+                    Mouse(_frame + 1, ToViewport(d[0], d[1]), true);
                     for (int k = 1; k <= 12; k++)
-                        Mouse(_frame + 1 + k, Vp(d[0] + (d[2] - d[0]) * k / 12, d[1] + (d[3] - d[1]) * k / 12), null);
+                        Mouse(_frame + 1 + k, ToViewport(d[0] + (d[2] - d[0]) * k / 12, d[1] + (d[3] - d[1]) * k / 12), null);
                     // The final motion at k = 12 already sits at the end point, so the release is
                     // sent where the drag stopped.
-                    Mouse(_frame + 14, Vp(d[2], d[3]), false);
+                    Mouse(_frame + 14, ToViewport(d[2], d[3]), false);
                     break;
                 }
                 case "wheel":
                 {
                     // One notch at a design point.
                     string[] w = arg.Split(',');
-                    Vector2 pos = Vp(float.Parse(w[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
+                    Vector2 pos = ToViewport(float.Parse(w[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
                     // Only a press is sent for the wheel; no matching release is queued.
                     Mouse(_frame + 1, pos, true, w[2] == "down" ? MouseButton.WheelDown : MouseButton.WheelUp);
                     break;
