@@ -27,10 +27,10 @@ namespace ZG
                 InitSetAchivementValue(AchivementGeneralLogicData.SOFT_COIN_GET_A, PlayerGeneralLogic.GetSoftCoinNum());
                 InitSetAchivementValue(AchivementGeneralLogicData.SOFT_COIN_GET_B, PlayerGeneralLogic.GetSoftCoinNum());
                 InitSetAchivementValue(AchivementGeneralLogicData.SOFT_COIN_GET_C, PlayerGeneralLogic.GetSoftCoinNum());
-                int num = CostumeGeneralLogic.GetBoughtCostumeCount();
-                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_A, num);
-                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_B, num);
-                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_C, num);
+                int boughtCostumeCount = CostumeGeneralLogic.GetBoughtCostumeCount();
+                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_A, boughtCostumeCount);
+                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_B, boughtCostumeCount);
+                InitSetAchivementValue(AchivementGeneralLogicData.BOUGHT_COSTUME_C, boughtCostumeCount);
                 LevelMetaData_V4[] challengeLevelList = MapGeneralLogic_V4.GetChallengeLevelList();
                 // Challenge achievements are seeded only when at least three challenge levels
                 // exist; otherwise the zero-fill loop below leaves them at 0.
@@ -56,10 +56,10 @@ namespace ZG
         }
         private static void InitSetAchivementValue(int id, int value)
         {
-            int num = AchivementGeneralLogicData.FLAG_LIST[id];
+            int goal = AchivementGeneralLogicData.FLAG_LIST[id];
             // The seeded value is clamped to the goal, so a player already past it starts exactly
             // at the goal.
-            LanraRaGameData.GetInstance().SetInt(_keyPrefix + id.ToString(), (value > num) ? num : value);
+            LanraRaGameData.GetInstance().SetInt(_keyPrefix + id.ToString(), (value > goal) ? goal : value);
         }
         public static void Save()
         {
@@ -88,10 +88,10 @@ namespace ZG
             int achivementCompleted = GetAchivementCompleted(id);
             // Only an increase is forwarded; a value at or below the stored progress changes
             // nothing.
-            int num = value - achivementCompleted;
-            if (num > 0)
+            int increase = value - achivementCompleted;
+            if (increase > 0)
             {
-                TriggerAchivement(num, id, saveImmediate);
+                TriggerAchivement(increase, id, saveImmediate);
             }
         }
         public static void TriggerAchivement(int addCount, int id, bool saveImmediate)
@@ -108,16 +108,16 @@ namespace ZG
             }
             EnsureLoaded();
             int current = LanraRaGameData.GetInstance().GetInt(_keyPrefix + id.ToString());
-            int num = AchivementGeneralLogicData.FLAG_LIST[id];
+            int goal = AchivementGeneralLogicData.FLAG_LIST[id];
             // A value already equal to its goal is left untouched, so a finished achievement never
             // shows its popup or logs its event again.
-            if (current != num)
+            if (current != goal)
             {
                 // Progress is capped at the goal; with goal 10, current 8 and addCount 5 it stores
                 // 10, not 13.
-                if (current + addCount >= num)
+                if (current + addCount >= goal)
                 {
-                    LanraRaGameData.GetInstance().SetInt(_keyPrefix + id.ToString(), num);
+                    LanraRaGameData.GetInstance().SetInt(_keyPrefix + id.ToString(), goal);
                     Save();
                     _hasUncheckAchievement = true;
                 }
@@ -147,12 +147,12 @@ namespace ZG
         {
             // The ratio is capped at 1 for display, although stored values are capped at the goal
             // already.
-            float num = (float)LanraRaGameData.GetInstance().GetInt(_keyPrefix + id.ToString()) / (float)AchivementGeneralLogicData.FLAG_LIST[id];
-            if (!(num <= 1f))
+            float progress = (float)LanraRaGameData.GetInstance().GetInt(_keyPrefix + id.ToString()) / (float)AchivementGeneralLogicData.FLAG_LIST[id];
+            if (!(progress <= 1f))
             {
                 return 1f;
             }
-            return num;
+            return progress;
         }
         public static float GetAchivementTotalProgress()
         {
@@ -160,21 +160,21 @@ namespace ZG
         }
         public static int GetAchivementTotalCompletedPoints()
         {
-            int num = 0;
+            int points = 0;
             for (int i = 1; i <= AchivementGeneralLogicData.ACHIEVE_NUM; i++)
             {
                 if (IsAchivementFinished(i))
                 {
-                    num += AchivementGeneralLogicData.POINT_LIST[i];
+                    points += AchivementGeneralLogicData.POINT_LIST[i];
                 }
             }
             // Reading the total also feeds it into the three point-based achievements, so this
             // getter can show popups and always saves.
-            SetValueTriggerAchivement(num, AchivementGeneralLogicData.ACHIEVEMENT_A, false);
-            SetValueTriggerAchivement(num, AchivementGeneralLogicData.ACHIEVEMENT_B, false);
-            SetValueTriggerAchivement(num, AchivementGeneralLogicData.ACHIEVEMENT_C, false);
+            SetValueTriggerAchivement(points, AchivementGeneralLogicData.ACHIEVEMENT_A, false);
+            SetValueTriggerAchivement(points, AchivementGeneralLogicData.ACHIEVEMENT_B, false);
+            SetValueTriggerAchivement(points, AchivementGeneralLogicData.ACHIEVEMENT_C, false);
             Save();
-            return num;
+            return points;
         }
         public static int GetAchivementTotalPoints()
         {
