@@ -37,13 +37,13 @@ namespace ZG
             PossiveGeneralLogicData.LoadFromFile();
             if (!LanraRaGameData.GetInstance().HasKey("PossiveState"))
             {
-                int[] array = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                int[] stateList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                 for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
                 {
-                    array[i] = PossiveGeneralLogicData.LOCKED;
+                    stateList[i] = PossiveGeneralLogicData.LOCKED;
                 }
 
-                PlayerPrefsX.SetIntArray("PossiveState", array);
+                PlayerPrefsX.SetIntArray("PossiveState", stateList);
             }
             else
             {
@@ -52,99 +52,99 @@ namespace ZG
                 // included.
                 if (possiveStateList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
                 {
-                    int[] array2 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                    int[] paddedStateList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                     for (int j = 1; j <= PossiveGeneralLogicData.POSSIVE_NUM; j++)
                     {
                         // For example, with a saved length of 5 and POSSIVE_NUM of 8, entries 1 to
                         // 4 are copied and entries 5 to 8 become LOCKED.
                         if (j < possiveStateList.Length)
                         {
-                            array2[j] = possiveStateList[j];
+                            paddedStateList[j] = possiveStateList[j];
                         }
                         else
                         {
-                            array2[j] = PossiveGeneralLogicData.LOCKED;
+                            paddedStateList[j] = PossiveGeneralLogicData.LOCKED;
                         }
                     }
 
-                    PlayerPrefsX.SetIntArray("PossiveState", array2);
+                    PlayerPrefsX.SetIntArray("PossiveState", paddedStateList);
                 }
             }
 
             if (!LanraRaGameData.GetInstance().HasKey("PossiveGrade"))
             {
-                int[] array3 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                int[] gradeList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                 for (int k = 1; k <= PossiveGeneralLogicData.POSSIVE_NUM; k++)
                 {
-                    array3[k] = 0;
+                    gradeList[k] = 0;
                 }
 
-                PlayerPrefsX.SetIntArray("PossiveGrade", array3);
+                PlayerPrefsX.SetIntArray("PossiveGrade", gradeList);
             }
             else
             {
                 int[] possiveGradeList = GetPossiveGradeList();
                 if (possiveGradeList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
                 {
-                    int[] array4 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                    int[] paddedGradeList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                     for (int l = 1; l <= PossiveGeneralLogicData.POSSIVE_NUM; l++)
                     {
                         if (l < possiveGradeList.Length)
                         {
-                            array4[l] = possiveGradeList[l];
+                            paddedGradeList[l] = possiveGradeList[l];
                         }
                         else
                         {
-                            array4[l] = 0;
+                            paddedGradeList[l] = 0;
                         }
                     }
 
-                    PlayerPrefsX.SetIntArray("PossiveGrade", array4);
+                    PlayerPrefsX.SetIntArray("PossiveGrade", paddedGradeList);
                 }
             }
 
             if (!LanraRaGameData.GetInstance().HasKey("PossiveIcon"))
             {
-                int[] array5 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                int[] iconList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                 for (int m = 1; m <= PossiveGeneralLogicData.POSSIVE_NUM; m++)
                 {
                     // Skills that unlock at level 3 or below start as HAS_CHECKED, so no
                     // new-unlock mark is shown for them.
                     if (PossiveGeneralLogicData.UNLOCK_LEVEL[m] <= 3)
                     {
-                        array5[m] = PossiveGeneralLogicData.HAS_CHECKED;
+                        iconList[m] = PossiveGeneralLogicData.HAS_CHECKED;
                     }
                     else
                     {
-                        array5[m] = PossiveGeneralLogicData.NOTHING;
+                        iconList[m] = PossiveGeneralLogicData.NOTHING;
                     }
                 }
 
-                PlayerPrefsX.SetIntArray("PossiveIcon", array5);
+                PlayerPrefsX.SetIntArray("PossiveIcon", iconList);
             }
             else
             {
                 int[] possiveIconList = GetPossiveIconList();
                 if (possiveIconList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
                 {
-                    int[] array6 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+                    int[] paddedIconList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
                     for (int n = 1; n <= PossiveGeneralLogicData.POSSIVE_NUM; n++)
                     {
                         if (n < possiveIconList.Length)
                         {
-                            array6[n] = possiveIconList[n];
+                            paddedIconList[n] = possiveIconList[n];
                         }
                         else if (PossiveGeneralLogicData.UNLOCK_LEVEL[n] <= 3)
                         {
-                            array6[n] = PossiveGeneralLogicData.HAS_CHECKED;
+                            paddedIconList[n] = PossiveGeneralLogicData.HAS_CHECKED;
                         }
                         else
                         {
-                            array6[n] = PossiveGeneralLogicData.NOTHING;
+                            paddedIconList[n] = PossiveGeneralLogicData.NOTHING;
                         }
                     }
 
-                    PlayerPrefsX.SetIntArray("PossiveIcon", array6);
+                    PlayerPrefsX.SetIntArray("PossiveIcon", paddedIconList);
                 }
             }
 
@@ -170,32 +170,32 @@ namespace ZG
                 throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
             }
 
-            int[] intArray = PlayerPrefsX.GetIntArray("PossiveState");
-            int[] intArray2 = PlayerPrefsX.GetIntArray("PossiveIcon");
+            int[] stateList = PlayerPrefsX.GetIntArray("PossiveState");
+            int[] iconList = PlayerPrefsX.GetIntArray("PossiveIcon");
             for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
             {
-                if (intArray[i] == PossiveGeneralLogicData.LOCKED)
+                if (stateList[i] == PossiveGeneralLogicData.LOCKED)
                 {
                     if (PlayerGeneralLogic.GetEXPLevel() >= PossiveGeneralLogicData.UNLOCK_LEVEL[i])
                     {
-                        intArray[i] = PossiveGeneralLogicData.NOTBUY;
+                        stateList[i] = PossiveGeneralLogicData.NOTBUY;
                         // The just-unlocked mark is only raised from NOTHING, so an icon that is
                         // already checked stays checked after a relock and unlock.
-                        if (intArray2[i] == PossiveGeneralLogicData.NOTHING)
+                        if (iconList[i] == PossiveGeneralLogicData.NOTHING)
                         {
-                            intArray2[i] = PossiveGeneralLogicData.JUST_UNLOCKED;
+                            iconList[i] = PossiveGeneralLogicData.JUST_UNLOCKED;
                         }
                     }
                 }
-                else if (intArray[i] == PossiveGeneralLogicData.NOTBUY &&
+                else if (stateList[i] == PossiveGeneralLogicData.NOTBUY &&
                          PlayerGeneralLogic.GetEXPLevel() < PossiveGeneralLogicData.UNLOCK_LEVEL[i])
                 {
-                    intArray[i] = PossiveGeneralLogicData.LOCKED;
+                    stateList[i] = PossiveGeneralLogicData.LOCKED;
                 }
             }
 
-            PlayerPrefsX.SetIntArray("PossiveState", intArray);
-            PlayerPrefsX.SetIntArray("PossiveIcon", intArray2);
+            PlayerPrefsX.SetIntArray("PossiveState", stateList);
+            PlayerPrefsX.SetIntArray("PossiveIcon", iconList);
             Save();
         }
 
@@ -378,14 +378,14 @@ namespace ZG
         /// </summary>
         public static void EquipPossiveAtSlot(int possiveID, int slotID)
         {
-            int num = 0;
+            int slotState = 0;
             if (slotID == 1)
             {
-                num = PossiveGeneralLogicData.EQUIPED_AT_1;
+                slotState = PossiveGeneralLogicData.EQUIPED_AT_1;
             }
             else if (slotID == 2)
             {
-                num = PossiveGeneralLogicData.EQUIPED_AT_2;
+                slotState = PossiveGeneralLogicData.EQUIPED_AT_2;
             }
             else
             {
@@ -394,7 +394,7 @@ namespace ZG
                     throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
                 }
 
-                num = PossiveGeneralLogicData.EQUIPED_AT_3;
+                slotState = PossiveGeneralLogicData.EQUIPED_AT_3;
             }
 
             int[] intArray = PlayerPrefsX.GetIntArray("PossiveState");
@@ -415,7 +415,7 @@ namespace ZG
                 {
                     for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
                     {
-                        if (intArray[i] == num)
+                        if (intArray[i] == slotState)
                         {
                             // The target slot's occupant takes over this skill's old slot value,
                             // so each slot value stays held by at most one skill.
@@ -424,21 +424,21 @@ namespace ZG
                         }
                     }
 
-                    intArray[possiveID] = num;
+                    intArray[possiveID] = slotState;
                 }
             }
             else
             {
                 for (int j = 1; j <= PossiveGeneralLogicData.POSSIVE_NUM; j++)
                 {
-                    if (intArray[j] == num)
+                    if (intArray[j] == slotState)
                     {
                         intArray[j] = PossiveGeneralLogicData.NOTEQUIP;
                         break;
                     }
                 }
 
-                intArray[possiveID] = num;
+                intArray[possiveID] = slotState;
             }
 
             PlayerPrefsX.SetIntArray("PossiveState", intArray);
@@ -613,12 +613,12 @@ namespace ZG
         /// </summary>
         public static void UnSetBuyedPossive(int possiveID)
         {
-            int[] intArray = PlayerPrefsX.GetIntArray("PossiveState");
-            intArray[possiveID] = PossiveGeneralLogicData.NOTBUY;
-            PlayerPrefsX.SetIntArray("PossiveState", intArray);
-            int[] intArray2 = GetPossiveGradeList();
-            intArray2[possiveID] = 0;
-            PlayerPrefsX.SetIntArray("PossiveGrade", intArray2);
+            int[] stateList = PlayerPrefsX.GetIntArray("PossiveState");
+            stateList[possiveID] = PossiveGeneralLogicData.NOTBUY;
+            PlayerPrefsX.SetIntArray("PossiveState", stateList);
+            int[] gradeList = GetPossiveGradeList();
+            gradeList[possiveID] = 0;
+            PlayerPrefsX.SetIntArray("PossiveGrade", gradeList);
             PlayerGeneralLogic.IncreaseSoftCoinNum(2);
             Save();
         }
@@ -630,30 +630,30 @@ namespace ZG
         /// </summary>
         public static int EvaluateTotalHardCoinValue()
         {
-            int num = 0;
-            int[] intArray = PlayerPrefsX.GetIntArray("PossiveState");
+            int total = 0;
+            int[] stateList = PlayerPrefsX.GetIntArray("PossiveState");
             for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
             {
-                if (intArray[i] > PossiveGeneralLogicData.NOTBUY)
+                if (stateList[i] > PossiveGeneralLogicData.NOTBUY)
                 {
-                    num += PossiveGeneralLogicData.PRICE_HARD[i];
+                    total += PossiveGeneralLogicData.PRICE_HARD[i];
                 }
             }
 
-            int[] intArray2 = PlayerPrefsX.GetIntArray("PossiveGrade");
+            int[] gradeList = PlayerPrefsX.GetIntArray("PossiveGrade");
             for (int j = 1; j <= PossiveGeneralLogicData.POSSIVE_NUM; j++)
             {
-                int num2 = intArray2[j];
-                if (num2 > 0)
+                int grade = gradeList[j];
+                if (grade > 0)
                 {
-                    for (int k = 0; k <= num2; k++)
+                    for (int k = 0; k <= grade; k++)
                     {
-                        num += PossiveGeneralLogicData.UPGRADE_PRICE_HARD[j][k];
+                        total += PossiveGeneralLogicData.UPGRADE_PRICE_HARD[j][k];
                     }
                 }
             }
 
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -663,30 +663,30 @@ namespace ZG
         /// </summary>
         public static void CheckPossiveAchievements()
         {
-            int[] array = new int[4];
+            int[] slotGrades = new int[4];
             for (int i = 1; i <= 3; i++)
             {
                 int possiveEquipAtSlot = GetPossiveEquipAtSlot(i);
                 if (possiveEquipAtSlot != 0)
                 {
-                    array[i] = GetPossiveGradeList()[possiveEquipAtSlot];
+                    slotGrades[i] = GetPossiveGradeList()[possiveEquipAtSlot];
                 }
             }
 
             for (int j = 1; j <= 3; j++)
             {
-                int num = 0;
+                int count = 0;
                 for (int k = 1; k <= 3; k++)
                 {
-                    if (array[k] >= j * 3)
+                    if (slotGrades[k] >= j * 3)
                     {
-                        num++;
+                        count++;
                     }
                 }
 
                 // Tier j feeds achievement SKILL_COUNT_STAR_A + j - 1, so those three achievement
                 // ids must be consecutive.
-                AchivementGeneralLogic.SetValueTriggerAchivement(num,
+                AchivementGeneralLogic.SetValueTriggerAchivement(count,
                     AchivementGeneralLogicData.SKILL_COUNT_STAR_A - 1 + j, false);
             }
 
