@@ -15,15 +15,15 @@ namespace ZG
             // weapon starts LOCKED. The third one stays out of use until its slot is unlocked.
             if (!LanraRaGameData.GetInstance().HasKey("WeaponState"))
             {
-                int[] array = new int[WeaponGeneralLogicData.WEAPON_NUM + 1];
+                int[] stateList = new int[WeaponGeneralLogicData.WEAPON_NUM + 1];
                 for (int i = 1; i <= WeaponGeneralLogicData.WEAPON_NUM; i++)
                 {
-                    array[i] = WeaponGeneralLogicData.LOCKED;
+                    stateList[i] = WeaponGeneralLogicData.LOCKED;
                 }
-                array[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_1] = WeaponGeneralLogicData.EQUIPED_AT_1;
-                array[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_2] = WeaponGeneralLogicData.EQUIPED_AT_2;
-                array[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_3] = WeaponGeneralLogicData.EQUIPED_AT_3;
-                PlayerPrefsX.SetIntArray("WeaponState", array);
+                stateList[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_1] = WeaponGeneralLogicData.EQUIPED_AT_1;
+                stateList[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_2] = WeaponGeneralLogicData.EQUIPED_AT_2;
+                stateList[WeaponGeneralLogicData.WEAPON_ID_EQUIP_AT_3] = WeaponGeneralLogicData.EQUIPED_AT_3;
+                PlayerPrefsX.SetIntArray("WeaponState", stateList);
                 PlayerPrefsX.SetBool("Weapon3rdSlotUnlock", false);
             }
             LanraRaGameData.GetInstance().Serialize();
@@ -39,11 +39,11 @@ namespace ZG
             {
                 return WeaponGeneralLogicData.NULL_STATUS;
             }
-            int[] intArray = PlayerPrefsX.GetIntArray("WeaponState");
-            for (int i = 1; i < intArray.Length; i++)
+            int[] stateList = PlayerPrefsX.GetIntArray("WeaponState");
+            for (int i = 1; i < stateList.Length; i++)
             {
                 // EQUIPED_AT_n is NOTEQUIP + n.
-                if (intArray[i] == WeaponGeneralLogicData.NOTEQUIP + slotID)
+                if (stateList[i] == WeaponGeneralLogicData.NOTEQUIP + slotID)
                 {
                     return i;
                 }
@@ -62,8 +62,8 @@ namespace ZG
         /// </summary>
         public static string Serialize()
         {
-            int[] intArray = PlayerPrefsX.GetIntArray("WeaponState");
-            return string.Join(GeneralLogicManager.DATA_SER_SPLIT, intArray[1..]) + GeneralLogicManager.META_SER_SPLIT +
+            int[] stateList = PlayerPrefsX.GetIntArray("WeaponState");
+            return string.Join(GeneralLogicManager.DATA_SER_SPLIT, stateList[1..]) + GeneralLogicManager.META_SER_SPLIT +
                 (Is3rdSlotUnlock() ? 1 : 0);
         }
     }
