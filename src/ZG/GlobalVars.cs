@@ -234,11 +234,11 @@ public class GlobalVars {
         System.Net.NetworkInformation.NetworkInterface[] nis = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
         for (int i = 0; i < nis.Length; i++)
         {
-            System.Net.NetworkInformation.PhysicalAddress maca = nis[i].GetPhysicalAddress();
+            System.Net.NetworkInformation.PhysicalAddress macAddress = nis[i].GetPhysicalAddress();
             // Only the interface named "en0" counts. Every other interface is skipped, whatever
             // its address.
             if (nis[i].Name != "en0") continue;
-            return maca.ToString();
+            return macAddress.ToString();
         }
         // Returned when no interface is named en0. GetUUID then hashes this fixed text.
         return "mac-is-not-available!";
