@@ -295,7 +295,7 @@ public class GlobalVars {
     {
         if (GlobalVars.UV_MOD == 0)
         {
-            GameObject temp = GameObject.Instantiate((GameObject)Resources.Load("Player/RemotePlayerHPBar", typeof(GameObject))) as GameObject;
+            GameObject temp = GameObject.Instantiate((GameObject)Resources.Load("Player/RemotePlayerHPBar", typeof(GameObject)));
             if (((MeshFilter)(temp.transform.Find("RemotePlayerHPBarInner").GetComponent(typeof(MeshFilter)))).mesh.uv[2].x > 0.3f)
             {
                 GlobalVars.UV_MOD = GlobalVars.UV_MOD_2;
