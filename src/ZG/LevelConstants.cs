@@ -15,7 +15,7 @@ namespace ZG
         /// order, so this field must stay below the tilt angle.
         /// </summary>
         [System.NonSerialized]
-        public static float Z_Y_RATIO = Mathf.Tan(PLANTFORM_RATATION_X * 0.017453292f);
+        public static float Z_Y_RATIO = Mathf.Tan(PLANTFORM_RATATION_X * Mathf.Deg2Rad);
 
         [System.NonSerialized]
         public static int LEVEL_ORIGIN_X;
