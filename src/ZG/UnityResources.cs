@@ -191,7 +191,7 @@ internal static class UnityResources
             foreach (JsonElement c in o.GetProperty("comps").EnumerateArray()) BuildComponent(go, c, gos);
             // Runs after all of this object's components are attached, so each sees the layer set
             // in the first pass.
-            foreach (Component _c in go.components) _c.OnLayerChanged();
+            foreach (Component comp in go.components) comp.OnLayerChanged();
         }
         // NetworkView.observed 引用同图 UnityEngine.Component——补连到具体实例。
         foreach ((NetworkView def, GameObject go, string observed) in _pendingObserved)
@@ -246,9 +246,9 @@ internal static class UnityResources
                 {
                     var a = new Animation();
                     var extra = new List<AnimationClip?>();
-                    foreach (JsonElement ge in c.GetProperty("clips").EnumerateArray())
+                    foreach (JsonElement clipGuid in c.GetProperty("clips").EnumerateArray())
                     {
-                        AnimationClip? cl = LoadClip(ge.GetString());
+                        AnimationClip? cl = LoadClip(clipGuid.GetString());
                         // Clips that fail to load are dropped from the extra list, while the
                         // default clip may still be null.
                         if (cl != null) extra.Add(cl);
@@ -404,16 +404,16 @@ internal static class UnityResources
         // 名须在 Shader 赋值之前设置：引擎按名特判（"Outline"）——Shader.Find 取 stock 实例会覆盖名。
         var m = new Material(Shader.Find(Str(d, "shader"))!) { name = Str(d, "name") };
         bool repeat = false, nearest = false;
-        if (d.TryGetProperty("texSettings", out JsonElement ts) && ts.ValueKind == JsonValueKind.Object)
-        { repeat = ts.GetProperty("wrap").GetInt32() == 0; nearest = ts.GetProperty("filter").GetInt32() == 0; }
+        if (d.TryGetProperty("texSettings", out JsonElement texSettings) && texSettings.ValueKind == JsonValueKind.Object)
+        { repeat = texSettings.GetProperty("wrap").GetInt32() == 0; nearest = texSettings.GetProperty("filter").GetInt32() == 0; }
         m.repeat = repeat; m.nearest = nearest;
         m.shader = m.shader;                                         // 显式赋值才触发 DoOutline
         string? tex = Str(d, "tex");
         if (tex != null) m.mainTexture = LoadTexture(tex, null);
         if (d.TryGetProperty("colors", out JsonElement colors))
             foreach (JsonProperty p in colors.EnumerateObject()) m.SetColor(p.Name, Col(p.Value));
-        if (d.TryGetProperty("texScale", out JsonElement ts2) && d.TryGetProperty("texOffset", out JsonElement to))
-            m.SetTextureScaleOffset(V2(ts2), V2(to));
+        if (d.TryGetProperty("texScale", out JsonElement texScale) && d.TryGetProperty("texOffset", out JsonElement texOffset))
+            m.SetTextureScaleOffset(V2(texScale), V2(texOffset));
         // A missing or negative queue leaves the shader's default render queue.
         int queue = d.TryGetProperty("queue", out JsonElement qe) && qe.ValueKind == JsonValueKind.Number ? qe.GetInt32() : -1;
         if (queue >= 0) m.renderQueue = queue;
