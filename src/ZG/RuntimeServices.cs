@@ -18,7 +18,7 @@ namespace ZG
                 // reference.
                 return b == null ? ao == null : a == b;
             }
-            if (b is Object bo2) return a == null ? bo2 == null : a == b;
+            if (b is Object bObject) return a == null ? bObject == null : a == b;
             if (a == null) return b == null;
             return a.Equals(b);
         }
