@@ -62,9 +62,9 @@ public struct Basis
     public Basis Inverse()
     {
         float det = Determinant();
-        float i = 1f / det;
+        float invDet = 1f / det;
         // Rows of the inverse are the cross products of the columns.
-        Vector3 r0 = Cross(Y, Z) * i, r1 = Cross(Z, X) * i, r2 = Cross(X, Y) * i;
+        Vector3 r0 = Cross(Y, Z) * invDet, r1 = Cross(Z, X) * invDet, r2 = Cross(X, Y) * invDet;
         return new Basis(new Vector3(r0.X, r1.X, r2.X), new Vector3(r0.Y, r1.Y, r2.Y), new Vector3(r0.Z, r1.Z, r2.Z));
     }
 
