@@ -65,7 +65,7 @@ namespace ZG
     {
         private const int N = 624; // 状态个数
         private const int M = 397; // 一个参数，对算法有影响
-        private static readonly uint[] mt = new uint[624];// 状态向量
+        private static readonly uint[] mt = new uint[N];// 状态向量
         /// <summary>
         /// A value of N+1 marks the state as never seeded; genrand then seeds it with 4357.
         /// </summary>
