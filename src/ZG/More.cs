@@ -206,8 +206,7 @@ namespace ZG
         internal void Sync()
         {
             if (gd == null) return;
-            var m = transform.localToWorldMatrix;
-            var t = m.ToGodot();
+            var t = transform.localToWorldMatrix.ToGodot();
             // Scale or shear from the transform is removed so that the Godot camera basis stays
             // orthonormal.
             t.Basis = t.Basis.Orthonormalized();

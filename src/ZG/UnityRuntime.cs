@@ -127,8 +127,7 @@ public partial class UnityRuntime : Node
     {
         if (_pendingLevel != null)
         {
-            var level = _pendingLevel;
-            SwitchLevel(level);
+            SwitchLevel(_pendingLevel);
             _pendingLevel = null;
         }
         Time.deltaTime = (float)delta * Time.timeScale;
