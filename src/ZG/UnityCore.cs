@@ -424,7 +424,7 @@ public class Component : Object
     public Camera? camera => gameObject.camera;
     public NetworkView? networkView => gameObject.networkView;
 
-    public void SendMessage(string m, object? arg = null) => gameObject.SendMessage(m, arg);
+    public void SendMessage(string method, object? arg = null) => gameObject.SendMessage(method, arg);
 
     internal virtual Component? CloneComponent() => null;
     internal virtual void RemapAfterClone(Component original, Dictionary<GameObject, GameObject> goMap, Dictionary<Component, Component> compMap) { }
