@@ -40,10 +40,10 @@ namespace ZG
 
         public BasePlayerState(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, int weaponControlID, int weaponID)
         {
-            __ctor(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
+            Init(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
         }
 
-        protected void __ctor(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, int weaponControlID, int weaponID)
+        protected void Init(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, int weaponControlID, int weaponID)
         {
             _playerAnimation = playerAnimation;
             _playerTransform = playerTransform;

@@ -61,15 +61,15 @@ namespace ZG
             int weaponControlID, int weaponID) : this()
         {
             // The parameterless constructor runs first, then the shared setup. Subclasses fill in
-            // the fields before calling __ctor themselves.
-            __ctor(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, weaponID);
+            // the fields before calling Init themselves.
+            Init(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, weaponID);
         }
 
-        protected void __ctor(Animation playerAnimation, Transform playerTransform,
+        protected void Init(Animation playerAnimation, Transform playerTransform,
             BasicPlayer basicPlayer, GameObject gunFireView,
             int weaponControlID, int weaponID)
         {
-            __ctor(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
+            Init(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
             AudioSource _hitSound;
             // The fist variant gets its own hit sound and every other weapon ID gets the blade
             // one. Sounds are added to _soundList in order, and PlaySoundByID uses indices into
@@ -808,9 +808,9 @@ namespace ZG
             CAMERA_SHAKE_TIME = Fist_C_Data.CAMERA_SHAKE_TIME;
             CAMERA_SHAKE_RANGE = Fist_C_Data.CAMERA_SHAKE_RANGE;
 
-            // The fields must be set before __ctor, which scales CD and reads every field through
+            // The fields must be set before Init, which scales CD and reads every field through
             // InitAnimation.
-            __ctor(playerAnimation, playerTransform,
+            Init(playerAnimation, playerTransform,
             basicPlayer, gunFireView,
             weaponControlID, WeaponGeneralLogicData.FIST_C);
         }

@@ -54,17 +54,17 @@ namespace ZG
         }
 
         /// <summary>
-        /// Subclasses set their stat fields before calling __ctor, because __ctor reads CD and
+        /// Subclasses set their stat fields before calling Init, because Init reads CD and
         /// ATTACK. This constructor leaves them at their defaults.
         /// </summary>
         public PlayerWithNear(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID) : this()
         {
-            __ctor(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, weaponID);
+            Init(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, weaponID);
         }
 
-        protected void __ctor(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
+        protected void Init(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
         {
-            __ctor(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
+            Init(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
             AudioSource ad;
             if (_weaponID == WeaponGeneralLogicData.NEAR_C)
             {
@@ -667,7 +667,7 @@ namespace ZG
             ATTACK_INNER_FACTOR = Near_A_Data.ATTACK_INNER_FACTOR;
             CAMERA_SHAKE_TIME = Near_A_Data.CAMERA_SHAKE_TIME;
             CAMERA_SHAKE_RANGE = Near_A_Data.CAMERA_SHAKE_RANGE;
-            __ctor(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_A);
+            Init(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_A);
         }
     }
 
@@ -697,7 +697,7 @@ namespace ZG
             ATTACK_INNER_FACTOR = Near_B_Data.ATTACK_INNER_FACTOR;
             CAMERA_SHAKE_TIME = Near_B_Data.CAMERA_SHAKE_TIME;
             CAMERA_SHAKE_RANGE = Near_B_Data.CAMERA_SHAKE_RANGE;
-            __ctor(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_B);
+            Init(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_B);
         }
     }
 
@@ -727,7 +727,7 @@ namespace ZG
             ATTACK_INNER_FACTOR = Near_C_Data.ATTACK_INNER_FACTOR;
             CAMERA_SHAKE_TIME = Near_C_Data.CAMERA_SHAKE_TIME;
             CAMERA_SHAKE_RANGE = Near_C_Data.CAMERA_SHAKE_RANGE;
-            __ctor(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_C);
+            Init(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.NEAR_C);
         }
     }
 }
