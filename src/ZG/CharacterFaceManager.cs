@@ -20,12 +20,12 @@ namespace ZG
 			_faceList = faceList;
 			_defaultFaceID = defaultFaceID;
 			_mesh = mesh;
-			for ( int iterator_0 = 0; iterator_0 < _faceList.Length; iterator_0++ )
+			for ( int i = 0; i < _faceList.Length; i++ )
 			{
 				// No break, so with duplicate IDs the last matching face wins.
-				if ( _faceList[ iterator_0 ].GetFaceID() == defaultFaceID)
+				if ( _faceList[ i ].GetFaceID() == defaultFaceID)
 				{
-					_currentFace = _faceList[ iterator_0 ];
+					_currentFace = _faceList[ i ];
 				}
 			}
 			// Throws when no face in the list has the default ID.
@@ -39,11 +39,11 @@ namespace ZG
 		public virtual void PlayFace( int faceID )
 		{
 			BaseCharacterFace newFace = null;
-			for ( int iterator_0 = 0; iterator_0 < _faceList.Length; iterator_0++ )
+			for ( int i = 0; i < _faceList.Length; i++ )
 			{
-				if ( _faceList[ iterator_0 ].GetFaceID() == faceID)
+				if ( _faceList[ i ].GetFaceID() == faceID)
 				{
-					newFace = _faceList[ iterator_0 ];
+					newFace = _faceList[ i ];
 				}
 			}
 			if ( RuntimeServices.EqualityOperator( newFace, null ) )
@@ -81,11 +81,11 @@ namespace ZG
 		public virtual void Reset()
 		{
 			// Does not stop the current face before switching back to the default.
-			for ( int iterator_0 = 0; iterator_0 < _faceList.Length; iterator_0++ )
+			for ( int i = 0; i < _faceList.Length; i++ )
 			{
-				if ( _faceList[ iterator_0 ].GetFaceID() == _defaultFaceID)
+				if ( _faceList[ i ].GetFaceID() == _defaultFaceID)
 				{
-					_currentFace = _faceList[ iterator_0 ];
+					_currentFace = _faceList[ i ];
 				}
 			}
 			_currentFace.Play( _mesh );
