@@ -70,26 +70,26 @@ namespace ZG
             int weaponControlID, int weaponID)
         {
             Init(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
-            AudioSource _hitSound;
+            AudioSource hitSound;
             // The fist variant gets its own hit sound and every other weapon ID gets the blade
             // one. Sounds are added to _soundList in order, and PlaySoundByID uses indices into
             // that list.
             if (_weaponID == WeaponGeneralLogicData.FIST_C)
             {
-                _hitSound = (Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                hitSound = (Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
             else
             {
-                _hitSound = (Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                hitSound = (Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
-            _hitSound.loop = false;
+            hitSound.loop = false;
             // The added sounds must stay in this order. WEAPON_FIRE_SOUND_2 and WEAPON_WAVE_SOUND
             // are fixed indices into _soundList that point at the sounds added here.
-            _soundList.Add(_hitSound);
+            _soundList.Add(hitSound);
 
-            AudioSource _waveSound = (Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
-            _waveSound.loop = false;
-            _soundList.Add(_waveSound);
+            AudioSource waveSound = (Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+            waveSound.loop = false;
+            _soundList.Add(waveSound);
 
 
             _onShoot = false;

@@ -65,23 +65,23 @@ namespace ZG
         protected void Init(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
         {
             Init(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID);
-            AudioSource ad;
+            AudioSource hitSound;
             if (_weaponID == WeaponGeneralLogicData.NEAR_C)
             {
                 // Sounds are added in a fixed order after the base ones, and the order sets the
                 // IDs. Index 3 is the hit variant loaded here and index 4 is the wave sound,
                 // matching WEAPON_FIRE_SOUND_2 and WEAPON_WAVE_SOUND.
-                ad = (AudioSource)Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+                hitSound = (AudioSource)Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
             }
             else
             {
-                ad = (AudioSource)Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+                hitSound = (AudioSource)Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
             }
-            ad.loop = false;
-            _soundList.Add(ad);
-            AudioSource ad2 = (AudioSource)Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
-            ad2.loop = false;
-            _soundList.Add(ad2);
+            hitSound.loop = false;
+            _soundList.Add(hitSound);
+            AudioSource waveSound = (AudioSource)Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource));
+            waveSound.loop = false;
+            _soundList.Add(waveSound);
             _onShoot = false;
             // The cooldown is scaled by the player's ratio before InitAnimation, because the swing
             // clip speed is derived from CD.
