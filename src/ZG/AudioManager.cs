@@ -28,7 +28,7 @@ namespace ZG
             _isCVMute = AudioGeneralLogic.IsCVMute();
 
             // The id must be one of AudioData's BGM ids (1 to 6); slot 0 holds an empty path.
-            _backGroundMusic = (GameObject)Object.Instantiate(Resources.Load(AudioData.BGM_RESOURCE_PATH[_backGroundMusicID]) as GameObject);
+            _backGroundMusic = Object.Instantiate(Resources.Load(AudioData.BGM_RESOURCE_PATH[_backGroundMusicID]) as GameObject);
 
             _backGroundMusicAudioSource = (AudioSource)_backGroundMusic.GetComponent(typeof(AudioSource));
 

@@ -96,7 +96,7 @@ namespace ZG
         internal static AudioSource LoadSound(string path)
         {
             var prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
-            return prefab == null ? null : (AudioSource)((GameObject)Object.Instantiate(prefab)).GetComponent(typeof(AudioSource));
+            return prefab == null ? null : (AudioSource)Object.Instantiate(prefab).GetComponent(typeof(AudioSource));
         }
 
         /// <summary>Plays a sound prefab once; its object goes when the clip has played.</summary>

@@ -39,7 +39,7 @@ namespace ZG
 		{
 			_killView = comboView.transform;
 			_killText = _killView.transform.Find( "KillText" ).GetComponent( "TextMesh" ) as TextMesh;
-			(( _killText as Component ).GetComponent<Renderer>() as Renderer).material.SetColor( "_Color", CommonMenuUIData.BLACK_COLOR_1 );
+			_killText.GetComponent<Renderer>().material.SetColor( "_Color", CommonMenuUIData.BLACK_COLOR_1 );
 			// The screen mode sets the shared static KILL_X and KILL_Y, so the last constructed
 			// Combo decides them for all instances.
 			if ( GlobalVars.GetScreenMode() == GlobalVars.IPAD_SCREEN_MODE )

@@ -76,18 +76,18 @@ namespace ZG
             // that list.
             if (_weaponID == WeaponGeneralLogicData.FIST_C)
             {
-                hitSound = (Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                hitSound = Object.Instantiate(Resources.Load(AudioData.STICK_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
             else
             {
-                hitSound = (Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+                hitSound = Object.Instantiate(Resources.Load(AudioData.BLADE_HIT_2_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             }
             hitSound.loop = false;
             // The added sounds must stay in this order. WEAPON_FIRE_SOUND_2 and WEAPON_WAVE_SOUND
             // are fixed indices into _soundList that point at the sounds added here.
             _soundList.Add(hitSound);
 
-            AudioSource waveSound = (Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
+            AudioSource waveSound = Object.Instantiate(Resources.Load(AudioData.NEAR_WAVE_SOUND_RESOURCE_PATH) as GameObject).GetComponent(typeof(AudioSource)) as AudioSource;
             waveSound.loop = false;
             _soundList.Add(waveSound);
 
