@@ -83,7 +83,7 @@ public class LevelEndDialog
             (_levelEndDialogView.Find("MonsterText").GetComponent(typeof(TextMesh)) as TextMesh).text = "+"+addEXP.ToString();
             (_levelEndDialogView.Find("ComboText").GetComponent(typeof(TextMesh)) as TextMesh).text = "+"+comboEXP.ToString();
             (_levelEndDialogView.Find("MoneyText").GetComponent(typeof(TextMesh)) as TextMesh).text = "+"+addSoftCoin.ToString();
-            if (MonoBasicLevel.levelManager.GetLevelType() == 60)// special level for CHALLENGE MODE
+            if (MonoBasicLevel.levelManager.GetLevelType() == LevelDesign.CHALLENGE_LEVEL_TYPE)// special level for CHALLENGE MODE
             {
                 //...For infinite challenge it is a bit different from normal level, some of title text has to modify
                 CommonMenuUIData.SetupStoreFrameTitleFrontText(_levelEndDialogView.Find("TitleText"),CommonMenuUIData.LEVEL_INFINITE_END_TEXT_ID);

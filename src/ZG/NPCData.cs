@@ -19,7 +19,7 @@ namespace ZG
         [NonSerialized] public static int NPC_60_TYPE = 60;
         [NonSerialized] public static int NPC_70_TYPE = 70;
 
-        [NonSerialized] public static int[] TYPE_LIST = new int[] { 1, 10, 20, 30, 40, 50, 60, 70 };
+        [NonSerialized] public static int[] TYPE_LIST = new int[] { NPC_01_TYPE, NPC_10_TYPE, NPC_20_TYPE, NPC_30_TYPE, NPC_40_TYPE, NPC_50_TYPE, NPC_60_TYPE, NPC_70_TYPE };
         [NonSerialized] public static string RESOURCE_PATH = "NPC/NPC";
         [NonSerialized] public static float[] HP = new float[] { 30, 40, 50, 60, 80, 100, 130, 160 };
         [NonSerialized] public static float[] SPEED = new float[] { 90, 100, 110, 100, 120, 110, 130, 120 };
