@@ -74,38 +74,30 @@ namespace ZG {
         {
             //reset Line
             for (int i = 0; i < _lineFireNum; i++) {
-                int tempZPos;
                 Vector3 tempPos;
-                tempZPos = GlobalVars.CAMERA_INVISIBLE_Z;
                 tempPos = _lineFireTransformList[i].position;
-                tempPos.z = tempZPos;
+                tempPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
                 _lineFireTransformList[i].position = tempPos;
                 _lineEffectLeftTimeList[i] = 0;
             }
             // The view may hold up to PlayerData.LINE_FIRE_TOTAL_NUM lines. Those beyond lineNum
             // are not cached, so they are found by name and hidden here.
             for (int i = _lineFireNum; i < PlayerData.LINE_FIRE_TOTAL_NUM; i++) {
-                int tempZPos;
                 Vector3 tempPos;
-                tempZPos = GlobalVars.CAMERA_INVISIBLE_Z;
                 tempPos = _gunFireView.transform.Find ("FireLine" + (i + 1).ToString ()).position;
-                tempPos.z = tempZPos;
+                tempPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
                 _gunFireView.transform.Find ("FireLine" + (i + 1).ToString ()).position = tempPos;
             }
             //ball
-            int tempZPos1;
-            Vector3 tempPos1;
-            tempZPos1 = GlobalVars.CAMERA_INVISIBLE_Z;
-            tempPos1 = _ballFireTransform.position;
-            tempPos1.z = tempZPos1;
-            _ballFireTransform.position = tempPos1;
+            Vector3 ballPos;
+            ballPos = _ballFireTransform.position;
+            ballPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
+            _ballFireTransform.position = ballPos;
             //core
             for (int i = 0; i < _coreFireTypeNum; i++) {
-                int tempZPos;
                 Vector3 tempPos;
-                tempZPos = GlobalVars.CAMERA_INVISIBLE_Z;
                 tempPos = _coreFireTransform[i].position;
-                tempPos.z = tempZPos;
+                tempPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
                 _coreFireTransform[i].position = tempPos;
             }
         
@@ -155,29 +147,23 @@ namespace ZG {
                         _lineFireTransformList[i].position += _lineEffectSpeedList[i] * Time.deltaTime;
                     }
                     else {
-                        int tempZPos;
                         Vector3 tempPos;
-                        tempZPos = GlobalVars.CAMERA_INVISIBLE_Z;
                         tempPos = _lineFireTransformList[i].position;
-                        tempPos.z = tempZPos;
+                        tempPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
                         _lineFireTransformList[i].position = tempPos;
                     }
                 }
                 _coreAniPlayedTime += Time.deltaTime;
                 if (_coreAniPlayedTime >= CORE_ANI_TIME) {
-                    int tempZPos;
                     Vector3 tempPos;
-                    tempZPos = GlobalVars.CAMERA_INVISIBLE_Z;
                     tempPos = _ballFireTransform.position;
-                    tempPos.z = tempZPos;
+                    tempPos.z = GlobalVars.CAMERA_INVISIBLE_Z;
                     _ballFireTransform.position = tempPos;
                     for (int i = 0; i < _coreFireTypeNum; i++) {
-                        int tempZPos1;
-                        Vector3 tempPos1;
-                        tempZPos1 = GlobalVars.CAMERA_INVISIBLE_Z;
-                        tempPos1 = _coreFireTransform[i].position;
-                        tempPos1.z = tempZPos1;
-                        _coreFireTransform[i].position = tempPos1;
+                        Vector3 corePos;
+                        corePos = _coreFireTransform[i].position;
+                        corePos.z = GlobalVars.CAMERA_INVISIBLE_Z;
+                        _coreFireTransform[i].position = corePos;
                     }
                 }
                 else {
@@ -212,11 +198,8 @@ namespace ZG {
             // Targets within SHOW_LINE_EFFECT_DISTANCE get no new line, and any line still flying
             // keeps its time.
             if (SHOW_LINE_EFFECT_DISTANCE < Mathf.Abs(distance)) {
-                int x = 0;
-            
-                x = -1;
                 // The line is always mirrored on x. Its direction comes from the rotation below.
-                _lineFireTransformList[lineNo].localScale = new Vector3(x, _lineFireTransformList[lineNo].localScale.y, _lineFireTransformList[lineNo].localScale.z);
+                _lineFireTransformList[lineNo].localScale = new Vector3(-1, _lineFireTransformList[lineNo].localScale.y, _lineFireTransformList[lineNo].localScale.z);
                 _lineFireTransformList[lineNo].position = new Vector3 (shootX, shootY, shootZ);
 
 
