@@ -458,14 +458,14 @@ namespace ZG
                         Vector3 shootDir = new Vector3();
 
                         //1.给定一个远方的坐标
-                        float screenWidth = GlobalVars.GetScreenWidth() * 2;
+                        float shootDis = GlobalVars.GetScreenWidth() * 2;
                         if (_basicPlayer.IsFaceLeft())
                         {
-                            screenWidth = -screenWidth;
+                            shootDis = -shootDis;
                         }
                         shootDir = _playerTransform.position;//it`s old pos, gun fire view pos, shoot-path start point
-                        shootDir.x += Math.Abs(screenWidth) * Mathf.Cos(degree);
-                        shootDir.z += Math.Abs(screenWidth) * Mathf.Sin(degree);
+                        shootDir.x += Math.Abs(shootDis) * Mathf.Cos(degree);
+                        shootDir.z += Math.Abs(shootDis) * Mathf.Sin(degree);
                         shootDir.y = shootDir.z * LevelConstants.Z_Y_RATIO;
                         shootDir = shootDir - _playerTransform.position;
 
@@ -476,7 +476,7 @@ namespace ZG
                         int targetCode = 0;
                         //触发判断的距离
                         Vector3 nearestTargetPos = _basicPlayer.GetPosition();
-                        nearestTargetPos.x += screenWidth;
+                        nearestTargetPos.x += shootDis;
 
                         if (enemy != null)
                         {

@@ -457,9 +457,9 @@ namespace ZG
                                 {
                                     foreach (BaseNPC npc in listNPC)
                                     {
-                                        Vector3 targetVec2 = npc.GetPosition();
-                                        float direction = Mathf.Atan2(targetVec2.z - _playerTransform.position.z, targetVec2.x - _playerTransform.position.x);
-                                        hitDistance = targetVec2.x - _playerTransform.position.x;
+                                        Vector3 npcPos = npc.GetPosition();
+                                        float direction = Mathf.Atan2(npcPos.z - _playerTransform.position.z, npcPos.x - _playerTransform.position.x);
+                                        hitDistance = npcPos.x - _playerTransform.position.x;
                                         // A zero x offset would give IsMissing no side to work
                                         // with, so the facing direction picks the sign. The same
                                         // rule is repeated for containers, barriers and defend
